@@ -1,0 +1,11 @@
+namespace Rise.Interactions
+{
+    /// <summary>
+    /// An object that a handler can act on.
+    /// </summary>
+    public interface IInteractable
+    {
+        InteractEvent OnInteract { get; }
+        void Interact(InteractionEventData eventData);
+    }
+}

@@ -9,7 +9,9 @@ namespace Rise.Entities
     public enum DoorRotationDirection
     {
         Forward,
-        Backward
+        Backward,
+        Inward = Forward,
+        Outward = Backward
     }
     #endregion
     #region Delegates

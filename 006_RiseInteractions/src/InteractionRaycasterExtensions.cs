@@ -1,5 +1,4 @@
 using UnityEngine;
-using Rise.Interactions.Abstractions;
 
 namespace Rise.Interactions {
     public static class InteractionRaycasterExtensions {

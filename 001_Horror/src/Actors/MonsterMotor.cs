@@ -1,7 +1,6 @@
 using Cinemachine;
 using Horror.Monsters;
 using Horror.Settings;
-using Horror.Sounds;
 using Horror.Traits;
 using System;
 using System.Linq;

@@ -54,7 +54,7 @@ namespace Horror.Ads
 
 		private void OnHealthUpdate(HealthUpdateInfo info)
 		{
-			if (info.Type == HealthUpdateType.Damage)
+			if (info.Type == HealthUpdateInfo.ChangeType.Decrease)
 				OnDamage();
 		}
 

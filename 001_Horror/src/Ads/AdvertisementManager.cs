@@ -15,7 +15,7 @@ namespace Horror.Ads
 
 		public static void ShowVideo(string placementId, Action<AdvertisementShowResult> callback)
 		{
-			Advertisement.Show(placementId, new ShowOptions { resultCallback = result => callback(result) });
+			Advertisement.Show(placementId, new ShowOptions { resultCallback = result => callback(Enum.Parse<AdvertisementShowResult>(result.ToString())) });
 		}
 
 		static AdvertisementManager()

@@ -24,8 +24,8 @@ namespace Horror.Data
         {
             m_Elements = DataUtility.ReestablishEnumeratedElements<ActorPose, ActorPoseResource>(
                 m_Elements,
-                keyByValueSelector: resource => resource.Pose,
-                valueByKeySelector: pose => new ActorPoseResource(pose)
+                enumSelector: resource => resource.Pose,
+                builderFunction: pose => new ActorPoseResource(pose)
                 ).ToList();
         }
     }

@@ -5,8 +5,8 @@ namespace Horror.InputManagement
 	public static class VirtualInputParametersExtensions
 	{
 		/// <summary>
-		/// Registers one axis for every name in the enum. Each name gets no prefix here, unlike the
-		/// names from GetActionName.
+		/// Registers one axis for every name in the enum, named as GetActionName names it ("in_" prefix),
+		/// which is how every reader looks it up.
 		/// </summary>
 		public static void RegisterAxis<TActionEnum>(this IVirtualInput input) 
 			where TActionEnum : struct, IConvertible => input.Register<TActionEnum>(RegisterAxis);
@@ -35,7 +35,7 @@ namespace Horror.InputManagement
 			
 			foreach (var action in actions)
 			{
-				registrator(input, action);
+				registrator(input, InputManagerUtility.GetActionName(action));
 			}
 		}
 	}

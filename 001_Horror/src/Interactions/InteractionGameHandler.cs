@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using Horror.Actors;
 using Horror.Screens;
-using Horror.Triggers;
 using Rise.Interactions;
 
 namespace Horror.Interactions

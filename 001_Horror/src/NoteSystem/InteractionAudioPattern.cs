@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using Horror.Reactions;
 using Horror.Effects;
-using static UnityEngine.GraphicsBuffer;
 
 namespace Horror.NoteSystem
 {

@@ -2,8 +2,6 @@ using System;
 using UnityEngine;
 using Horror.NoteSystem;
 using Horror.Data;
-using Stores;
-using UnityExtensions;
 using UnityExtensions.Localization;
 
 namespace Horror.Behaviours.Interactable
@@ -56,6 +54,6 @@ namespace Horror.Behaviours.Interactable
 
         public static GameItem Create(string guid) => new GameItem(guid);
 
-        public static GameItem Create() => Create(Guid.NewGuid().ToString());
+        public static GameItem Create() => Create(System.Guid.NewGuid().ToString());
     }
 }

@@ -1,0 +1,15 @@
+namespace Horror.AI
+{
+    public enum MonsterAIState
+    {
+        Idle,
+        Chase,
+        Scouting,
+        Patrol,
+        DetectionFreeze,
+        Attack,
+        Sleep,
+        HideAndWait,
+        WaitForPlayer
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Horror.AI
+{
+    [Serializable]
+    public class WatcherSettings
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Horror.Activities
+{
+    public interface IActivity
+    {
+        void Show();
+
+        void Hide();
+    }
+}

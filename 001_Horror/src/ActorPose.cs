@@ -1,0 +1,8 @@
+namespace Horror
+{
+    public enum ActorPose
+    {
+        Standing,
+        Crouching
+    }
+}

@@ -1,0 +1,9 @@
+namespace Horror.Actors
+{
+    public enum ActorState
+    {
+        Movement = 0,
+        Climbling,
+        Freeze
+    }
+}

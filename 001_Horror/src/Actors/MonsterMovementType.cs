@@ -1,0 +1,9 @@
+namespace Horror.Actors
+{
+    public enum MonsterMovementType
+    {
+        Walk = 0,
+        Run,
+        SpeedRun
+    }
+}

@@ -1,0 +1,8 @@
+namespace Horror.Actors
+{
+    public enum TeamID
+    {
+        Player,
+        Monster
+    }
+}

@@ -1,0 +1,9 @@
+namespace Horror.Ads
+{
+    public enum AdvertisementShowResult
+    {
+        Finished,
+        Skipped,
+        Failed
+    }
+}

@@ -1,0 +1,8 @@
+namespace Horror.Audio
+{
+    public enum AudioMode
+    {
+        Menu,
+        Game
+    }
+}

@@ -1,0 +1,12 @@
+namespace Horror.Behaviours
+{
+    public enum AxisDirection
+    {
+        Forward,
+        Backward,
+        Left,
+        Right,
+        Up,
+        Down
+    }
+}

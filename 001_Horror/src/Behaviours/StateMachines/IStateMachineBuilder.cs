@@ -1,0 +1,9 @@
+namespace Horror.Behaviours.StateMachines
+{
+    public interface IStateMachineBuilder<TMachine, TKey>
+    {
+        TMachine Build();
+
+        TMachine Build(TKey state);
+    }
+}

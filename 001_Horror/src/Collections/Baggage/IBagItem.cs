@@ -1,0 +1,6 @@
+namespace Horror.Collections.Baggage
+{
+    public interface IBagItem
+    {
+    }
+}

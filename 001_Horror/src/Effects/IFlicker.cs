@@ -1,0 +1,9 @@
+namespace Horror.Effects
+{
+    public interface IFlicker
+    {
+        float Intensity { get; set; }
+
+        float Seed { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Horror.Games
+{
+    public interface ILockable
+    {
+        bool IsLocked { get; }
+
+        void Lock();
+
+        void Unlock();
+    }
+}

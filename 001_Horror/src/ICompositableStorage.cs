@@ -1,0 +1,7 @@
+namespace Horror
+{
+    public interface ICompositableStorage : IStorage
+    {
+        IStorage Storage { get; }
+    }
+}

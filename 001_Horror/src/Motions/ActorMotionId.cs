@@ -1,0 +1,7 @@
+namespace Horror.Motions
+{
+    public enum ActorMotionId
+    {
+        Wakeup
+    }
+}

@@ -1,0 +1,9 @@
+namespace Horror.NoteSystem
+{
+    public interface INote
+    {
+        string Title { get; }
+
+        string Text { get; }
+    }
+}

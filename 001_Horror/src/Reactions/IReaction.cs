@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Horror.Reactions
+{
+    public interface IReaction
+    {
+        void React(Collider from);
+    }
+}

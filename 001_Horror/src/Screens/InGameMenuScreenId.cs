@@ -1,0 +1,8 @@
+namespace Horror.Screens
+{
+    public enum InGameMenuScreenId
+    {
+        Main,
+        Settings
+    }
+}

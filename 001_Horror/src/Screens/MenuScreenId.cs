@@ -1,0 +1,12 @@
+namespace Horror.Screens
+{
+    public enum MenuScreenId
+    {
+        Main,
+        DifficultySelection,
+        Options,
+        Credits,
+        AdsManager,
+        MonsterChooser
+    }
+}

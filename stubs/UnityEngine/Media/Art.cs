@@ -1,0 +1,79 @@
+// Stand-in for UnityEngine.Texture, Texture2D and Sprite (Unity engine, not available here): blank placeholder art with sizes, no pixels.
+namespace UnityEngine
+{
+    public class Texture : Object
+    {
+        [SerializeField] private int m_Width = 1;
+        [SerializeField] private int m_Height = 1;
+
+        protected Texture()
+        {
+        }
+
+        public virtual int width
+        {
+            get => m_Width;
+            set => m_Width = value;
+        }
+
+        public virtual int height
+        {
+            get => m_Height;
+            set => m_Height = value;
+        }
+    }
+
+    public class Texture2D : Texture
+    {
+        Texture2D()
+        {
+        }
+
+        public Texture2D(int width, int height)
+        {
+            this.width = width;
+            this.height = height;
+        }
+    }
+
+    public sealed class Sprite : Object
+    {
+        [SerializeField] private Texture2D m_Texture;
+        [SerializeField] private Rect m_Rect = new Rect(0f, 0f, 1f, 1f);
+        [SerializeField] private Vector2 m_Pivot = new Vector2(0.5f, 0.5f);
+        [SerializeField] private float m_PixelsPerUnit = 100f;
+
+        Sprite()
+        {
+        }
+
+        public Texture2D texture => m_Texture;
+
+        public Rect rect => m_Rect;
+
+        public Rect textureRect => m_Rect;
+
+        public Vector2 pivot => Vector2.Scale(m_Pivot, m_Rect.size);
+
+        public float pixelsPerUnit => m_PixelsPerUnit;
+
+        public Bounds bounds => new Bounds(
+            new Vector3((0.5f - m_Pivot.x) * m_Rect.width, (0.5f - m_Pivot.y) * m_Rect.height, 0f) / m_PixelsPerUnit,
+            new Vector3(m_Rect.width, m_Rect.height, 0f) / m_PixelsPerUnit);
+
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => Create(texture, rect, pivot, 100f);
+
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
+        {
+            if (texture == null)
+                return null;
+            return new Sprite
+            {
+                m_Texture = texture,
+                m_Rect = rect,
+                m_Pivot = new Vector2(pivot.x, pivot.y),
+                m_PixelsPerUnit = pixelsPerUnit
+            };
+        }
+    }
+}

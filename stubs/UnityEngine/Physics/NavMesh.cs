@@ -1,0 +1,132 @@
+// Stand-in for UnityEngine.AI (NavMeshAgent, NavMesh, NavMeshHit, NavMeshObstacle, NavMeshPathStatus) (Unity engine, not available here): agents walk straight to their destination.
+namespace UnityEngine.AI
+{
+    public enum NavMeshPathStatus
+    {
+        PathComplete = 0,
+        PathPartial = 1,
+        PathInvalid = 2
+    }
+
+    public struct NavMeshHit
+    {
+        public Vector3 position { get; set; }
+
+        public Vector3 normal { get; set; }
+
+        public float distance { get; set; }
+
+        public int mask { get; set; }
+
+        public bool hit { get; set; }
+    }
+
+    // There is no baked mesh here: every point counts as on the NavMesh.
+    public static class NavMesh
+    {
+        public const int AllAreas = -1;
+
+        public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
+        {
+            hit = new NavMeshHit { position = sourcePosition, normal = Vector3.up, distance = 0f, mask = areaMask == AllAreas ? 1 : areaMask & -areaMask, hit = true };
+            return true;
+        }
+    }
+
+    public class NavMeshAgent : Behaviour
+    {
+        private Vector3 m_Destination;
+        private bool m_HasDestination;
+
+        public float speed = 3.5f;
+
+        public float angularSpeed = 120f;
+
+        public float acceleration = 8f;
+
+        public float stoppingDistance;
+
+        public bool updateRotation = true;
+
+        public bool isStopped { get; set; }
+
+        public Vector3 velocity { get; set; }
+
+        public bool hasPath { get; private set; }
+
+        public bool pathPending => false;
+
+        public NavMeshPathStatus pathStatus => NavMeshPathStatus.PathComplete;
+
+        public bool isOnNavMesh => isActiveAndEnabled;
+
+        public Vector3 nextPosition
+        {
+            get => transform.position;
+            set => transform.position = value;
+        }
+
+        // Without a destination the agent's own position is reported.
+        public Vector3 destination
+        {
+            get => m_HasDestination ? m_Destination : transform.position;
+            set => SetDestination(value);
+        }
+
+        public float remainingDistance => m_HasDestination ? (m_Destination - transform.position).magnitude : 0f;
+
+        public bool SetDestination(Vector3 target)
+        {
+            m_Destination = target;
+            m_HasDestination = true;
+            hasPath = remainingDistance > stoppingDistance;
+            return true;
+        }
+
+        public void ResetPath()
+        {
+            m_HasDestination = false;
+            hasPath = false;
+            velocity = Vector3.zero;
+        }
+
+        public bool Warp(Vector3 newPosition)
+        {
+            transform.position = newPosition;
+            ResetPath();
+            return true;
+        }
+
+        private void Update()
+        {
+            velocity = Vector3.zero;
+            if (!m_HasDestination)
+                return;
+            Vector3 to = m_Destination - transform.position;
+            float dist = to.magnitude;
+            hasPath = dist > stoppingDistance;
+            if (!hasPath || isStopped || Time.deltaTime <= 0f)
+                return;
+            Vector3 dir = to / dist;
+            float step = speed * Time.deltaTime;
+            Vector3 next = step >= dist - stoppingDistance
+                ? (stoppingDistance <= 0f ? m_Destination : m_Destination - dir * (stoppingDistance * 0.999f))
+                : transform.position + dir * step;
+            velocity = (next - transform.position) / Time.deltaTime;
+            transform.position = next;
+            Vector3 flat = new Vector3(dir.x, 0f, dir.z);
+            if (updateRotation && flat.sqrMagnitude > 1e-8f)
+                transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.LookRotation(flat), angularSpeed * Time.deltaTime);
+            hasPath = (m_Destination - next).magnitude > stoppingDistance;
+        }
+    }
+
+    public class NavMeshObstacle : Behaviour
+    {
+        public bool carving;
+
+        public Vector3 center = Vector3.zero;
+
+        public Vector3 size = Vector3.one;
+    }
+}

@@ -1,0 +1,362 @@
+// Stand-in for UnityEngine.UI graphics, Canvas, CanvasScaler and GraphicRaycaster (Unity UI, not available here): state only, no drawing; real rect hit tests.
+using System.Collections.Generic;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine
+{
+    public enum RenderMode
+    {
+        ScreenSpaceOverlay = 0,
+        ScreenSpaceCamera = 1,
+        WorldSpace = 2
+    }
+
+    [RequireComponent(typeof(RectTransform)), DisallowMultipleComponent]
+    public sealed class Canvas : Behaviour
+    {
+        [SerializeField] private RenderMode m_RenderMode;
+        [SerializeField] private Camera m_Camera;
+        [SerializeField] private int m_SortingOrder;
+        [SerializeField] private float m_ScaleFactor = 1f;
+
+        public RenderMode renderMode
+        {
+            get => m_RenderMode;
+            set => m_RenderMode = value;
+        }
+
+        public Camera worldCamera
+        {
+            get => m_Camera;
+            set => m_Camera = value;
+        }
+
+        public int sortingOrder
+        {
+            get => m_SortingOrder;
+            set => m_SortingOrder = value;
+        }
+
+        public float scaleFactor
+        {
+            get => m_ScaleFactor;
+            set
+            {
+                m_ScaleFactor = Mathf.Max(0.0001f, value);
+                Layout();
+            }
+        }
+
+        public bool isRootCanvas => transform.parent == null || transform.parent.GetComponentInParent<Canvas>() == null;
+
+        // A root screen-space canvas covers the screen: its rect is the screen size over the scale factor.
+        void Layout()
+        {
+            if (!isRootCanvas || m_RenderMode == RenderMode.WorldSpace || !(transform is RectTransform rt))
+                return;
+            var scale = new Vector3(m_ScaleFactor, m_ScaleFactor, m_ScaleFactor);
+            var size = new Vector2(Screen.width / m_ScaleFactor, Screen.height / m_ScaleFactor);
+            var center = new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 0f);
+            if (rt.localScale != scale)
+                rt.localScale = scale;
+            if (rt.anchorMin != Vector2.zero || rt.anchorMax != Vector2.zero || rt.pivot != new Vector2(0.5f, 0.5f))
+            {
+                rt.anchorMin = Vector2.zero;
+                rt.anchorMax = Vector2.zero;
+                rt.pivot = new Vector2(0.5f, 0.5f);
+            }
+            if (rt.sizeDelta != size)
+                rt.sizeDelta = size;
+            if (m_RenderMode == RenderMode.ScreenSpaceOverlay && rt.position != center)
+                rt.position = center;
+        }
+
+        private void OnEnable() => Layout();
+
+        private void Update() => Layout();
+    }
+
+    public static class RectTransformUtility
+    {
+        public static bool ScreenPointToWorldPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector3 worldPoint)
+        {
+            worldPoint = Vector3.zero;
+            if (cam == null)
+            {
+                worldPoint = new Vector3(screenPoint.x, screenPoint.y, rect.position.z);
+                return true;
+            }
+            Ray ray = cam.ScreenPointToRay(screenPoint);
+            Vector3 normal = rect.rotation * Vector3.back;
+            float denom = Vector3.Dot(normal, ray.direction);
+            if (Mathf.Abs(denom) < 1e-6f)
+                return false;
+            float distance = Vector3.Dot(rect.position - ray.origin, normal) / denom;
+            if (distance < 0f)
+                return false;
+            worldPoint = ray.origin + ray.direction * distance;
+            return true;
+        }
+
+        public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
+        {
+            localPoint = Vector2.zero;
+            if (!ScreenPointToWorldPointInRectangle(rect, screenPoint, cam, out Vector3 world))
+                return false;
+            localPoint = rect.InverseTransformPoint(world);
+            return true;
+        }
+
+        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint) => RectangleContainsScreenPoint(rect, screenPoint, null);
+
+        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam) =>
+            ScreenPointToLocalPointInRectangle(rect, screenPoint, cam, out Vector2 local) && rect.rect.Contains(local);
+    }
+}
+
+namespace UnityEngine.UI
+{
+    [DisallowMultipleComponent, RequireComponent(typeof(RectTransform))]
+    public abstract class Graphic : UIBehaviour
+    {
+        [SerializeField] protected Color m_Color = Color.white;
+        [SerializeField] private bool m_RaycastTarget = true;
+
+        public virtual Color color
+        {
+            get => m_Color;
+            set => m_Color = value;
+        }
+
+        public virtual bool raycastTarget
+        {
+            get => m_RaycastTarget;
+            set => m_RaycastTarget = value;
+        }
+
+        public RectTransform rectTransform => transform as RectTransform;
+
+        public Canvas canvas => GetComponentInParent<Canvas>();
+
+        public virtual bool Raycast(Vector2 sp, Camera eventCamera) =>
+            isActiveAndEnabled && CanvasGroup.Allows(gameObject, true);
+    }
+
+    public abstract class MaskableGraphic : Graphic
+    {
+        [SerializeField] private bool m_Maskable = true;
+
+        public bool maskable
+        {
+            get => m_Maskable;
+            set => m_Maskable = value;
+        }
+    }
+
+    public class Image : MaskableGraphic
+    {
+        [SerializeField] private Sprite m_Sprite;
+        [SerializeField] private float m_FillAmount = 1f;
+
+        public Sprite sprite
+        {
+            get => m_Sprite;
+            set => m_Sprite = value;
+        }
+
+        public float fillAmount
+        {
+            get => m_FillAmount;
+            set => m_FillAmount = Mathf.Clamp01(value);
+        }
+    }
+
+    public class RawImage : MaskableGraphic
+    {
+        [SerializeField] private Texture m_Texture;
+        [SerializeField] private Rect m_UVRect = new Rect(0f, 0f, 1f, 1f);
+
+        public Texture texture
+        {
+            get => m_Texture;
+            set => m_Texture = value;
+        }
+
+        public Rect uvRect
+        {
+            get => m_UVRect;
+            set => m_UVRect = value;
+        }
+    }
+
+    public class Text : MaskableGraphic
+    {
+        [SerializeField] protected string m_Text = "";
+        [SerializeField] private int m_FontSize = 14;
+
+        public virtual string text
+        {
+            get => m_Text;
+            set => m_Text = value ?? "";
+        }
+
+        public int fontSize
+        {
+            get => m_FontSize;
+            set => m_FontSize = value;
+        }
+    }
+
+    [RequireComponent(typeof(Canvas))]
+    public class CanvasScaler : UIBehaviour
+    {
+        public enum ScaleMode
+        {
+            ConstantPixelSize,
+            ScaleWithScreenSize,
+            ConstantPhysicalSize
+        }
+
+        public enum ScreenMatchMode
+        {
+            MatchWidthOrHeight = 0,
+            Expand = 1,
+            Shrink = 2
+        }
+
+        [SerializeField] private ScaleMode m_UiScaleMode;
+        [SerializeField] private float m_ScaleFactor = 1f;
+        [SerializeField] private Vector2 m_ReferenceResolution = new Vector2(800f, 600f);
+        [SerializeField] private ScreenMatchMode m_ScreenMatchMode;
+        [SerializeField] private float m_MatchWidthOrHeight;
+
+        public ScaleMode uiScaleMode
+        {
+            get => m_UiScaleMode;
+            set => m_UiScaleMode = value;
+        }
+
+        public float scaleFactor
+        {
+            get => m_ScaleFactor;
+            set => m_ScaleFactor = Mathf.Max(0.01f, value);
+        }
+
+        public Vector2 referenceResolution
+        {
+            get => m_ReferenceResolution;
+            set => m_ReferenceResolution = value;
+        }
+
+        public ScreenMatchMode screenMatchMode
+        {
+            get => m_ScreenMatchMode;
+            set => m_ScreenMatchMode = value;
+        }
+
+        public float matchWidthOrHeight
+        {
+            get => m_MatchWidthOrHeight;
+            set => m_MatchWidthOrHeight = value;
+        }
+
+        float ComputeScale()
+        {
+            if (m_UiScaleMode != ScaleMode.ScaleWithScreenSize || m_ReferenceResolution.x <= 0f || m_ReferenceResolution.y <= 0f)
+                return m_ScaleFactor;
+            float w = Screen.width / m_ReferenceResolution.x, h = Screen.height / m_ReferenceResolution.y;
+            switch (m_ScreenMatchMode)
+            {
+                case ScreenMatchMode.Expand:
+                    return Mathf.Min(w, h);
+                case ScreenMatchMode.Shrink:
+                    return Mathf.Max(w, h);
+                default:
+                    return Mathf.Pow(2f, Mathf.Lerp(Mathf.Log(w, 2f), Mathf.Log(h, 2f), m_MatchWidthOrHeight));
+            }
+        }
+
+        protected virtual void Handle()
+        {
+            Canvas c = GetComponent<Canvas>();
+            if (c != null && c.isRootCanvas && c.renderMode != RenderMode.WorldSpace)
+                c.scaleFactor = ComputeScale();
+        }
+
+        protected override void OnEnable() => Handle();
+
+        protected virtual void Update() => Handle();
+    }
+
+    [RequireComponent(typeof(Canvas))]
+    public class GraphicRaycaster : BaseRaycaster
+    {
+        [SerializeField] private bool m_IgnoreReversedGraphics = true;
+
+        public bool ignoreReversedGraphics
+        {
+            get => m_IgnoreReversedGraphics;
+            set => m_IgnoreReversedGraphics = value;
+        }
+
+        Canvas canvas => GetComponent<Canvas>();
+
+        public override Camera eventCamera
+        {
+            get
+            {
+                Canvas c = canvas;
+                if (c == null || c.renderMode == RenderMode.ScreenSpaceOverlay || (c.renderMode == RenderMode.ScreenSpaceCamera && c.worldCamera == null))
+                    return null;
+                return c.worldCamera != null ? c.worldCamera : Camera.main;
+            }
+        }
+
+        public override int sortOrderPriority
+        {
+            get
+            {
+                Canvas c = canvas;
+                return c != null && c.renderMode == RenderMode.ScreenSpaceOverlay ? c.sortingOrder : base.sortOrderPriority;
+            }
+        }
+
+        public override void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList)
+        {
+            Canvas c = canvas;
+            if (c == null)
+                return;
+            Camera cam = eventCamera;
+            Vector2 pos = eventData.position;
+            Vector3 viewDirection = cam != null ? cam.transform.forward : Vector3.forward;
+            Graphic[] graphics = c.GetComponentsInChildren<Graphic>();
+            int start = resultAppendList.Count;
+            for (int i = 0; i < graphics.Length; i++)
+            {
+                Graphic g = graphics[i];
+                RectTransform rt = g.rectTransform;
+                if (!g.raycastTarget || rt == null || g.canvas != c || !g.Raycast(pos, cam))
+                    continue;
+                if (m_IgnoreReversedGraphics && Vector3.Dot(viewDirection, rt.forward) <= 0f)
+                    continue;
+                if (!RectTransformUtility.ScreenPointToWorldPointInRectangle(rt, pos, cam, out Vector3 world))
+                    continue;
+                Vector3 local = rt.InverseTransformPoint(world);
+                if (!rt.rect.Contains(new Vector2(local.x, local.y)))
+                    continue;
+                resultAppendList.Add(new RaycastResult
+                {
+                    gameObject = g.gameObject,
+                    module = this,
+                    distance = cam != null ? Vector3.Distance(cam.transform.position, world) : 0f,
+                    index = resultAppendList.Count - start,
+                    depth = i,
+                    sortingOrder = c.sortingOrder,
+                    worldPosition = world,
+                    worldNormal = -rt.forward,
+                    screenPosition = pos
+                });
+            }
+        }
+    }
+}

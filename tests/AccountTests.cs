@@ -54,6 +54,5 @@ public class AccountTests : EngineTest
         utf16.Save("note.txt", text);
         Assert.Equal(Encoding.Unicode.GetBytes("Ключ: key"), File.ReadAllBytes(Path.Combine(Application.persistentDataPath, "note.txt")));
         Assert.Equal(text, utf16.Load("note.txt"));
-
     }
 }

@@ -21,8 +21,7 @@ public abstract class HouseTest : EngineTest
 
     protected HouseTest()
     {
-        settings = ScriptableObject.CreateInstance<MonsterSettings>(); // TEMP
-        settings.chaseSpeed = 3.5f; settings.patrolSpeed = 1.8f; settings.scoutSpeed = 2.5f; settings.sleepTime = 15; settings.chaseDuration = 10; settings.chaseAudioEnabled = true;
+        settings = Resources.Load<GameDifficultySettingsDatabase>("Packages/GameDifficultySettingsDatabase").Difficulties[1].monsterSettings;
         GameVars.DifficultySettings = new GameDifficultySettings { monsterSettings = settings };
     }
 

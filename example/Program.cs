@@ -19,5 +19,15 @@ static class Program
             p.m.Invoke(null, null);
         EngineLoop.Run(3f);
         Debug.Log($"Ran {Time.frameCount} frames");
+
+        // What the start left behind, and a second start that must do nothing.
+        var settings = Horror.GameVars.UserAccount.GameSettings;
+        Horror.Audio.AudioManager.Instance.AudioMixer.GetFloat("MasterVolume", out float db);
+        Debug.Log($"Volume {settings.AudioVolume.Value} -> mixer MasterVolume {db} dB; quality {QualitySettings.names[QualitySettings.GetQualityLevel()]}; " +
+            $"target framerate {Application.targetFrameRate}; vSyncCount {QualitySettings.vSyncCount}; " +
+            $"language {UnityExtensions.Localization.LocalizationManager.CurrentLanguage}; social {UnityEngine.Social.Active?.GetType().Name}");
+        Horror.GameInitializer.Initialize();
+        EngineLoop.Run(0.1f);
+        Debug.Log($"GameInitializer objects: {UnityEngine.Object.FindObjectsOfType<Horror.GameInitializer>().Length}");
     }
 }

@@ -23,13 +23,12 @@ using UnityEngine.UI;
 using UnityExtensions.Serialization;
 using Xunit;
 
-// Purchases, ads and social (jobs 21-23). The account is static in the game: each test starts it from defaults.
-public abstract class ServicesTest : EngineTest
+// Purchases, ads and social (jobs 21-23). The account is static in the game: each test starts and leaves it at defaults.
+public abstract class ServicesTest : EngineTest, System.IDisposable
 {
-    protected ServicesTest()
-    {
-        GameVars.UserAccount.Deserialize(SerializationContainer.Serialize(new Account()));
-    }
+    protected ServicesTest() => Dispose();
+
+    public void Dispose() => GameVars.UserAccount.Deserialize(SerializationContainer.Serialize(new Account()));
 
     // A fresh boot as Unity starts the game: GameInitializer's static m_Initialized flag is cleared first.
     protected static GameInitializer Boot()

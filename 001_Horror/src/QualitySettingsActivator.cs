@@ -24,7 +24,7 @@ namespace Horror
 
         private void OnGraphicsQualityChanged(int level)
         {
-            float qValue = (float)level / QualitySettings.names.Length;
+            float qValue = (float)level / (QualitySettings.names.Length - 1);
             qValue = Mathf.Clamp01(qValue);
             target.SetActive(qValue >= qualityWeight);
         }

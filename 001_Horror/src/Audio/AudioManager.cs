@@ -72,7 +72,7 @@ namespace Horror.Audio
             volume = Mathf.Clamp01(volume);
             // Turns linear volume into decibels: 0.5 gives about -6 dB, and 0 gives negative
             // infinity, clamped to -80.
-            SetMasterVolumeDB(Mathf.Clamp(Mathf.Log(volume) * 20f, -80f, 0f));
+            SetMasterVolumeDB(Mathf.Clamp(Mathf.Log10(volume) * 20f, -80f, 0f));
         }
 
         public void SetMasterVolumeDB(float db)

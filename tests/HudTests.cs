@@ -193,12 +193,44 @@ public class HudTests : EngineTest
         timer.StartTimer();
         EngineLoop.Run(0.5f);
         Assert.InRange(image.fillAmount, 0.74f, 0.76f);
+        timer.gameObject.SetActive(false);
+        EngineLoop.Run(1f);
+        Assert.InRange(image.fillAmount, 0.74f, 0.76f);
+        timer.gameObject.SetActive(true);
         EngineLoop.Run(1f);
         Assert.InRange(image.fillAmount, 0.24f, 0.26f);
         EngineLoop.Run(0.6f);
         Assert.InRange(image.fillAmount, -0.01f, 0f);
         Assert.Equal(1, stops);
         Assert.False(timer.IsRunning);
+    }
+
+    [Fact]
+    public void ChargeDischargesToEmptyOnceAndSwitcherStartsSilently()
+    {
+        var go = new GameObject("lamp");
+        go.SetActive(false);
+        var charge = go.AddComponent<ChargeBehaviour>();
+        Set(charge, "m_MaxCharge", 3);
+        var switcher = go.AddComponent<Switcher>();
+        Set(switcher, "m_StartState", true);
+        go.SetActive(true);
+        var log = new List<string>();
+        charge.OnChargeChangedEvent.AddListener(() => log.Add("changed " + charge.Charge));
+        charge.OnDischargeEvent.AddListener(() => log.Add("discharge"));
+        charge.OnFullDischargedEvent.AddListener(() => log.Add("empty"));
+        switcher.OnChanged.AddListener(state => log.Add("switch " + state));
+        EngineLoop.Tick();
+        Assert.Equal(3, charge.Charge);
+        Assert.True(switcher.State);
+
+        charge.Discharge(2);
+        charge.Discharge(2);
+        charge.Discharge(1);
+        charge.ResetCharge();
+        switcher.Turn();
+        switcher.TurnOff();
+        Assert.Equal(new[] { "changed 1", "discharge", "changed 0", "empty", "discharge", "changed 3", "switch False", "switch False" }, log);
     }
 
     [Fact]

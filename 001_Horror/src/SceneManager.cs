@@ -30,6 +30,7 @@ namespace Horror
         
         public static void LoadGameEndScene()
         {
+            GameVars.OnGameFinished.Invoke();
             UnityEngine.SceneManagement.SceneManager.LoadSceneAsync("scn_GameEnded");
             AudioManager.Instance.SelectMode(AudioMode.Menu);
         }

@@ -1,0 +1,183 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Horror;
+using Horror.Activities;
+using Horror.AI;
+using Horror.Actors;
+using Horror.Audio;
+using Horror.Billing;
+using Horror.Monsters;
+using Horror.Monsters.UI;
+using Horror.SceneMangement;
+using Horror.Screens;
+using Horror.Settings;
+using Horror.UI;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.Playables;
+using UnityEngine.Purchasing;
+using UnityEngine.UI;
+using UnityExtensions.Serialization;
+using Xunit;
+using Scenes = UnityEngine.SceneManagement.SceneManager;
+
+public class MenuTests : EngineTest, IDisposable
+{
+    readonly List<string> logs = new List<string>(), errors = new List<string>();
+
+    public MenuTests() => Application.logMessageReceived += OnLog;
+
+    public void Dispose() => Application.logMessageReceived -= OnLog;
+
+    void OnLog(string text, string trace, LogType type)
+    {
+        logs.Add(text);
+        if (type == LogType.Error || type == LogType.Exception) errors.Add(text);
+    }
+
+    static string ActiveScene => Scenes.GetActiveScene().name;
+
+    static bool Visible(Component c) => c.GetComponent<Animator>().GetBool("visible");
+
+    static AudioMode Mode()
+    {
+        var audio = AudioManager.Instance;
+        return audio.SnapshotBinds.Single(b => audio.AudioMixer.GetSnapshotWeight(b.Snapshot) == 1f).Mode;
+    }
+
+    static void Click(Button button) =>
+        button.OnPointerClick(new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left });
+
+    static T Part<T>(Transform parent, string name) where T : Component
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent, false);
+        if (typeof(T) == typeof(TMPLocalizer)) go.AddComponent<TextMeshProUGUI>();
+        return go.AddComponent<T>();
+    }
+
+    // A prefab as a scene references it: an active object held outside the live hierarchy.
+    static T Prefab<T>(Action<T, Transform> fill) where T : Component
+    {
+        var holder = new GameObject("prefabs");
+        holder.SetActive(false);
+        var item = Part<T>(holder.transform, typeof(T).Name);
+        fill(item, item.transform);
+        return item;
+    }
+
+    static RectTransform Content() => new GameObject("content").AddComponent<RectTransform>();
+
+    MenuScreenHandler BuildMenu(out ScreenActivity[] screens)
+    {
+        var ids = (MenuScreenId[])Enum.GetValues(typeof(MenuScreenId));
+        screens = ids.Select(id => Add<ScreenActivity>(id.ToString())).ToArray();
+        var go = new GameObject("menu");
+        go.SetActive(false);
+        var manager = go.AddComponent<MenuScreenManager>();
+        var list = screens;
+        Set(manager, "m_Screens", ids.Select((id, i) => new MenuScreenManager.ScreenData { screenId = id, activity = list[i] }).ToArray());
+        var handler = go.AddComponent<MenuScreenHandler>();
+        handler.screenManager = manager;
+        go.SetActive(true);
+        EngineLoop.Tick();
+        return handler;
+    }
+
+    static void AssertShown(ScreenActivity[] screens, MenuScreenId id) =>
+        Assert.Equal(screens.Select(s => s.name == id.ToString()), screens.Select(Visible));
+
+    [Fact]
+    public void MenuShowsOneScreenAndStartLoadsTutorialFirstThenGame()
+    {
+        GameVars.UserAccount.TutorialViewed.Value = false;
+        var handler = BuildMenu(out var screens);
+        AssertShown(screens, MenuScreenId.Main);
+        Assert.Equal(AudioMode.Menu, Mode());
+        handler.SelectOptionsScreen();
+        AssertShown(screens, MenuScreenId.Options);
+        handler.SelectCreditsScreen();
+        AssertShown(screens, MenuScreenId.Credits);
+        handler.SelectMainScreen();
+        AssertShown(screens, MenuScreenId.Main);
+
+        handler.StartGame();
+        var saved = new Account();
+        saved.Load();
+        Assert.True(saved.TutorialViewed.Value);
+        EngineLoop.Run(0.2f);
+        Assert.Equal("scn_Tutorial", ActiveScene);
+        Assert.Equal(AudioMode.Menu, Mode());
+
+        BuildMenu(out _).StartGame();
+        EngineLoop.Run(0.2f);
+        Assert.Equal("scn_House", ActiveScene);
+        Assert.Equal(AudioMode.Game, Mode());
+        Assert.Empty(errors);
+    }
+
+    static MonsterActivator MonsterActivator(MonsterVariationInfo variation)
+    {
+        var go = new GameObject("activator");
+        go.SetActive(false);
+        var activator = go.AddComponent<MonsterActivator>();
+        activator.variation = variation;
+        activator.monsters = new GameObject("monster");
+        activator.monsters.transform.SetParent(go.transform);
+        activator.monsters.SetActive(false);
+        go.SetActive(true);
+        return activator;
+    }
+
+    [Fact]
+    public void MonsterSelectorListsDatabaseLocksUntilUnlockedAndChoiceOpensDifficultyAndActivatesMonster()
+    {
+        var monsters = ResourcesBundle.Bundle.Find<MonstersDatabase>().Items;
+        var locked = Array.FindIndex(monsters, m => m.locker.lockedByDefault);
+        var id = monsters[locked].locker.unlockerIAPProductId;
+        var noUnlocks = new SerializationContainer();
+        noUnlocks["unlocked_characters"] = new List<string>();
+        GameVars.UserAccount.Deserialize(noUnlocks);
+        IAPManager.AddProduct(new BillingProduct(id, ProductType.NonConsumable, () => GameVars.UserAccount.UnlockCharacter(id)));
+        IAPManager.Initialize();
+
+        BuildMenu(out var screens);
+        var selector = Add<MonsterSelectorUI>("selector");
+        selector.content = Content();
+        Set(selector, "itemPrefab", Prefab<MonsterSelectorItem>((item, t) =>
+        {
+            item.title = Part<TMPLocalizer>(t, "title");
+            item.description = Part<TMPLocalizer>(t, "description");
+            item.backgroundImage = Part<Image>(t, "background");
+            item.avatarImage = Part<Image>(t, "avatar");
+            item.startButton = Part<Button>(t, "start");
+            item.unlockButton = Part<Button>(t, "unlock");
+            item.lockerTransform = Part<RectTransform>(t, "locker");
+        }));
+        EngineLoop.Tick();
+        var items = selector.content.GetComponentsInChildren<MonsterSelectorItem>();
+        Assert.Equal(monsters.Length, items.Length);
+        Assert.Equal(monsters.Select((m, i) => i == locked), items.Select(i => i.lockerTransform.gameObject.activeSelf));
+        Assert.Equal("monster_1_title", items[0].title.localizationKey);
+
+        Click(items[locked].unlockButton);
+        Assert.Contains($"IAP: purchase of '{id}' failed: PaymentDeclined", logs);
+        Assert.True(items[locked].lockerTransform.gameObject.activeSelf);
+        GameVars.UserAccount.UnlockCharacter(id);
+        Assert.False(items[locked].lockerTransform.gameObject.activeSelf);
+
+        Click(items[locked].startButton);
+        Assert.Same(monsters[locked], GameVars.SelectedMonster);
+        AssertShown(screens, MenuScreenId.DifficultySelection);
+
+        var kept = MonsterActivator(monsters[locked]);
+        var other = MonsterActivator(monsters[1 - locked]);
+        EngineLoop.Tick();
+        Assert.True(kept.monsters.activeInHierarchy);
+        Assert.True(other == null);
+        Assert.Empty(errors);
+    }
+}

@@ -180,4 +180,139 @@ public class MenuTests : EngineTest, IDisposable
         Assert.True(other == null);
         Assert.Empty(errors);
     }
+
+    [Fact]
+    public void DifficultyItemsSetDifficultyAndLoadGameWhereMonsterTakesItsSpeedsAndTimes()
+    {
+        GameVars.UserAccount.TutorialViewed.Value = true;
+        var difficulties = ResourcesBundle.Bundle.Find<GameDifficultySettingsDatabase>().Difficulties;
+        var ui = Add<DifficultyUI>("difficulty");
+        ui.content = Content();
+        Set(ui, "itemPrefab", Prefab<DifficultyUIItem>((item, t) =>
+        {
+            item.labelLocalizer = Part<TMPLocalizer>(t, "label");
+            item.icon = Part<Image>(t, "icon");
+            item.buttonImage = Part<Image>(t, "background");
+            item.button = item.buttonImage.gameObject.AddComponent<Button>();
+        }));
+        EngineLoop.Run(0.05f);
+        var items = ui.content.GetComponentsInChildren<DifficultyUIItem>();
+        Assert.Equal(difficulties, items.Select(i => i.Target));
+        Assert.Equal(difficulties.Select(d => d.buttonColor), items.Select(i => i.buttonImage.color));
+
+        Click(items[2].button);
+        Assert.Same(difficulties[2], GameVars.DifficultySettings);
+        EngineLoop.Run(0.2f);
+        Assert.Equal("scn_House", ActiveScene);
+
+        var monster = new GameObject("monster");
+        monster.SetActive(false);
+        var ai = monster.AddComponent<MonsterAI>();
+        ai.Motor.teleportEnterDirector = Part<PlayableDirector>(monster.transform, "teleport");
+        ai.Motor.monsterAnimator = monster.AddComponent<Animator>();
+        monster.AddComponent<MonsterDifficultyActivator>();
+        monster.SetActive(true);
+        var settings = difficulties[2].monsterSettings;
+        Assert.Equal((settings.sleepTime, settings.chaseDuration), (ai.SleepTime, ai.ChaseDuration));
+        var speeds = new[] { MonsterMovementType.Walk, MonsterMovementType.Run, MonsterMovementType.SpeedRun }
+            .Select(type => { ai.Motor.MovementType = type; return ai.Motor.Agent.speed; });
+        Assert.Equal(new[] { settings.patrolSpeed, settings.chaseSpeed, settings.scoutSpeed }, speeds);
+        Assert.Empty(errors);
+    }
+
+    [Fact]
+    public void LoadingScreenFollowsProgressAndHidesWhenTheNewSceneReplacesTheOld()
+    {
+        var old = new GameObject("old scene object");
+        var kept = new GameObject("kept");
+        UnityEngine.Object.DontDestroyOnLoad(kept);
+        Horror.SceneManager.LoadGameScene();
+        var loading = LoadingScreen.Instance;
+        var slider = loading.GetComponentInChildren<Slider>();
+        var progress = new List<float>();
+        while (ActiveScene != "scn_House" && progress.Count < 10)
+        {
+            Assert.True(Visible(loading));
+            EngineLoop.Tick();
+            progress.Add(slider.value);
+        }
+        Assert.Equal("scn_House", ActiveScene);
+        Assert.Equal(progress.OrderBy(p => p), progress);
+        Assert.Contains(progress, p => p > 0f && p < 1f);
+        Assert.False(Visible(loading));
+        Assert.True(old == null);
+        Assert.True(kept != null && loading != null);
+        Assert.Empty(errors);
+    }
+
+    [Fact]
+    public void PauseMenuPausesShowsSettingsAndBackSavesAndHideResumesAndExitLoadsMenu()
+    {
+        Add<ActorMotor>("player").enabled = false;
+        var main = Add<ScreenActivity>("pause main");
+        var settings = Add<ScreenActivity>("pause settings");
+        var go = new GameObject("pause menu");
+        go.SetActive(false);
+        var menu = go.AddComponent<InGameMenuManager>();
+        Set(menu, "m_Screens", new[]
+        {
+            new InGameMenuManager.ScreenData { screenId = InGameMenuScreenId.Main, activity = main },
+            new InGameMenuManager.ScreenData { screenId = InGameMenuScreenId.Settings, activity = settings },
+        });
+        go.SetActive(true);
+        Cursor.visible = false;
+
+        menu.Show();
+        Assert.Equal((0f, true, AudioMode.Menu), (Time.timeScale, Cursor.visible, Mode()));
+        Assert.Equal((true, true, false), (Visible(menu), Visible(main), Visible(settings)));
+        menu.ShowSettingsScreen();
+        Assert.Equal((false, true), (Visible(main), Visible(settings)));
+        var save = Path.Combine(Application.persistentDataPath, "account.save");
+        Assert.False(File.Exists(save));
+        menu.RollbackFromSettingsScreen();
+        Assert.Equal((true, false), (Visible(main), Visible(settings)));
+        Assert.True(File.Exists(save));
+
+        menu.Hide();
+        Assert.Equal((1f, false, AudioMode.Game), (Time.timeScale, Cursor.visible, Mode()));
+        Assert.Equal((false, false), (Visible(menu), Visible(main)));
+        menu.Show();
+        menu.ExitToMainMenu();
+        Assert.Equal(1f, Time.timeScale);
+        EngineLoop.Run(0.2f);
+        Assert.Equal(("scn_Menu", AudioMode.Menu), (ActiveScene, Mode()));
+        Assert.Empty(errors);
+    }
+
+    [Fact]
+    public void EndSceneRaisesGameFinishedTitlesScrollToTheirEndAndContinueReturnsToMenuAfterDelay()
+    {
+        int finished = 0;
+        UnityEngine.Events.UnityAction onFinished = () => finished++;
+        GameVars.OnGameFinished.AddListener(onFinished);
+        Add<SceneManagerCommnads>("exit").LoadGameEndScene();
+        GameVars.OnGameFinished.RemoveListener(onFinished);
+        EngineLoop.Run(0.2f);
+        Assert.Equal((1, "scn_GameEnded"), (finished, ActiveScene));
+
+        var canvas = Content();
+        canvas.sizeDelta = new Vector2(800, 600);
+        var titles = Part<TitlesController>(canvas, "titles");
+        ((RectTransform)titles.transform).sizeDelta = new Vector2(800, 1000);
+        titles.scrollSpeed = 1000;
+        var end = Add<GameEndUI>("end");
+        int ended = 0;
+        titles.OnScrollEnded.AddListener(() => { ended++; end.Continue(2f); });
+        EngineLoop.Run(1f);
+        var y = ((RectTransform)titles.transform).anchoredPosition.y;
+        Assert.Equal((0, false), (ended, titles.IsEnded));
+        Assert.InRange(y, 800f, 1200f);
+        EngineLoop.Run(1f);
+        Assert.Equal((1, true), (ended, titles.IsEnded));
+        EngineLoop.Run(1.5f);
+        Assert.Equal((1, "scn_GameEnded"), (ended, ActiveScene));
+        EngineLoop.Run(1f);
+        Assert.Equal("scn_Menu", ActiveScene);
+        Assert.Empty(errors);
+    }
 }

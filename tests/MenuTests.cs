@@ -315,4 +315,73 @@ public class MenuTests : EngineTest, IDisposable
         Assert.Equal("scn_Menu", ActiveScene);
         Assert.Empty(errors);
     }
+
+    [Fact]
+    public void PauseMenuBackSavesOnlyFromSettingsAndDoesNothingWithoutHistory()
+    {
+        Add<ActorMotor>("player").enabled = false;
+        var main = Add<ScreenActivity>("pause main");
+        var settings = Add<ScreenActivity>("pause settings");
+        var go = new GameObject("pause menu");
+        go.SetActive(false);
+        var menu = go.AddComponent<InGameMenuManager>();
+        Set(menu, "m_Screens", new[]
+        {
+            new InGameMenuManager.ScreenData { screenId = InGameMenuScreenId.Main, activity = main },
+            new InGameMenuManager.ScreenData { screenId = InGameMenuScreenId.Settings, activity = settings },
+        });
+        go.SetActive(true);
+        var save = Path.Combine(Application.persistentDataPath, "account.save");
+
+        menu.Show();
+        menu.RollbackToPreviousScreen();
+        menu.RollbackFromSettingsScreen();
+        Assert.Equal((true, false, false), (Visible(main), Visible(settings), File.Exists(save)));
+        menu.ShowSettingsScreen();
+        menu.RollbackToPreviousScreen();
+        Assert.Equal((true, false, false), (Visible(main), Visible(settings), File.Exists(save)));
+        menu.RollbackToPreviousScreen();
+        Assert.Equal((false, true), (Visible(main), Visible(settings)));
+        Assert.Empty(errors);
+    }
+
+    [Fact]
+    public void FirstDifficultyChoicePlaysTutorialAndEndScreenLeftBeforeItsDelayStays()
+    {
+        GameVars.UserAccount.TutorialViewed.Value = false;
+        var item = Prefab<DifficultyUIItem>((i, t) =>
+        {
+            i.labelLocalizer = Part<TMPLocalizer>(t, "label");
+            i.icon = i.buttonImage = Part<Image>(t, "background");
+            i.button = i.icon.gameObject.AddComponent<Button>();
+        });
+        item = UnityEngine.Object.Instantiate(item, Content(), false);
+        EngineLoop.Tick();
+        GameVars.DifficultySettings = null;
+        Click(item.button);
+        Assert.Equal((null, false), (GameVars.DifficultySettings, GameVars.UserAccount.TutorialViewed.Value));
+        var easy = ResourcesBundle.Bundle.Find<GameDifficultySettingsDatabase>().Difficulties[0];
+        item.SetTarget(easy);
+        Click(item.button);
+        Assert.Same(easy, GameVars.DifficultySettings);
+        var saved = new Account();
+        saved.Load();
+        Assert.True(saved.TutorialViewed.Value);
+        var firstLoading = LoadingScreen.Instance;
+        EngineLoop.Run(0.2f);
+        Assert.Equal("scn_Tutorial", ActiveScene);
+
+        UnityEngine.Object.Destroy(firstLoading.gameObject);
+        var end = Add<GameEndUI>("end");
+        end.Continue(1f);
+        EngineLoop.Run(0.5f);
+        UnityEngine.Object.Destroy(end.gameObject);
+        EngineLoop.Run(1f);
+        Assert.Equal("scn_Tutorial", ActiveScene);
+        Add<GameEndUI>("end").Continue(0f);
+        EngineLoop.Run(0.2f);
+        Assert.Equal("scn_Menu", ActiveScene);
+        Assert.True(LoadingScreen.Instance != null && LoadingScreen.Instance != firstLoading);
+        Assert.Empty(errors);
+    }
 }

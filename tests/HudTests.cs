@@ -359,4 +359,18 @@ public class HudTests : EngineTest
         }
         Assert.Equal(new[] { -1, 1, 2, 0, 1, 2, 0, 1, 2 }, shown.GetRange(0, 9));
     }
+
+    [Fact]
+    public void FpsAndVersionLabelsShowTheirReadings()
+    {
+        var fpsText = Add<Text>("fps");
+        var fps = fpsText.gameObject.AddComponent<DebugFPS>();
+        Set(fps, "uiOutput", fpsText);
+        var versionText = Add<TextMeshProUGUI>("version");
+        Set(versionText.gameObject.AddComponent<AppVersionUIDrawer>(), "_versionText", versionText);
+        Time.timeScale = 0f;
+        EngineLoop.Run(5f);
+        Assert.Equal("16.7 ms (60 fps)", fpsText.text);
+        Assert.Equal("<size=80%>V</size> " + Application.version, versionText.text);
+    }
 }

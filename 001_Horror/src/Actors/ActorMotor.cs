@@ -111,7 +111,7 @@ namespace Horror.Actors
 
 		private void OnLookSensetivityChanged(float value)
 		{
-			m_MouseLook.XSensitivity = m_MouseLook.XSensitivity = value;
+			m_MouseLook.XSensitivity = m_MouseLook.YSensitivity = value;
 		}
 
 		private void Start()

@@ -32,7 +32,8 @@ namespace UnityEngine
             get => m_LocalRotation;
             set
             {
-                m_LocalRotation = value;
+                // Unity keeps the stored rotation normalized.
+                m_LocalRotation = Quaternion.Normalize(value);
             }
         }
 

@@ -144,6 +144,9 @@ namespace Horror.InputManagement.Controls
                     buttonAssociationOption.Press();
                 }
             }
+
+            _rotationXAxis.Update(Input.GetAxis("Mouse X") * _sensetivity);
+            _rotationYAxis.Update(Input.GetAxis("Mouse Y") * _sensetivity);
         }
 
         private void AssociateAxis(KeyCode code, string axisName, float value)

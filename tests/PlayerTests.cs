@@ -1,0 +1,186 @@
+using Horror;
+using Horror.Actors;
+using Horror.Behaviours;
+using Horror.InputManagement;
+using Horror.InputManagement.Controls;
+using Horror.Interactions;
+using Rise.Interactions;
+using Rise.Interactions.Displaying;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+// The player as the house scene holds it, driven through Input and the mobile controls' pointer events.
+public class PlayerTests : EngineTest
+{
+    const int PlayerLayer = 8, DisplayLayer = 9;
+    ActorMotor motor;
+    StandaloneVirtualInput keyboard;
+    static readonly System.Collections.Generic.List<string> Faults = new System.Collections.Generic.List<string>();
+
+    static PlayerTests() => Application.logMessageReceived += (text, _, type) =>
+    {
+        if (type == LogType.Exception || type == LogType.Error)
+            Faults.Add(text);
+    };
+
+    static PoseSettings Pose(float height, float camera, float speed)
+    {
+        var pose = ScriptableObject.CreateInstance<PoseSettings>();
+        pose.actorHeight = height;
+        pose.cameraYPosition = camera;
+        pose.movementSpeed = speed;
+        pose.cameraTransition = AnimationCurve.Linear(0, 1, 1, 1);
+        return pose;
+    }
+
+    ActorMotor BuildPlayer(Vector3 position)
+    {
+        Faults.Clear();
+        var events = new GameObject("EventSystem");
+        events.AddComponent<EventSystem>();
+        events.AddComponent<StandaloneInputModule>();
+        Add<BoxCollider>("floor", new Vector3(0, -0.5f, 0)).size = new Vector3(60, 1, 60);
+        keyboard = Add<StandaloneVirtualInput>("input");
+
+        var go = new GameObject("player");
+        go.SetActive(false);
+        go.layer = PlayerLayer;
+        go.transform.position = position;
+        go.AddComponent<CharacterController>().radius = 0.3f;
+        var parts = go.AddComponent<ActorComponents>();
+        parts.Movement = go.AddComponent<CharacterMovementBehaviour>();
+        var climb = go.AddComponent<CharacterClimbController>();
+        climb.climbSpeed = 2;
+        climb.snapSpeed = 10;
+        parts.ClimbController = climb;
+        parts.Bag = go.AddComponent<Backpack>();
+        var input = go.AddComponent<PlayerInput>();
+
+        var pivot = new GameObject("camera");
+        pivot.transform.SetParent(go.transform, false);
+        pivot.transform.localPosition = new Vector3(0, 1.6f, 0);
+        pivot.tag = "MainCamera";
+        pivot.AddComponent<Camera>();
+        parts.CameraPivot = pivot.transform;
+        var raycaster = pivot.AddComponent<InteractionRaycaster>();
+        raycaster.Distance = 3;
+        raycaster.Layer = ~((1 << PlayerLayer) | (1 << DisplayLayer));
+        pivot.AddComponent<InteractionHandler>();
+        pivot.AddComponent<InteractionClimbHandler>().controller = climb;
+        var provider = pivot.AddComponent<InteractionHandlerProvider>();
+        parts.InteractionBrain = pivot.AddComponent<InteractionBrain>();
+        parts.InteractionBrain.handlersProvider = provider;
+
+        var tracker = new GameObject("tracker");
+        tracker.transform.SetParent(go.transform, false);
+        tracker.AddComponent<SphereCollider>().radius = 2;
+        parts.InteractionDisplayTracker = tracker.AddComponent<InteractionDisplayTracker>();
+        parts.InteractionDisplayTracker.detectionLayer = 1 << DisplayLayer;
+
+        motor = go.AddComponent<ActorMotor>();
+        motor.InputHandler = input;
+        motor.standPoseSettings = Pose(1.8f, 1.6f, 2);
+        motor.crouchPoseSettings = Pose(1f, 0.8f, 1);
+        motor.wallDetectionLayer = 1;
+        motor.dropDistance = 2;
+        motor.MouseLook.verticalLimit.limit = new Limit { min = -60, max = 60 };
+        motor.MouseLook.horizontalLimit.useClamping = false;
+        go.SetActive(true);
+        GameVars.UserAccount.GameSettings.LookSensitivity.Value = 0.5f;
+        EngineLoop.Tick();
+        return motor;
+    }
+
+    static void Hold(KeyCode key, float seconds)
+    {
+        Input.SetKey(key, true);
+        EngineLoop.Run(seconds);
+        Input.SetKey(key, false);
+        EngineLoop.Tick();
+    }
+
+    static float Yaw(Transform t) => Mathf.DeltaAngle(0, t.eulerAngles.y);
+    static float Pitch(Transform t) => Mathf.DeltaAngle(0, t.localEulerAngles.x);
+
+    [Fact]
+    public void KeysMoveMouseLooksCtrlCrouchesAndMobileControlsFeedTheSameAxes()
+    {
+        BuildPlayer(Vector3.zero);
+        Add<BoxCollider>("wall", new Vector3(0, 1, 4)).size = new Vector3(10, 3, 0.2f);
+        var pivot = motor.ActorComponents.CameraPivot;
+
+        Hold(KeyCode.W, 1f);
+        float z = motor.transform.position.z;
+        Assert.InRange(z, 1f, 3f);
+        Assert.Equal(0f, motor.transform.position.x, 2);
+        Hold(KeyCode.W, 3f);
+        Assert.InRange(motor.transform.position.z, z, 3.61f);
+
+        Input.SetMouseDelta(new Vector2(12, 4));
+        EngineLoop.Run(0.1f);
+        Assert.Equal(12 * 5 * 0.5f, Yaw(motor.transform), 1);
+        Assert.Equal(-4 * 5 * 0.5f, Pitch(pivot), 1);
+        Input.SetMouseDelta(new Vector2(0, 30));
+        EngineLoop.Run(0.1f);
+        Assert.Equal(-60f, Pitch(pivot), 1);
+
+        ActorPose? changed = null;
+        motor.OnPoseChanged.AddListener(p => changed = p);
+        Input.SetKey(KeyCode.LeftControl, true);
+        EngineLoop.Run(0.5f);
+        Assert.Equal(ActorPose.Crouching, changed);
+        Assert.Equal(1f, motor.CharacterController.height, 3);
+        Assert.Equal(0.8f, pivot.localPosition.y, 3);
+        Input.SetKey(KeyCode.LeftControl, false);
+        EngineLoop.Run(0.5f);
+        Assert.Equal(ActorPose.Standing, changed);
+        Assert.Equal(1.8f, motor.CharacterController.height, 3);
+        Assert.Equal(1.6f, pivot.localPosition.y, 3);
+
+        Add<BoxCollider>("ceiling", new Vector3(10, 2, 0)).size = new Vector3(4, 1, 4);
+        Input.SetKey(KeyCode.LeftControl, true);
+        EngineLoop.Run(0.5f);
+        motor.transform.position = new Vector3(10, 0, 0);
+        Input.SetKey(KeyCode.LeftControl, false);
+        EngineLoop.Run(0.5f);
+        Assert.True(motor.IsCrouching);
+        Assert.Equal(1f, motor.CharacterController.height, 3);
+
+        // A phone runs no standalone input; its joystick, touch pad and touch button write the same axes.
+        keyboard.enabled = false;
+        motor.transform.position = Vector3.zero;
+        motor.transform.rotation = Quaternion.identity;
+        var ui = new GameObject("controls");
+        var joystick = ui.AddComponent<MobileJoystick>();
+        (joystick.horizontalAxisName, joystick.verticalAxisName) = ("HMovement", "VMovement");
+        var pad = ui.AddComponent<MobileTouchPad>();
+        (pad.horizontalAxisName, pad.verticalAxisName) = ("XRotation", "YRotation");
+        var crouch = new GameObject("crouch").AddComponent<MobileTouchButton>();
+        crouch.buttonName = "Crouch";
+        crouch.useSwitcher = true;
+        EngineLoop.Tick();
+        Assert.True(motor.IsCrouching);
+        var data = new PointerEventData(EventSystem.current) { position = new Vector2(100, 100) };
+        ExecuteEvents.Execute(crouch.gameObject, data, ExecuteEvents.pointerDownHandler);
+        EngineLoop.Run(0.5f);
+        Assert.True(motor.IsStanding);
+
+        ExecuteEvents.Execute(joystick.gameObject, data, ExecuteEvents.pointerDownHandler);
+        data.position = new Vector2(100, 300);
+        ExecuteEvents.Execute(joystick.gameObject, data, ExecuteEvents.dragHandler);
+        EngineLoop.Run(1f);
+        ExecuteEvents.Execute(joystick.gameObject, data, ExecuteEvents.pointerUpHandler);
+        Assert.InRange(motor.transform.position.z, 1f, 3f);
+
+        float yaw = Yaw(motor.transform);
+        ExecuteEvents.Execute(pad.gameObject, data, ExecuteEvents.beginDragHandler);
+        data.position += new Vector2(8, 0);
+        ExecuteEvents.Execute(pad.gameObject, data, ExecuteEvents.dragHandler);
+        EngineLoop.Run(0.2f);
+        ExecuteEvents.Execute(pad.gameObject, data, ExecuteEvents.endDragHandler);
+        Assert.Equal(yaw + 8 * 0.5f, Yaw(motor.transform), 1);
+        Assert.Empty(Faults);
+    }
+}

@@ -4,6 +4,9 @@ using Horror.Behaviours;
 using Horror.InputManagement;
 using Horror.InputManagement.Controls;
 using Horror.Interactions;
+using Rise.Entities;
+using Rise.Entities.Interactions;
+using Rise.Entities.Interactions.Displays;
 using Rise.Interactions;
 using Rise.Interactions.Displaying;
 using UnityEngine;
@@ -75,7 +78,7 @@ public class PlayerTests : EngineTest
 
         var tracker = new GameObject("tracker");
         tracker.transform.SetParent(go.transform, false);
-        tracker.AddComponent<SphereCollider>().radius = 2;
+        tracker.AddComponent<SphereCollider>().radius = 2.5f;
         parts.InteractionDisplayTracker = tracker.AddComponent<InteractionDisplayTracker>();
         parts.InteractionDisplayTracker.detectionLayer = 1 << DisplayLayer;
 
@@ -99,6 +102,25 @@ public class PlayerTests : EngineTest
         EngineLoop.Run(seconds);
         Input.SetKey(key, false);
         EngineLoop.Tick();
+    }
+
+    static void Click()
+    {
+        Input.SetMousePosition(new Vector3(Screen.width / 2f, Screen.height / 2f));
+        Input.SetMouseButton(0, true);
+        EngineLoop.Tick();
+        Input.SetMouseButton(0, false);
+        EngineLoop.Run(0.05f);
+    }
+
+    static T Display<T>(Transform parent, Vector3 position) where T : Component
+    {
+        var go = new GameObject(typeof(T).Name);
+        go.layer = DisplayLayer;
+        go.transform.SetParent(parent, false);
+        go.transform.localPosition = position;
+        go.AddComponent<SphereCollider>().isTrigger = true;
+        return go.AddComponent<T>();
     }
 
     static float Yaw(Transform t) => Mathf.DeltaAngle(0, t.eulerAngles.y);
@@ -181,6 +203,57 @@ public class PlayerTests : EngineTest
         EngineLoop.Run(0.2f);
         ExecuteEvents.Execute(pad.gameObject, data, ExecuteEvents.endDragHandler);
         Assert.Equal(yaw + 8 * 0.5f, Yaw(motor.transform), 1);
+        Assert.Empty(Faults);
+    }
+
+    [Fact]
+    public void ClickingADoorOpensAndClosesItLockedStaysShutAndItsPromptFollowsTheDistance()
+    {
+        BuildPlayer(new Vector3(0, 0, -3));
+        var go = new GameObject("door");
+        go.SetActive(false);
+        go.transform.position = new Vector3(0, 1, 2);
+        go.AddComponent<BoxCollider>().size = new Vector3(1, 2, 0.1f);
+        go.AddComponent<Interactable>();
+        go.AddComponent<InteractionDetector>().interactable = go.GetComponent<Interactable>();
+        var door = go.AddComponent<Door>();
+        door.ForwardAngle = door.BackwardAngle = 90;
+        door.acceleration = 0.05f;
+        go.AddComponent<InteractionDoorReaction>();
+        var audio = go.AddComponent<DoorAudio>();
+        audio.audioSource = go.AddComponent<AudioSource>();
+        audio.playlist = ScriptableObject.CreateInstance<DoorAudioPlaylist>();
+        var locked = AudioClip.Create("locked", 44100, 1, 44100, false);
+        audio.playlist.lockedAudioClips.Add(locked);
+        audio.playlist.openAudioClips.Add(AudioClip.Create("open", 44100, 1, 44100, false));
+        var prompt = Display<DoorInteractionDisplay>(go.transform, Vector3.zero);
+        prompt.door = door;
+        var glint = Display<LensFlareInteractionDisplay>(go.transform, new Vector3(1, 0, 0));
+        go.SetActive(true);
+        EngineLoop.Tick();
+        Assert.False(prompt.IsShown || glint.IsShown);
+
+        Hold(KeyCode.W, 1.5f);
+        Assert.True(prompt.IsShown && glint.IsShown);
+        Click();
+        EngineLoop.Run(1f);
+        Assert.True(door.Opened);
+        Assert.Equal(90f, Mathf.Abs(Mathf.DeltaAngle(0, door.RotatableTransform.localEulerAngles.y)), 1);
+        Click();
+        EngineLoop.Run(1f);
+        Assert.False(door.Opened);
+        Assert.Equal(0f, Mathf.DeltaAngle(0, door.RotatableTransform.localEulerAngles.y), 1);
+
+        door.Locked = true;
+        Assert.True(prompt.Animator.GetBool(DoorInteractionDisplay.DoorLockStateAnimatorParameterKey));
+        Click();
+        EngineLoop.Run(0.5f);
+        Assert.False(door.Opened);
+        Assert.Same(locked, audio.audioSource.clip);
+        Assert.True(audio.audioSource.isPlaying);
+
+        Hold(KeyCode.S, 2f);
+        Assert.False(prompt.IsShown || glint.IsShown);
         Assert.Empty(Faults);
     }
 }

@@ -256,4 +256,41 @@ public class PlayerTests : EngineTest
         Assert.False(prompt.IsShown || glint.IsShown);
         Assert.Empty(Faults);
     }
+
+    [Fact]
+    public void ClickingALadderAttachesWClimbsItAndTheTopDetaches()
+    {
+        BuildPlayer(new Vector3(0, 0, 0.5f));
+        Add<BoxCollider>("landing", new Vector3(0, 2.5f, 4)).size = new Vector3(4, 1, 4);
+        var go = new GameObject("ladder");
+        go.SetActive(false);
+        go.transform.position = new Vector3(0, 1.5f, 2f);
+        go.AddComponent<BoxCollider>().size = new Vector3(0.6f, 3, 0.1f);
+        var ladder = go.AddComponent<Ladder>();
+        (ladder.startPoint, ladder.endPoint) = (new GameObject("start").transform, new GameObject("end").transform);
+        ladder.startPoint.position = new Vector3(0, 0, 1.5f);
+        ladder.endPoint.position = new Vector3(0, 3, 1.6f);
+        go.AddComponent<InteractionDetector>().interactable = go.AddComponent<InteractableClimb>();
+        go.SetActive(true);
+        var climb = motor.ActorComponents.ClimbController;
+
+        Click();
+        Assert.Same(ladder, climb.Target);
+        EngineLoop.Run(0.5f);
+        Assert.Equal(ActorState.Climbling, motor.ActorState);
+        Assert.Equal(1.5f, motor.transform.position.z, 1);
+
+        Input.SetKey(KeyCode.W, true);
+        EngineLoop.Run(0.5f);
+        Assert.InRange(motor.transform.position.y, 0.5f, 1.5f);
+        EngineLoop.Run(2f);
+        Input.SetKey(KeyCode.W, false);
+        EngineLoop.Tick();
+        Assert.False(climb.HasTarget);
+        Assert.Equal(ActorState.Movement, motor.ActorState);
+        Assert.False(motor.ActorComponents.Movement.IsKinematic);
+        Assert.Equal(3f, motor.transform.position.y, 1);
+        Assert.True(motor.transform.position.z > 2f);
+        Assert.Empty(Faults);
+    }
 }

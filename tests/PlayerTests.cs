@@ -1,9 +1,12 @@
 using Horror;
 using Horror.Actors;
 using Horror.Behaviours;
+using Horror.Behaviours.Interactable;
 using Horror.InputManagement;
 using Horror.InputManagement.Controls;
 using Horror.Interactions;
+using Horror.Screens;
+using Horror.UI;
 using Rise.Entities;
 using Rise.Entities.Interactions;
 using Rise.Entities.Interactions.Displays;
@@ -20,6 +23,7 @@ public class PlayerTests : EngineTest
     const int PlayerLayer = 8, DisplayLayer = 9;
     ActorMotor motor;
     StandaloneVirtualInput keyboard;
+    GameUIScreenManager hud;
     static readonly System.Collections.Generic.List<string> Faults = new System.Collections.Generic.List<string>();
 
     static PlayerTests() => Application.logMessageReceived += (text, _, type) =>
@@ -46,6 +50,11 @@ public class PlayerTests : EngineTest
         events.AddComponent<StandaloneInputModule>();
         Add<BoxCollider>("floor", new Vector3(0, -0.5f, 0)).size = new Vector3(60, 1, 60);
         keyboard = Add<StandaloneVirtualInput>("input");
+        hud = Add<GameUIScreenManager>("game ui");
+        var screens = new GameObject("screens");
+        screens.SetActive(false);
+        Set(screens.AddComponent<ScreenManager>(), "m_Screens", new ScreenActivity[] { hud });
+        screens.SetActive(true);
 
         var go = new GameObject("player");
         go.SetActive(false);
@@ -72,6 +81,12 @@ public class PlayerTests : EngineTest
         raycaster.Layer = ~((1 << PlayerLayer) | (1 << DisplayLayer));
         pivot.AddComponent<InteractionHandler>();
         pivot.AddComponent<InteractionClimbHandler>().controller = climb;
+        var items = pivot.AddComponent<InteractionItemHandler>();
+        pivot.AddComponent<InteractionItemActivatorHandler>().backpack = parts.Bag;
+        pivot.AddComponent<InteractionItemExchangerHandler>().backpack = parts.Bag;
+        var collector = pivot.AddComponent<InteractionCollectorHandler>();
+        pivot.AddComponent<InteractionNoteHandler>();
+        var games = pivot.AddComponent<InteractionGameHandler>();
         var provider = pivot.AddComponent<InteractionHandlerProvider>();
         parts.InteractionBrain = pivot.AddComponent<InteractionBrain>();
         parts.InteractionBrain.handlersProvider = provider;
@@ -90,6 +105,8 @@ public class PlayerTests : EngineTest
         motor.dropDistance = 2;
         motor.MouseLook.verticalLimit.limit = new Limit { min = -60, max = 60 };
         motor.MouseLook.horizontalLimit.useClamping = false;
+        items.actor = collector.actor = motor;
+        Set(games, "m_Actor", motor);
         go.SetActive(true);
         GameVars.UserAccount.GameSettings.LookSensitivity.Value = 0.5f;
         EngineLoop.Tick();
@@ -122,6 +139,30 @@ public class PlayerTests : EngineTest
         go.AddComponent<SphereCollider>().isTrigger = true;
         return go.AddComponent<T>();
     }
+
+    static GameItemPointer Item(string guid) => new GameItemPointer(GameItemResourcePackage.Package.GetElementByGuid(guid));
+
+    // An interactable the player looks at from the origin, as its scene object holds it.
+    static T Ahead<T>() where T : InteractableBehaviour
+    {
+        var go = new GameObject(typeof(T).Name);
+        go.transform.position = new Vector3(0, 1.6f, 1.5f);
+        go.AddComponent<BoxCollider>().size = new Vector3(0.3f, 0.3f, 0.3f);
+        var interactable = go.AddComponent<T>();
+        go.AddComponent<InteractionDetector>().interactable = interactable;
+        return interactable;
+    }
+
+    static void Spawn(string guid)
+    {
+        var go = new GameObject("spawner");
+        go.SetActive(false);
+        go.transform.position = new Vector3(0, 1.6f, 1.5f);
+        Set(go.AddComponent<GameItemSpawner>(), "m_ItemPointer", Item(guid));
+        go.SetActive(true);
+    }
+
+    static void Away(Component c) => c.transform.position = new Vector3(50, 0, 50);
 
     static float Yaw(Transform t) => Mathf.DeltaAngle(0, t.eulerAngles.y);
     static float Pitch(Transform t) => Mathf.DeltaAngle(0, t.localEulerAngles.x);
@@ -291,6 +332,84 @@ public class PlayerTests : EngineTest
         Assert.False(motor.ActorComponents.Movement.IsKinematic);
         Assert.Equal(3f, motor.transform.position.y, 1);
         Assert.True(motor.transform.position.z > 2f);
+        Assert.Empty(Faults);
+    }
+
+    [Fact]
+    public void ItemsArePickedDroppedUsedExchangedAndCollected()
+    {
+        BuildPlayer(Vector3.zero);
+        var bag = motor.ActorComponents.Bag;
+        string added = null;
+        bag.OnItemAdded.AddListener(item => added = item?.GameItem.Guid);
+
+        Spawn("item-key");
+        var key = Object.FindObjectOfType<GameItemObject>();
+        Assert.Equal("item-key", key.ItemPointer.Element.Guid);
+        Click();
+        Assert.True(key == null);
+        Assert.Equal("item-key", added);
+        Assert.Equal("item-key", bag.ActiveItem.GameItem.Guid);
+
+        var ui = new GameObject("drop");
+        ui.SetActive(false);
+        var drop = ui.AddComponent<ActorBackpackControlDrawer>();
+        drop.button = ui.AddComponent<Button>();
+        drop.icon = ui.AddComponent<Image>();
+        ui.AddComponent<ActorLinker>();
+        ui.SetActive(true);
+        EngineLoop.Tick();
+        drop.button.onClick.Invoke();
+        Assert.Null(bag.ActiveItem);
+        key = Object.FindObjectOfType<GameItemObject>();
+        Assert.Equal(new Vector3(0, 1.6f, 2), key.transform.position);
+        Click();
+        Assert.Equal("item-key", bag.ActiveItem.GameItem.Guid);
+
+        var collector = Ahead<InteractableCollector>();
+        Set(collector, "m_Collectables", new[] { new InteractableCollector.CollectableInfo { item = Item("item-key") }, new InteractableCollector.CollectableInfo { item = Item("item-battery") } });
+        var counter = new GameObject("counter");
+        counter.SetActive(false);
+        var drawer = counter.AddComponent<InteractionCollectorDrawer>();
+        Set(drawer, "m_Collector", collector);
+        var text = counter.AddComponent<TMPro.TextMeshProUGUI>();
+        Set(drawer, "m_CounterText", text);
+        counter.SetActive(true);
+        int all = 0;
+        collector.OnAllCollectedEvent.AddListener(() => all++);
+        Click();
+        Assert.Equal("1/2", text.text);
+        Assert.Null(bag.ActiveItem);
+        Away(collector);
+
+        Spawn("item-battery");
+        Click();
+        var exchanger = Ahead<InteractableItemExchanger>();
+        (exchanger.inItem, exchanger.outItem) = (Item("item-battery"), Item("item-key"));
+        Click();
+        Assert.Equal("item-key", bag.ActiveItem.GameItem.Guid);
+        Away(exchanger);
+
+        var activator = Ahead<InteractableItemActivator>();
+        activator.inItem = Item("item-key");
+        activator.removeItemFromBackpackOnActivated = true;
+        int activated = 0;
+        activator.OnInteract.AddListener(_ => activated++);
+        Click();
+        Assert.Equal(1, activated);
+        Assert.Null(bag.ActiveItem);
+        Click();
+        Assert.Equal(1, activated);
+        Away(activator);
+
+        Spawn("item-battery");
+        Click();
+        Assert.Equal(0, all);
+        collector.transform.position = new Vector3(0, 1.6f, 1.5f);
+        Click();
+        Assert.Equal("2/2", text.text);
+        Assert.Equal(1, all);
+        Assert.True(collector.IsAllCollected);
         Assert.Empty(Faults);
     }
 }

@@ -412,4 +412,44 @@ public class PlayerTests : EngineTest
         Assert.True(collector.IsAllCollected);
         Assert.Empty(Faults);
     }
+
+    [Fact]
+    public void ClickingANoteShowsItsLocalizedTextAndPausesUntilClosed()
+    {
+        UnityExtensions.Localization.LocalizationManager.SetLocalization(SystemLanguage.English);
+        BuildPlayer(Vector3.zero);
+        var ui = new GameObject("note ui");
+        ui.SetActive(false);
+        var drawer = ui.AddComponent<Horror.NoteSystem.UINoteDrawer>();
+        drawer.container = new GameObject("page").AddComponent<RectTransform>();
+        drawer.container.SetParent(ui.transform, false);
+        drawer.titleField = ui.AddComponent<TMPro.TextMeshProUGUI>();
+        drawer.textField = drawer.container.gameObject.AddComponent<TMPro.TextMeshProUGUI>();
+        drawer.backgroundImage = ui.AddComponent<Image>();
+        drawer.audioSource = ui.AddComponent<AudioSource>();
+        ui.SetActive(true);
+        var note = Ahead<InteractableNote>();
+        Set(note.Note.notePointer, "m_Guid", "note-1");
+        EngineLoop.Tick();
+        Assert.False(drawer.container.gameObject.activeSelf);
+
+        Click();
+        Assert.True(drawer.container.gameObject.activeSelf);
+        Assert.Equal("A torn page", drawer.titleField.text);
+        Assert.Equal("The key is hidden where the light never reaches.", drawer.textField.text);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.False(motor.InputHandler.IsInputActive);
+        Assert.True(Cursor.visible);
+        Hold(KeyCode.W, 0.5f);
+        Assert.Equal(0f, motor.transform.position.z, 3);
+
+        drawer.Close();
+        Assert.False(drawer.container.gameObject.activeSelf);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.True(motor.InputHandler.IsInputActive);
+        Assert.Equal(CursorLockMode.Locked, Cursor.lockState);
+        Hold(KeyCode.W, 0.5f);
+        Assert.True(motor.transform.position.z > 0.3f);
+        Assert.Empty(Faults);
+    }
 }

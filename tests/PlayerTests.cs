@@ -2,6 +2,7 @@ using Horror;
 using Horror.Actors;
 using Horror.Behaviours;
 using Horror.Behaviours.Interactable;
+using Horror.Games;
 using Horror.InputManagement;
 using Horror.InputManagement.Controls;
 using Horror.Interactions;
@@ -143,13 +144,16 @@ public class PlayerTests : EngineTest
     static GameItemPointer Item(string guid) => new GameItemPointer(GameItemResourcePackage.Package.GetElementByGuid(guid));
 
     // An interactable the player looks at from the origin, as its scene object holds it.
-    static T Ahead<T>() where T : InteractableBehaviour
+    static T Ahead<T>(System.Action<T> build = null) where T : InteractableBehaviour
     {
         var go = new GameObject(typeof(T).Name);
+        go.SetActive(false);
         go.transform.position = new Vector3(0, 1.6f, 1.5f);
         go.AddComponent<BoxCollider>().size = new Vector3(0.3f, 0.3f, 0.3f);
         var interactable = go.AddComponent<T>();
         go.AddComponent<InteractionDetector>().interactable = interactable;
+        build?.Invoke(interactable);
+        go.SetActive(true);
         return interactable;
     }
 
@@ -451,5 +455,113 @@ public class PlayerTests : EngineTest
         Hold(KeyCode.W, 0.5f);
         Assert.True(motor.transform.position.z > 0.3f);
         Assert.Empty(Faults);
+    }
+
+    [Fact]
+    public void AGameFreezesThePlayerNeedsItsItemUnlocksOnTheCodeAndExitRestores()
+    {
+        BuildPlayer(Vector3.zero);
+        var bag = motor.ActorComponents.Bag;
+        Cinemachine.CinemachineVirtualCamera view = null;
+        var game = Ahead<InteractableGame>(g =>
+        {
+            view = new GameObject("close-up").AddComponent<Cinemachine.CinemachineVirtualCamera>();
+            view.enabled = false;
+            Set(g, "m_CameraOverride", view);
+            Set(g.gameObject.AddComponent<InteractionItemRequirements>(), "m_ItemPointer", Item("item-key"));
+            Set(g.gameObject.AddComponent<InteractionGameItemExchangerReaction>(), "m_OutItemPointer", Item("item-battery"));
+            g.gameObject.AddComponent<InteractionGameCursorFeature>();
+        });
+        var lockObject = new GameObject("lock");
+        lockObject.SetActive(false);
+        var numeric = lockObject.AddComponent<NumericLock>();
+        numeric.Password = 42;
+        var director = lockObject.AddComponent<UnityEngine.Playables.PlayableDirector>();
+        director.playOnAwake = false;
+        var timeline = ScriptableObject.CreateInstance<UnityEngine.Timeline.TimelineAsset>();
+        timeline.fixedDuration = 1;
+        director.playableAsset = timeline;
+        Set(numeric, "m_UnlockDirector", director);
+        var digit = new GameObject("digit");
+        digit.SetActive(false);
+        var template = digit.AddComponent<NumericLockUIButton>();
+        Set(template, "m_Text", digit.AddComponent<TMPro.TextMeshProUGUI>());
+        var lockUI = lockObject.AddComponent<NumericLockUI>();
+        Set(lockUI, "m_Lock", numeric);
+        lockUI.buttonPrefab = template;
+        lockUI.content = new GameObject("digits").AddComponent<RectTransform>();
+        lockObject.SetActive(true);
+        int unlocked = 0, played = 0;
+        numeric.OnUnlock.AddListener(() => unlocked++);
+        director.played += _ => played++;
+
+        Click();
+        Assert.False(motor.IsFreezed);
+        Assert.False(view.enabled);
+
+        bag.Add(GameItemResourcePackage.Package.GetElementByGuid("item-key"));
+        Click();
+        Assert.True(motor.IsFreezed);
+        Assert.True(view.enabled);
+        Assert.Equal(int.MaxValue, view.Priority);
+        Assert.False(hud.gameObject.activeSelf);
+        Assert.False(motor.ActorComponents.InteractionDisplayTracker.enabled);
+        Assert.Null(bag.ActiveItem);
+        Hold(KeyCode.W, 0.5f);
+        Assert.Equal(0f, motor.transform.position.z, 3);
+
+        var digits = lockUI.content.GetComponentsInChildren<NumericLockUIButton>();
+        Assert.Equal(2, digits.Length);
+        for (int i = 0; i < 4; i++) digits[0].MoveNumber(true);
+        Assert.True(numeric.IsLocked);
+        digits[1].MoveNumber(false);
+        for (int i = 0; i < 3; i++) digits[1].MoveNumber(true);
+        Assert.False(numeric.IsLocked);
+        Assert.Equal(1, unlocked);
+        Assert.Equal(1, played);
+
+        game.CallInteractionExit();
+        Assert.False(motor.IsFreezed);
+        Assert.False(view.enabled);
+        Assert.True(hud.gameObject.activeSelf);
+        Assert.True(motor.ActorComponents.InteractionDisplayTracker.enabled);
+        Assert.Equal("item-battery", bag.ActiveItem.GameItem.Guid);
+        Hold(KeyCode.W, 0.5f);
+        Assert.True(motor.transform.position.z > 0.3f);
+        Assert.Empty(Faults);
+    }
+
+    [Fact]
+    public void TilesSwappedIntoTheCodeOrderReportAssembled()
+    {
+        var manager = new GameObject("tiles");
+        manager.SetActive(false);
+        var tiles = new Tile[3];
+        var slots = new Transform[3];
+        for (int i = 0; i < 3; i++)
+        {
+            tiles[i] = new GameObject("tile" + i).AddComponent<Tile>();
+            slots[i] = new GameObject("slot" + i).transform;
+            slots[i].position = new Vector3(i, 0, 0);
+        }
+        var puzzle = manager.AddComponent<TileManager>();
+        Set(puzzle, "m_Code", "120");
+        Set(puzzle, "m_Tiles", tiles);
+        Set(puzzle, "m_Positions", slots);
+        manager.SetActive(true);
+        int assembled = 0;
+        puzzle.OnAssembledEvent.AddListener(() => assembled++);
+        EngineLoop.Tick();
+
+        tiles[0].DispatchTouchEvent();
+        Assert.True(tiles[0].Animator.GetBool("selected"));
+        tiles[1].DispatchTouchEvent();
+        Assert.Equal(slots[0].position, tiles[1].transform.position);
+        Assert.Null(puzzle.SelectedTile);
+        Assert.Equal(0, assembled);
+        tiles[0].DispatchTouchEvent();
+        tiles[2].DispatchTouchEvent();
+        Assert.Equal(1, assembled);
+        Assert.Equal(slots[2].position, tiles[0].transform.position);
     }
 }

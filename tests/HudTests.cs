@@ -161,8 +161,9 @@ public class HudTests : EngineTest
 
         Input.SetKey(KeyCode.LeftControl, true);
         EngineLoop.Run(0.1f);
-        Input.SetKey(KeyCode.LeftControl, false);
         Assert.Equal("crouching", pose.icon.sprite.name);
+        Input.SetKey(KeyCode.LeftControl, false);
+        EngineLoop.Tick();
 
         motor.ActorComponents.Bag.Add(GameItemResourcePackage.Package.GetElementByGuid("item-key"));
         Assert.Equal("key", item.currentItemIcon.sprite.name);

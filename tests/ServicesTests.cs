@@ -61,13 +61,13 @@ public class AdsTests : ServicesTest
     {
         var health = Player();
         var launcher = Add<AdvertisementLauncher>("launcher");
-        launcher.showFrequence = 0.3f;
+        launcher.showFrequence = 1f;
         var button = Add<AdsButton>("ads button");
         EngineLoop.Tick();
 
         health.InflictDamage(new DamageInfo(1));
         Assert.Empty(Advertisement.ShownPlacements);
-        Thread.Sleep(350);
+        Thread.Sleep(1050);
         health.InflictDamage(new DamageInfo(1));
         health.AddHealth(1);
         health.InflictDamage(new DamageInfo(1));
@@ -76,7 +76,7 @@ public class AdsTests : ServicesTest
         Assert.True(button.gameObject.activeSelf);
         GameVars.UserAccount.AdsDisabled.Value = true;
         Assert.False(button.gameObject.activeSelf);
-        Thread.Sleep(350);
+        Thread.Sleep(1050);
         health.InflictDamage(new DamageInfo(1));
         Assert.Single(Advertisement.ShownPlacements);
     }

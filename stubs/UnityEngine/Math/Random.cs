@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Random (Unity engine, not available here): seeded xorshift128 generator. The default seed is fixed (0) so runs are reproducible; InitState reseeds.
+// Stand-in for UnityEngine.Random (Unity engine, not available here): seeded xorshift128 generator. The default seed is fixed (0) so runs are reproducible; InitState reseeds, and so does EngineLoop.Reset.
 namespace UnityEngine
 {
     public static class Random
@@ -8,6 +8,7 @@ namespace UnityEngine
         static Random()
         {
             InitState(0);
+            EngineLoop.OnReset += () => InitState(0);
         }
 
         public static void InitState(int seed)

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Rise.Entities;
 using Rise.Entities.Interactions;
 using Rise.Interactions;
@@ -119,5 +120,44 @@ public class DoorInteractionTests : EngineTest
         EngineLoop.Run(1f);
         Assert.False(locked.Opened);
         Assert.Equal(0f, Angle(locked), 1);
+    }
+
+    [Fact]
+    public void GroupMovesItsDoorsObstacleFollowsTheLockAndAudioPlaysEachSound()
+    {
+        var left = MakeDoor("left", new Vector3(0, 1, 0));
+        var right = MakeDoor("right", new Vector3(2, 1, 0));
+        var go = new GameObject("group");
+        go.SetActive(false);
+        var group = go.AddComponent<DoorGroup>();
+        group.targets = new DoorBehaviour[] { left, right };
+        var obstacle = go.AddComponent<DoorObstacle>();
+        var audio = go.AddComponent<DoorAudio>();
+        audio.audioSource = go.AddComponent<AudioSource>();
+        audio.playlist = ScriptableObject.CreateInstance<DoorAudioPlaylist>();
+        audio.playlist.openAudioClips = new List<AudioClip> { AudioClip.Create("open", 44100, 1, 44100, false) };
+        audio.playlist.closeAudioClips = new List<AudioClip> { AudioClip.Create("close", 44100, 1, 44100, false) };
+        audio.playlist.lockedAudioClips = new List<AudioClip> { AudioClip.Create("locked", 44100, 1, 44100, false) };
+        go.SetActive(true);
+        EngineLoop.Tick();
+        Assert.False(obstacle.NavMeshObstacle.enabled);
+
+        group.Turn(DoorRotationDirection.Outward);
+        Assert.True(left.Opened && right.Opened);
+        Assert.Equal(DoorRotationDirection.Outward, right.Direction);
+        Assert.Equal("open", audio.audioSource.clip.name);
+        Assert.True(audio.audioSource.isPlaying);
+
+        group.Locked = true;
+        Assert.True(obstacle.NavMeshObstacle.enabled);
+        group.OpenTurn();
+        Assert.True(group.Opened && right.Opened);
+        Assert.Equal("locked", audio.audioSource.clip.name);
+
+        group.Locked = false;
+        group.OpenTurn();
+        Assert.False(left.Opened || right.Opened);
+        Assert.Equal("close", audio.audioSource.clip.name);
+        Assert.False(obstacle.NavMeshObstacle.enabled);
     }
 }

@@ -85,6 +85,7 @@ public class PlayerTests : EngineTest
         var items = pivot.AddComponent<InteractionItemHandler>();
         pivot.AddComponent<InteractionItemActivatorHandler>().backpack = parts.Bag;
         pivot.AddComponent<InteractionItemExchangerHandler>().backpack = parts.Bag;
+        pivot.AddComponent<InteractionObjectHandler>().backpack = parts.Bag;
         var collector = pivot.AddComponent<InteractionCollectorHandler>();
         pivot.AddComponent<InteractionNoteHandler>();
         var games = pivot.AddComponent<InteractionGameHandler>();
@@ -369,6 +370,12 @@ public class PlayerTests : EngineTest
         Assert.Equal(new Vector3(0, 1.6f, 2), key.transform.position);
         Click();
         Assert.Equal("item-key", bag.ActiveItem.GameItem.Guid);
+        var check = Ahead<InteractableObject>(o => o.item = Item("item-key"));
+        int checks = 0;
+        check.OnInteract.AddListener(_ => checks++);
+        Click();
+        Assert.Equal(1, checks);
+        Away(check);
 
         var collector = Ahead<InteractableCollector>();
         Set(collector, "m_Collectables", new[] { new InteractableCollector.CollectableInfo { item = Item("item-key") }, new InteractableCollector.CollectableInfo { item = Item("item-battery") } });
@@ -405,6 +412,10 @@ public class PlayerTests : EngineTest
         Click();
         Assert.Equal(1, activated);
         Away(activator);
+        check.transform.position = new Vector3(0, 1.6f, 1.5f);
+        Click();
+        Assert.Equal(1, checks);
+        Away(check);
 
         Spawn("item-battery");
         Click();

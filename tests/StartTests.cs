@@ -118,6 +118,8 @@ public class StartTests : EngineTest, IDisposable
         var volume = Slider<ResponsiveValueSlider, AudioVolumeSliderBinding, PercentageSliderValueDrawer>(screen.transform, 1, "{0}%", out TMP_Text volumeText);
         var quality = Slider<QualitySettingsSlider, GraphicsQualitySliderBinding, QualitySettingsSliderValueDrawer>(screen.transform, 1, "Quality: {0}", out TMP_Text qualityText);
         var vsync = Slider<ResponsiveIntValueSlider, VSyncSliderBinding, VSyncSliderValueDrawer>(screen.transform, 2, "VSync {0}", out TMP_Text vsyncText);
+        var framerate = Slider<ResponsiveIntValueSlider, FramerateSliderBinding, SliderValueDrawer>(screen.transform, 120, "{0} FPS", out TMP_Text framerateText);
+        var look = Slider<ResponsiveValueSlider, LookSensitivitySliderBinding, SliderValueDrawer>(screen.transform, 1, "{0}", out TMP_Text lookText);
         menuObject.SetActive(true);
         menu.Show(InGameMenuScreenId.Main);
         EngineLoop.Tick();
@@ -128,6 +130,10 @@ public class StartTests : EngineTest, IDisposable
         volume.Slider.value = 0.5f;
         quality.Slider.value = 1;
         vsync.Slider.value = 0;
+        framerate.Slider.value = 90;
+        look.Slider.value = 0.75f;
+        Assert.Equal((90, 90, 0.75f), (GameVars.UserAccount.GameSettings.Framerate.Value, Application.targetFrameRate, GameVars.UserAccount.GameSettings.LookSensitivity.Value));
+        Assert.Equal(("90 FPS", "0.75"), (framerateText.text, lookText.text));
         var settings = GameVars.UserAccount.GameSettings;
         Assert.Equal((0.5f, 1, 0), (settings.AudioVolume.Value, settings.GraphicsQuality.Value, settings.VSync.Value));
         AudioManager.Instance.AudioMixer.GetFloat("MasterVolume", out float db);

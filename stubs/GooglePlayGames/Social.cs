@@ -65,7 +65,6 @@ namespace UnityEngine.SocialPlatforms
 {
     public interface IUserProfile
     {
-        string userName { get; }
         string id { get; }
     }
 
@@ -79,7 +78,6 @@ namespace UnityEngine.SocialPlatforms
     {
         string id { get; set; }
         double percentCompleted { get; set; }
-        bool completed { get; }
         void ReportProgress(Action<bool> callback);
     }
 
@@ -163,7 +161,6 @@ namespace UnityEngine.SocialPlatforms.Impl
     {
         public string id { get; set; }
         public double percentCompleted { get; set; }
-        public bool completed => percentCompleted >= 100.0;
 
         public void ReportProgress(Action<bool> callback)
         {

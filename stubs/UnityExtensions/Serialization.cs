@@ -9,7 +9,6 @@ namespace UnityExtensions.Serialization
     public interface ISerializable
     {
         void Serialize(SerializationContainer container);
-        void Deserialize(SerializationContainer container);
     }
 
     // Holds bool, int, float, string, List<string> and nested containers by key.

@@ -23,8 +23,6 @@ namespace UnityEngine.Purchasing
     {
         ProductCollection products { get; }
         void InitiatePurchase(Product product);
-        void InitiatePurchase(string productId);
-        void ConfirmPendingPurchase(Product product);
     }
 
     public class StandardPurchasingModule : IPurchasingModule
@@ -113,11 +111,6 @@ namespace UnityEngine.Purchasing
                 return "{\"Store\":\"fake\",\"TransactionID\":\"" + id + "\",\"Payload\":\"\"}";
             }
 
-            public void InitiatePurchase(string productId)
-            {
-                InitiatePurchase(products.WithID(productId));
-            }
-
             public void InitiatePurchase(Product product)
             {
                 if (product == null)
@@ -143,14 +136,6 @@ namespace UnityEngine.Purchasing
                     {
                         m_Pending.Remove(id);
                     }
-                }
-            }
-
-            public void ConfirmPendingPurchase(Product product)
-            {
-                if (product != null)
-                {
-                    m_Pending.Remove(product.definition.id);
                 }
             }
         }

@@ -30,11 +30,6 @@ namespace UnityEngine
     }
 
     [AttributeUsage(AttributeTargets.Class)]
-    public sealed class ExecuteInEditMode : Attribute
-    {
-    }
-
-    [AttributeUsage(AttributeTargets.Class)]
     public sealed class AddComponentMenu : Attribute
     {
         public AddComponentMenu(string menuName, int order = 0)
@@ -51,8 +46,6 @@ namespace UnityEngine
         public string menuName { get; set; }
 
         public string fileName { get; set; }
-
-        public int order { get; set; }
     }
 
     public enum RuntimeInitializeLoadType
@@ -84,13 +77,6 @@ namespace UnityEngine
         }
     }
 
-    public sealed class TooltipAttribute : PropertyAttribute
-    {
-        public TooltipAttribute(string tooltip)
-        {
-        }
-    }
-
     public sealed class RangeAttribute : PropertyAttribute
     {
         public readonly float min, max;
@@ -99,27 +85,6 @@ namespace UnityEngine
         {
             this.min = min;
             this.max = max;
-        }
-    }
-
-    public sealed class SpaceAttribute : PropertyAttribute
-    {
-        public SpaceAttribute(float height = 8f)
-        {
-        }
-    }
-
-    public sealed class TextAreaAttribute : PropertyAttribute
-    {
-        public TextAreaAttribute(int minLines = 3, int maxLines = 3)
-        {
-        }
-    }
-
-    public sealed class MultilineAttribute : PropertyAttribute
-    {
-        public MultilineAttribute(int lines = 3)
-        {
         }
     }
 }

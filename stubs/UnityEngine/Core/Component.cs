@@ -20,53 +20,19 @@ namespace UnityEngine
             set => m_GameObject.tag = value;
         }
 
-        public bool CompareTag(string tag) => m_GameObject.CompareTag(tag);
-
         public T GetComponent<T>() => m_GameObject.GetComponent<T>();
 
         public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
 
-        public bool TryGetComponent<T>(out T component) => m_GameObject.TryGetComponent(out component);
-
-        public bool TryGetComponent(Type type, out Component component) => m_GameObject.TryGetComponent(type, out component);
-
         public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
-
-        public Component[] GetComponents(Type type) => m_GameObject.GetComponents(type);
 
         public T GetComponentInChildren<T>() => m_GameObject.GetComponentInChildren<T>();
 
-        public T GetComponentInChildren<T>(bool includeInactive) => m_GameObject.GetComponentInChildren<T>(includeInactive);
-
-        public Component GetComponentInChildren(Type type) => m_GameObject.GetComponentInChildren(type);
-
-        public Component GetComponentInChildren(Type type, bool includeInactive) => m_GameObject.GetComponentInChildren(type, includeInactive);
-
         public T[] GetComponentsInChildren<T>() => m_GameObject.GetComponentsInChildren<T>();
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
-
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => m_GameObject.GetComponentsInChildren(type, includeInactive);
 
         public T GetComponentInParent<T>() => m_GameObject.GetComponentInParent<T>();
 
-        public T GetComponentInParent<T>(bool includeInactive) => m_GameObject.GetComponentInParent<T>(includeInactive);
-
-        public Component GetComponentInParent(Type type) => m_GameObject.GetComponentInParent(type);
-
-        public T[] GetComponentsInParent<T>() => m_GameObject.GetComponentsInParent<T>();
-
-        public T[] GetComponentsInParent<T>(bool includeInactive) => m_GameObject.GetComponentsInParent<T>(includeInactive);
-
-        public Component[] GetComponentsInParent(Type type, bool includeInactive = false) => m_GameObject.GetComponentsInParent(type, includeInactive);
-
         public void SendMessage(string methodName) => m_GameObject.SendMessage(methodName);
-
-        public void SendMessage(string methodName, object value) => m_GameObject.SendMessage(methodName, value);
-
-        public void SendMessage(string methodName, SendMessageOptions options) => m_GameObject.SendMessage(methodName, options);
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options) => m_GameObject.SendMessage(methodName, value, options);
 
     }
 
@@ -111,9 +77,5 @@ namespace UnityEngine
             if (routine is object && routine.m_Owner == this)
                 CoroutineScheduler.Stop(routine);
         }
-
-        public void StopCoroutine(IEnumerator routine) => CoroutineScheduler.Stop(this, routine);
-
-        public void StopAllCoroutines() => CoroutineScheduler.StopAll(this);
     }
 }

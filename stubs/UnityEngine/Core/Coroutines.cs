@@ -44,11 +44,6 @@ namespace UnityEngine
     {
         double m_Until = -1;
 
-        public WaitForSecondsRealtime(float time)
-        {
-            waitTime = time;
-        }
-
         public float waitTime { get; set; }
 
         public override bool keepWaiting
@@ -65,30 +60,6 @@ namespace UnityEngine
         }
 
         public override void Reset() => m_Until = -1;
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-
-        public WaitUntil(Func<bool> predicate)
-        {
-            m_Predicate = predicate;
-        }
-
-        public override bool keepWaiting => !m_Predicate();
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-
-        public WaitWhile(Func<bool> predicate)
-        {
-            m_Predicate = predicate;
-        }
-
-        public override bool keepWaiting => m_Predicate();
     }
 
     public sealed class Coroutine : YieldInstruction
@@ -114,8 +85,6 @@ namespace UnityEngine
         public bool isDone { get; internal set; }
 
         public float progress { get; internal set; }
-
-        public int priority { get; set; }
 
         public bool allowSceneActivation { get; set; } = true;
 
@@ -161,15 +130,6 @@ namespace UnityEngine
         {
             co.m_Done = true;
             s_Running.Remove(co);
-        }
-
-        internal static void Stop(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (Coroutine co in s_Running.ToArray())
-            {
-                if (co.m_Owner == owner && co.m_Routine == routine)
-                    Stop(co);
-            }
         }
 
         internal static void StopAll(MonoBehaviour owner)

@@ -241,8 +241,6 @@ namespace UnityEngine
                 list.RemoveAt(i);
         }
 
-        internal static IEnumerable<GameObject> LiveObjects() => s_Objects.ToArray();
-
         internal static IEnumerable<Object> FindAll(Type type, bool includeInactive)
         {
             if (type == typeof(GameObject) || type == typeof(Object))

@@ -11,10 +11,6 @@ namespace UnityEngine.Events
 
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
-    public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
-
-    public delegate void UnityAction<T0, T1, T2, T3>(T0 arg0, T1 arg1, T2 arg2, T3 arg3);
-
     [Serializable]
     public abstract class UnityEventBase
     {
@@ -28,12 +24,6 @@ namespace UnityEngine.Events
 
         internal List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
         readonly List<Delegate> m_Calls = new List<Delegate>();
-
-        public int GetPersistentEventCount() => m_PersistentCalls.Count;
-
-        public void RemoveAllListeners() => m_Calls.Clear();
-
-        internal int ListenerCount => m_Calls.Count;
 
         protected void AddCall(Delegate call)
         {
@@ -123,34 +113,6 @@ namespace UnityEngine.Events
         {
             foreach (Delegate d in BeginInvoke(arg0))
                 ((UnityAction<T0>)d)(arg0);
-        }
-    }
-
-    [Serializable]
-    public class UnityEvent<T0, T1> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0, T1> call) => AddCall(call);
-
-        public void RemoveListener(UnityAction<T0, T1> call) => RemoveCall(call);
-
-        public void Invoke(T0 arg0, T1 arg1)
-        {
-            foreach (Delegate d in BeginInvoke(arg0, arg1))
-                ((UnityAction<T0, T1>)d)(arg0, arg1);
-        }
-    }
-
-    [Serializable]
-    public class UnityEvent<T0, T1, T2> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0, T1, T2> call) => AddCall(call);
-
-        public void RemoveListener(UnityAction<T0, T1, T2> call) => RemoveCall(call);
-
-        public void Invoke(T0 arg0, T1 arg1, T2 arg2)
-        {
-            foreach (Delegate d in BeginInvoke(arg0, arg1, arg2))
-                ((UnityAction<T0, T1, T2>)d)(arg0, arg1, arg2);
         }
     }
 }

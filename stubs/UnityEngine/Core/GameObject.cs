@@ -25,12 +25,6 @@ namespace UnityEngine
             m_ActiveInHierarchy = true;
         }
 
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components)
-                AddComponent(t);
-        }
-
         internal GameObject(string name, bool template)
         {
             this.name = name;
@@ -41,8 +35,6 @@ namespace UnityEngine
                 EngineLoop.Register(this);
         }
 
-        public GameObject gameObject => this;
-
         public Transform transform => m_Transform;
 
         public int layer { get; set; }
@@ -52,8 +44,6 @@ namespace UnityEngine
             get => m_Tag;
             set => m_Tag = string.IsNullOrEmpty(value) ? "Untagged" : value;
         }
-
-        public bool CompareTag(string tag) => m_Tag == tag;
 
         public bool activeSelf => m_ActiveSelf;
 
@@ -172,18 +162,6 @@ namespace UnityEngine
             return null;
         }
 
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null;
-        }
-
-        public bool TryGetComponent(Type type, out Component component)
-        {
-            component = GetComponent(type);
-            return component is object;
-        }
-
         public T[] GetComponents<T>() => Convert<T>(Collect(typeof(T), false, 0));
 
         public Component[] GetComponents(Type type) => Collect(type, false, 0).ToArray();
@@ -191,8 +169,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
 
         public T GetComponentInChildren<T>(bool includeInactive) => (T)(object)GetComponentInChildren(typeof(T), includeInactive);
-
-        public Component GetComponentInChildren(Type type) => GetComponentInChildren(type, false);
 
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
@@ -204,25 +180,15 @@ namespace UnityEngine
 
         public T[] GetComponentsInChildren<T>(bool includeInactive) => Convert<T>(Collect(typeof(T), includeInactive, 1));
 
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => Collect(type, includeInactive, 1).ToArray();
-
         public T GetComponentInParent<T>() => GetComponentInParent<T>(false);
 
         public T GetComponentInParent<T>(bool includeInactive) => (T)(object)GetComponentInParent(typeof(T), includeInactive);
-
-        public Component GetComponentInParent(Type type) => GetComponentInParent(type, false);
 
         public Component GetComponentInParent(Type type, bool includeInactive)
         {
             List<Component> all = Collect(type, includeInactive, -1);
             return all.Count > 0 ? all[0] : null;
         }
-
-        public T[] GetComponentsInParent<T>() => GetComponentsInParent<T>(false);
-
-        public T[] GetComponentsInParent<T>(bool includeInactive) => Convert<T>(Collect(typeof(T), includeInactive, -1));
-
-        public Component[] GetComponentsInParent(Type type, bool includeInactive = false) => Collect(type, includeInactive, -1).ToArray();
 
         static T[] Convert<T>(List<Component> list)
         {
@@ -264,8 +230,6 @@ namespace UnityEngine
         #region Messages
 
         public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-
-        public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
 
         public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
 

@@ -28,8 +28,6 @@ namespace UnityEngine
 
         public static void SetMouseDelta(Vector2 delta) => s_MouseDelta = delta;
 
-        public static void SetAxis(string axisName, float value) => s_Axes[axisName] = value;
-
         #endregion
 
         public static bool GetKey(KeyCode key) => s_Held.Contains(key);
@@ -47,8 +45,6 @@ namespace UnityEngine
         public static Vector3 mousePosition => s_MousePosition;
 
         static float Keys(KeyCode a, KeyCode b) => GetKey(a) || GetKey(b) ? 1f : 0f;
-
-        public static float GetAxisRaw(string axisName) => GetAxis(axisName);
 
         public static float GetAxis(string axisName)
         {

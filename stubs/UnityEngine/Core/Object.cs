@@ -34,8 +34,6 @@ namespace UnityEngine
 
         public HideFlags hideFlags { get; set; }
 
-        public int GetInstanceID() => m_InstanceID;
-
         public override int GetHashCode() => m_InstanceID;
 
         public override bool Equals(object other) => other is Object o ? Same(this, o) : other == null && !IsAlive(this);
@@ -70,29 +68,13 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original) => Clone(original, null, false, false, default, default);
 
-        public static Object Instantiate(Object original, Transform parent) => Clone(original, parent, false, false, default, default);
-
         public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) =>
             Clone(original, parent, instantiateInWorldSpace, false, default, default);
 
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) =>
-            Clone(original, null, true, true, position, rotation);
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) =>
-            Clone(original, parent, true, true, position, rotation);
-
         public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
 
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object =>
             (T)Instantiate((Object)original, parent, worldPositionStays);
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
-            (T)Instantiate((Object)original, position, rotation);
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object =>
-            (T)Instantiate((Object)original, position, rotation, parent);
 
         static Object Clone(Object original, Transform parent, bool worldStays, bool setPose, Vector3 position, Quaternion rotation)
         {
@@ -265,8 +247,6 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T), false);
 
-        public static Object FindObjectOfType(Type type) => FindObjectOfType(type, false);
-
         public static Object FindObjectOfType(Type type, bool includeInactive)
         {
             foreach (Object o in EngineLoop.FindAll(type, includeInactive))
@@ -281,11 +261,6 @@ namespace UnityEngine
                 list.Add((T)o);
             return list.ToArray();
         }
-
-        public static Object[] FindObjectsOfType(Type type) => FindObjectsOfType(type, false);
-
-        public static Object[] FindObjectsOfType(Type type, bool includeInactive) =>
-            new List<Object>(EngineLoop.FindAll(type, includeInactive)).ToArray();
 
         #endregion
     }

@@ -36,8 +36,6 @@ namespace UnityEngine
 
         public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
 
-        public static Object Load(string path) => Load(path, typeof(Object));
-
         public static Object Load(string path, Type systemTypeInstance) => As(LoadAsset(path), systemTypeInstance);
 
         internal static void ClearCache() => s_Cache.Clear();

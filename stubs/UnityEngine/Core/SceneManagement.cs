@@ -21,25 +21,6 @@ namespace UnityEngine.SceneManagement
 
         public string name => SceneManager.NameOf(handle);
 
-        public int buildIndex => SceneManager.BuildIndexOf(handle);
-
-        public bool IsValid() => handle != 0;
-
-        public GameObject[] GetRootGameObjects()
-        {
-            var list = new List<GameObject>();
-            foreach (GameObject go in EngineLoop.LiveObjects())
-            {
-                if (!go.m_Destroyed && go.transform.parent is null && go.m_SceneHandle == handle)
-                    list.Add(go);
-            }
-            return list.ToArray();
-        }
-
-        public static bool operator ==(Scene a, Scene b) => a.handle == b.handle;
-
-        public static bool operator !=(Scene a, Scene b) => a.handle != b.handle;
-
         public override bool Equals(object other) => other is Scene s && s.handle == handle;
 
         public override int GetHashCode() => handle;
@@ -73,17 +54,9 @@ namespace UnityEngine.SceneManagement
 
         public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
 
-        public static void LoadScene(int sceneBuildIndex) => LoadScene(NameForIndex(sceneBuildIndex), LoadSceneMode.Single);
-
-        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) => LoadScene(NameForIndex(sceneBuildIndex), mode);
-
         public static void LoadScene(string sceneName, LoadSceneMode mode) => Activate(sceneName, mode);
 
         public static AsyncOperation LoadSceneAsync(string sceneName) => LoadSceneAsync(sceneName, LoadSceneMode.Single);
-
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) => LoadSceneAsync(NameForIndex(sceneBuildIndex), LoadSceneMode.Single);
-
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode) => LoadSceneAsync(NameForIndex(sceneBuildIndex), mode);
 
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
         {
@@ -127,8 +100,6 @@ namespace UnityEngine.SceneManagement
             }
             sceneLoaded?.Invoke(scene, mode);
         }
-
-        static string NameForIndex(int index) => index >= 0 && index < s_BuildNames.Count ? s_BuildNames[index] : "Scene" + index;
 
         internal static string NameOf(int handle) => s_Names.TryGetValue(handle, out string n) ? n : "";
 

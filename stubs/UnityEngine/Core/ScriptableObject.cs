@@ -10,8 +10,6 @@ namespace UnityEngine
 
         public static ScriptableObject CreateInstance(Type type) => Create(type, null);
 
-        public static ScriptableObject CreateInstance(string className) => CreateInstance(Resources.FindType(className));
-
         // Creates the instance, lets `fill` set field values (Resources), then runs Awake and OnEnable.
         internal static ScriptableObject Create(Type type, Action<ScriptableObject> fill)
         {

@@ -15,21 +15,9 @@ namespace UnityEngine
 
         public static float smoothDeltaTime => s_Smooth;
 
-        public static float time => (float)timeAsDouble;
-
         public static double timeAsDouble => s_InFixed ? s_FixedTime : s_Time;
 
-        public static float unscaledTime => (float)s_Unscaled;
-
-        public static float realtimeSinceStartup => (float)s_Unscaled;
-
-        public static float fixedTime => (float)s_FixedTime;
-
         public static float fixedDeltaTime { get; set; } = 1f / 60f;
-
-        public static bool inFixedTimeStep => s_InFixed;
-
-        public static float timeSinceLevelLoad => (float)(s_Time - s_LevelLoad);
 
         public static int frameCount { get; private set; }
 

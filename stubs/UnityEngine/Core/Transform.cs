@@ -90,17 +90,6 @@ namespace UnityEngine
             set => rotation = Quaternion.FromToRotation(Vector3.up, value);
         }
 
-        public Matrix4x4 localToWorldMatrix
-        {
-            get
-            {
-                Matrix4x4 local = Matrix4x4.TRS(m_LocalPosition, m_LocalRotation, m_LocalScale);
-                return m_Parent is null ? local : m_Parent.localToWorldMatrix * local;
-            }
-        }
-
-        public Matrix4x4 worldToLocalMatrix => localToWorldMatrix.inverse;
-
         public void SetPositionAndRotation(Vector3 position, Quaternion rotation)
         {
             this.position = position;
@@ -119,26 +108,8 @@ namespace UnityEngine
             return Divide(Quaternion.Inverse(m_LocalRotation) * (p - m_LocalPosition), m_LocalScale);
         }
 
-        public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
-
-        public Vector3 InverseTransformDirection(Vector3 direction) => Quaternion.Inverse(rotation) * direction;
-
         static Vector3 Divide(Vector3 v, Vector3 s) =>
             new Vector3(s.x == 0f ? 0f : v.x / s.x, s.y == 0f ? 0f : v.y / s.y, s.z == 0f ? 0f : v.z / s.z);
-
-        #endregion
-
-        #region Motion
-
-        public void Rotate(Vector3 eulers) => localRotation = m_LocalRotation * Quaternion.Euler(eulers);
-
-        public void Rotate(float xAngle, float yAngle, float zAngle) => Rotate(new Vector3(xAngle, yAngle, zAngle));
-
-        public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
-
-        public void LookAt(Transform target, Vector3 worldUp) => LookAt(target.position, worldUp);
-
-        public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
 
         public void LookAt(Vector3 worldPosition, Vector3 worldUp)
         {

@@ -61,11 +61,7 @@ namespace UnityEngine.EventSystems
     {
         protected bool m_Used;
 
-        public virtual bool used => m_Used;
-
         public virtual void Reset() => m_Used = false;
-
-        public virtual void Use() => m_Used = true;
     }
 
     public class BaseEventData : AbstractEventData
@@ -78,12 +74,6 @@ namespace UnityEngine.EventSystems
         }
 
         public BaseInputModule currentInputModule => m_EventSystem != null ? m_EventSystem.currentInputModule : null;
-
-        public GameObject selectedObject
-        {
-            get => m_EventSystem != null ? m_EventSystem.currentSelectedGameObject : null;
-            set => m_EventSystem?.SetSelectedGameObject(value, this);
-        }
     }
 
     public class PointerEventData : BaseEventData
@@ -125,15 +115,10 @@ namespace UnityEngine.EventSystems
         public float distance;
         public float index;
         public int depth;
-        public int sortingLayer;
         public int sortingOrder;
         public Vector3 worldPosition;
         public Vector3 worldNormal;
         public Vector2 screenPosition;
-
-        public bool isValid => module != null && gameObject != null;
-
-        public void Clear() => this = default;
     }
 
     public static class ExecuteEvents
@@ -150,13 +135,6 @@ namespace UnityEngine.EventSystems
         public static EventFunction<IEndDragHandler> endDragHandler { get; } = (h, d) => h.OnEndDrag((PointerEventData)d);
         public static EventFunction<ISelectHandler> selectHandler { get; } = (h, d) => h.OnSelect(d);
         public static EventFunction<IDeselectHandler> deselectHandler { get; } = (h, d) => h.OnDeselect(d);
-
-        public static T ValidateEventData<T>(BaseEventData data) where T : class
-        {
-            if (data is T t)
-                return t;
-            throw new System.ArgumentException("Invalid type: " + data.GetType() + " passed to event expecting " + typeof(T));
-        }
 
         static List<T> Handlers<T>(GameObject target) where T : IEventSystemHandler
         {

@@ -27,10 +27,6 @@ namespace UnityEngine.EventSystems
         }
 
         public virtual bool IsActive() => isActiveAndEnabled;
-
-        protected virtual void OnRectTransformDimensionsChange()
-        {
-        }
     }
 
     public class EventSystem : UIBehaviour
@@ -62,15 +58,7 @@ namespace UnityEngine.EventSystems
             }
         }
 
-        public GameObject firstSelectedGameObject
-        {
-            get => m_FirstSelected;
-            set => m_FirstSelected = value;
-        }
-
         public GameObject currentSelectedGameObject => m_CurrentSelected;
-
-        public bool alreadySelecting => m_SelectionGuard;
 
         public int pixelDragThreshold
         {
@@ -113,14 +101,6 @@ namespace UnityEngine.EventSystems
             {
                 m_SelectionGuard = false;
             }
-        }
-
-        public bool IsPointerOverGameObject() => IsPointerOverGameObject(-1);
-
-        public bool IsPointerOverGameObject(int pointerId)
-        {
-            BaseInputModule module = currentInputModule;
-            return module != null && module.IsPointerOverGameObject(pointerId);
         }
 
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)

@@ -24,32 +24,12 @@ namespace UnityEngine
         {
         }
 
-        public static Rect zero => new Rect(0f, 0f, 0f, 0f);
-
-        public static Rect MinMaxRect(float xmin, float ymin, float xmax, float ymax)
-        {
-            return new Rect(xmin, ymin, xmax - xmin, ymax - ymin);
-        }
-
-        public void Set(float x, float y, float width, float height) => this = new Rect(x, y, width, height);
-
         public float x { get => m_XMin; set => m_XMin = value; }
         public float y { get => m_YMin; set => m_YMin = value; }
         public float width { get => m_Width; set => m_Width = value; }
         public float height { get => m_Height; set => m_Height = value; }
 
-        public Vector2 position { get => new Vector2(m_XMin, m_YMin); set => (m_XMin, m_YMin) = (value.x, value.y); }
-
         public Vector2 size { get => new Vector2(m_Width, m_Height); set => (m_Width, m_Height) = (value.x, value.y); }
-
-        public Vector2 center
-        {
-            get => new Vector2(m_XMin + m_Width / 2f, m_YMin + m_Height / 2f);
-            set => (m_XMin, m_YMin) = (value.x - m_Width / 2f, value.y - m_Height / 2f);
-        }
-
-        public Vector2 min { get => new Vector2(xMin, yMin); set => (xMin, yMin) = (value.x, value.y); }
-        public Vector2 max { get => new Vector2(xMax, yMax); set => (xMax, yMax) = (value.x, value.y); }
 
         public float xMin
         {
@@ -91,14 +71,6 @@ namespace UnityEngine
         }
 
         public bool Contains(Vector3 point) => Contains(new Vector2(point.x, point.y));
-
-        public bool Overlaps(Rect other)
-        {
-            return other.xMax > xMin && other.xMin < xMax && other.yMax > yMin && other.yMin < yMax;
-        }
-
-        public static bool operator ==(Rect a, Rect b) => a.Equals(b);
-        public static bool operator !=(Rect a, Rect b) => !a.Equals(b);
 
         public bool Equals(Rect other)
         {

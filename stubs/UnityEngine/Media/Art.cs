@@ -47,19 +47,7 @@ namespace UnityEngine
         {
         }
 
-        public Texture2D texture => m_Texture;
-
-        public Rect rect => m_Rect;
-
-        public Rect textureRect => m_Rect;
-
         public Vector2 pivot => Vector2.Scale(m_Pivot, m_Rect.size);
-
-        public float pixelsPerUnit => m_PixelsPerUnit;
-
-        public Bounds bounds => new Bounds(
-            new Vector3((0.5f - m_Pivot.x) * m_Rect.width, (0.5f - m_Pivot.y) * m_Rect.height, 0f) / m_PixelsPerUnit,
-            new Vector3(m_Rect.width, m_Rect.height, 0f) / m_PixelsPerUnit);
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => Create(texture, rect, pivot, 100f);
 

@@ -17,12 +17,6 @@ namespace UnityEngine
 
         public float length => m_Frequency > 0 ? (float)m_Samples / m_Frequency : 0f;
 
-        public int samples => m_Samples;
-
-        public int frequency => m_Frequency;
-
-        public int channels => m_Channels;
-
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) =>
             new AudioClip { name = name, m_Samples = lengthSamples, m_Channels = channels, m_Frequency = frequency };
     }
@@ -47,13 +41,10 @@ namespace UnityEngine
     public sealed class AudioSource : Behaviour
     {
         [SerializeField] private AudioClip m_Clip;
-        [SerializeField] private AudioMixerGroup m_OutputAudioMixerGroup;
         [SerializeField] private bool m_PlayOnAwake = true;
         [SerializeField] private bool m_Loop;
-        [SerializeField] private bool m_Mute;
         [SerializeField] private float m_Volume = 1f;
         [SerializeField] private float m_Pitch = 1f;
-        [SerializeField] private float m_SpatialBlend;
         [SerializeField] private bool m_IgnoreListenerPause;
         [NonSerialized] private bool m_Playing;
         [NonSerialized] private bool m_Paused;
@@ -66,30 +57,6 @@ namespace UnityEngine
             set => m_Clip = value;
         }
 
-        public AudioMixerGroup outputAudioMixerGroup
-        {
-            get => m_OutputAudioMixerGroup;
-            set => m_OutputAudioMixerGroup = value;
-        }
-
-        public bool playOnAwake
-        {
-            get => m_PlayOnAwake;
-            set => m_PlayOnAwake = value;
-        }
-
-        public bool loop
-        {
-            get => m_Loop;
-            set => m_Loop = value;
-        }
-
-        public bool mute
-        {
-            get => m_Mute;
-            set => m_Mute = value;
-        }
-
         public float volume
         {
             get => m_Volume;
@@ -100,24 +67,6 @@ namespace UnityEngine
         {
             get => m_Pitch;
             set => m_Pitch = Mathf.Clamp(value, -3f, 3f);
-        }
-
-        public float spatialBlend
-        {
-            get => m_SpatialBlend;
-            set => m_SpatialBlend = Mathf.Clamp01(value);
-        }
-
-        public bool ignoreListenerPause
-        {
-            get => m_IgnoreListenerPause;
-            set => m_IgnoreListenerPause = value;
-        }
-
-        public float time
-        {
-            get => m_Time;
-            set => m_Time = m_Clip != null ? Mathf.Clamp(value, 0f, m_Clip.length) : 0f;
         }
 
         public bool isPlaying => (m_Playing && !m_Paused) || m_OneShots.Count > 0;
@@ -139,37 +88,12 @@ namespace UnityEngine
             m_Time = 0f;
         }
 
-        public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1f);
-
-        public void PlayOneShot(AudioClip clip, float volumeScale)
-        {
-            if (clip == null)
-            {
-                Debug.LogWarning("PlayOneShot was called with a null AudioClip.");
-                return;
-            }
-            if (CanPlay("play"))
-                m_OneShots.Add(clip.length);
-        }
-
         public void Stop()
         {
             m_Playing = false;
             m_Paused = false;
             m_Time = 0f;
             m_OneShots.Clear();
-        }
-
-        public void Pause()
-        {
-            if (m_Playing)
-                m_Paused = true;
-        }
-
-        public void UnPause()
-        {
-            if (CanPlay("unpause"))
-                m_Paused = false;
         }
 
         private void OnEnable()
@@ -209,7 +133,6 @@ namespace UnityEngine.Audio
 {
     public class AudioMixer : Object
     {
-        [SerializeField] private AudioMixerGroup m_OutputAudioMixerGroup;
         [SerializeField] private AudioMixerSnapshot[] m_Snapshots = new AudioMixerSnapshot[0];
         // Names of the exposed parameters; when the list is empty every name is taken as exposed.
         [SerializeField] private string[] m_ExposedParameters = new string[0];
@@ -218,12 +141,6 @@ namespace UnityEngine.Audio
 
         protected AudioMixer()
         {
-        }
-
-        public AudioMixerGroup outputAudioMixerGroup
-        {
-            get => m_OutputAudioMixerGroup;
-            set => m_OutputAudioMixerGroup = value;
         }
 
         bool IsExposed(string name) => m_ExposedParameters == null || m_ExposedParameters.Length == 0 || Array.IndexOf(m_ExposedParameters, name) >= 0;
@@ -241,16 +158,6 @@ namespace UnityEngine.Audio
             if (m_Values.TryGetValue(name, out value))
                 return true;
             return m_ExposedParameters != null && Array.IndexOf(m_ExposedParameters, name) >= 0;
-        }
-
-        public AudioMixerSnapshot FindSnapshot(string name)
-        {
-            foreach (AudioMixerSnapshot s in m_Snapshots)
-            {
-                if (s != null && s.name == name)
-                    return s;
-            }
-            return null;
         }
 
         // The blend is applied at once (the transition time is not waited for); snapshots not listed get weight 0.
@@ -276,14 +183,6 @@ namespace UnityEngine.Audio
         protected AudioMixerSnapshot()
         {
         }
-
-        public AudioMixer audioMixer => m_AudioMixer;
-
-        public void TransitionTo(float timeToReach)
-        {
-            if (m_AudioMixer != null)
-                m_AudioMixer.TransitionToSnapshots(new[] { this }, new[] { 1f }, timeToReach);
-        }
     }
 
     public class AudioMixerGroup : Object
@@ -293,7 +192,5 @@ namespace UnityEngine.Audio
         protected AudioMixerGroup()
         {
         }
-
-        public AudioMixer audioMixer => m_AudioMixer;
     }
 }

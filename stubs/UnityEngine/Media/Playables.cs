@@ -44,7 +44,6 @@ namespace UnityEngine.Playables
         [NonSerialized] private readonly Dictionary<Object, Object> m_Bindings = new Dictionary<Object, Object>();
 
         public event Action<PlayableDirector> played;
-        public event Action<PlayableDirector> paused;
         public event Action<PlayableDirector> stopped;
 
         public PlayableAsset playableAsset
@@ -59,30 +58,6 @@ namespace UnityEngine.Playables
             set => m_PlayOnAwake = value;
         }
 
-        public DirectorWrapMode extrapolationMode
-        {
-            get => m_WrapMode;
-            set => m_WrapMode = value;
-        }
-
-        public DirectorUpdateMode timeUpdateMode
-        {
-            get => m_UpdateMode;
-            set => m_UpdateMode = value;
-        }
-
-        public double initialTime
-        {
-            get => m_InitialTime;
-            set => m_InitialTime = value;
-        }
-
-        public double time
-        {
-            get => m_Time;
-            set => m_Time = value;
-        }
-
         public double duration => m_PlayableAsset != null ? m_PlayableAsset.duration : 0d;
 
         public PlayState state => m_State;
@@ -93,8 +68,6 @@ namespace UnityEngine.Playables
                 m_Bindings[key] = value;
         }
 
-        public Object GetGenericBinding(Object key) => key is object && m_Bindings.TryGetValue(key, out Object v) ? v : null;
-
         public void Play()
         {
             if (m_PlayableAsset == null || m_State == PlayState.Playing)
@@ -104,30 +77,6 @@ namespace UnityEngine.Playables
                 m_GraphValid = true;
                 m_Time = m_InitialTime;
             }
-            m_State = PlayState.Playing;
-            played?.Invoke(this);
-        }
-
-        public void Play(PlayableAsset asset)
-        {
-            if (asset != m_PlayableAsset)
-                Stop();
-            m_PlayableAsset = asset;
-            Play();
-        }
-
-        public void Pause()
-        {
-            if (m_State != PlayState.Playing)
-                return;
-            m_State = PlayState.Paused;
-            paused?.Invoke(this);
-        }
-
-        public void Resume()
-        {
-            if (!m_GraphValid || m_State == PlayState.Playing)
-                return;
             m_State = PlayState.Playing;
             played?.Invoke(this);
         }
@@ -174,13 +123,6 @@ namespace UnityEngine.Timeline
 
     public abstract class TrackAsset : PlayableAsset
     {
-        [SerializeField] private bool m_Muted;
-
-        public bool muted
-        {
-            get => m_Muted;
-            set => m_Muted = value;
-        }
 
         public override double duration => 0d;
     }
@@ -199,16 +141,6 @@ namespace UnityEngine.Timeline
 
         public override double duration => m_FixedDuration;
 
-        public int outputTrackCount => m_Tracks.Count;
-
         public IEnumerable<TrackAsset> GetOutputTracks() => m_Tracks.ToArray();
-
-        public T CreateTrack<T>(TrackAsset parent, string name) where T : TrackAsset, new()
-        {
-            T track = CreateInstance<T>();
-            track.name = name;
-            m_Tracks.Add(track);
-            return track;
-        }
     }
 }

@@ -120,18 +120,6 @@ namespace UnityEngine
             set => m_Interactable = value;
         }
 
-        public bool blocksRaycasts
-        {
-            get => m_BlocksRaycasts;
-            set => m_BlocksRaycasts = value;
-        }
-
-        public bool ignoreParentGroups
-        {
-            get => m_IgnoreParentGroups;
-            set => m_IgnoreParentGroups = value;
-        }
-
         // Walks the groups from the object up (stopping after one that ignores its parents), as Unity's UI does.
         internal static bool Allows(GameObject go, bool forRaycast)
         {

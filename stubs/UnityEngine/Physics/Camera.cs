@@ -11,13 +11,7 @@ namespace UnityEngine
 
         public float nearClipPlane = 0.3f;
 
-        public float farClipPlane = 1000f;
-
         public float depth;
-
-        public int cullingMask = -1;
-
-        public Color backgroundColor = Color.black;
 
         public int pixelWidth => Screen.width;
 
@@ -28,11 +22,6 @@ namespace UnityEngine
         {
             get => m_Aspect > 0f ? m_Aspect : (Screen.height > 0 ? (float)Screen.width / Screen.height : 1f);
             set => m_Aspect = value;
-        }
-
-        public void ResetAspect()
-        {
-            m_Aspect = -1f;
         }
 
         // The first enabled camera tagged "MainCamera", else the first enabled camera.

@@ -25,10 +25,6 @@ namespace UnityEngine
 
         public float slopeLimit = 45f;
 
-        public float skinWidth = 0.08f;
-
-        public float minMoveDistance = 0.001f;
-
         public bool detectCollisions = true;
 
         public bool isGrounded { get; private set; }
@@ -171,12 +167,5 @@ namespace UnityEngine
     // and NavMeshAgent). Its presence makes colliders "dynamic" for trigger events.
     public class Rigidbody : Component
     {
-        public bool isKinematic;
-
-        public bool useGravity = true;
-
-        public float mass = 1f;
-
-        public Vector3 velocity { get; set; }
     }
 }

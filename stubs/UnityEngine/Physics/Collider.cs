@@ -71,29 +71,4 @@ namespace UnityEngine
             return PhysicsShape.Rounded(c, c, Math.Abs(radius) * MaxAbs(s.x, MaxAbs(s.y, s.z)));
         }
     }
-
-    public class CapsuleCollider : Collider
-    {
-        public Vector3 center = Vector3.zero;
-
-        public float radius = 0.5f;
-
-        public float height = 2f;
-
-        // 0 = X, 1 = Y, 2 = Z axis of the transform.
-        public int direction = 1;
-
-        internal override PhysicsShape GetShape()
-        {
-            Vector3 s = transform.lossyScale;
-            Vector3 axis = direction == 0 ? Vector3.right : direction == 2 ? Vector3.forward : Vector3.up;
-            float along = direction == 0 ? s.x : direction == 2 ? s.z : s.y;
-            float across = direction == 0 ? MaxAbs(s.y, s.z) : direction == 2 ? MaxAbs(s.x, s.y) : MaxAbs(s.x, s.z);
-            float r = Math.Abs(radius) * across;
-            float half = Math.Max(Math.Abs(height * along) * 0.5f - r, 0f);
-            Vector3 c = transform.TransformPoint(center);
-            Vector3 w = transform.rotation * axis * half;
-            return PhysicsShape.Rounded(c - w, c + w, r);
-        }
-    }
 }

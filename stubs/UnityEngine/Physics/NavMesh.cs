@@ -42,8 +42,6 @@ namespace UnityEngine.AI
 
         public float angularSpeed = 120f;
 
-        public float acceleration = 8f;
-
         public float stoppingDistance;
 
         public bool updateRotation = true;
@@ -54,17 +52,9 @@ namespace UnityEngine.AI
 
         public bool hasPath { get; private set; }
 
-        public bool pathPending => false;
-
         public NavMeshPathStatus pathStatus => NavMeshPathStatus.PathComplete;
 
         public bool isOnNavMesh => isActiveAndEnabled;
-
-        public Vector3 nextPosition
-        {
-            get => transform.position;
-            set => transform.position = value;
-        }
 
         // Without a destination the agent's own position is reported.
         public Vector3 destination
@@ -123,9 +113,6 @@ namespace UnityEngine.AI
 
     public class NavMeshObstacle : Behaviour
     {
-        public bool carving;
-
-        public Vector3 center = Vector3.zero;
 
         public Vector3 size = Vector3.one;
     }

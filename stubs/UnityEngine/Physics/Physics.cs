@@ -24,10 +24,6 @@ namespace UnityEngine
 
         public Collider collider => m_Collider;
 
-        public Transform transform => m_Collider == null ? null : m_Collider.transform;
-
-        public Rigidbody rigidbody => m_Collider == null ? null : m_Collider.attachedRigidbody;
-
         internal RaycastHit(Collider collider, Vector3 point, Vector3 normal, float distance)
         {
             m_Collider = collider;
@@ -135,22 +131,10 @@ namespace UnityEngine
             return found;
         }
 
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity,
-            int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
-        {
-            return Raycast(origin, direction, out _, maxDistance, layerMask, queryTriggerInteraction);
-        }
-
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity,
             int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
         {
             return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask, queryTriggerInteraction);
-        }
-
-        public static bool Raycast(Ray ray, float maxDistance = float.PositiveInfinity,
-            int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
-        {
-            return Raycast(ray.origin, ray.direction, out _, maxDistance, layerMask, queryTriggerInteraction);
         }
 
         // Unity leaves the order unspecified; this stand-in returns the farthest hit first.
@@ -166,18 +150,6 @@ namespace UnityEngine
             int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
         {
             return RaycastAll(ray.origin, ray.direction, maxDistance, layerMask, queryTriggerInteraction);
-        }
-
-        public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask = DefaultRaycastLayers,
-            QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
-        {
-            return Raycast(start, end - start, out hitInfo, (end - start).magnitude, layerMask, queryTriggerInteraction);
-        }
-
-        public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers,
-            QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
-        {
-            return Linecast(start, end, out _, layerMask, queryTriggerInteraction);
         }
 
         public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers,

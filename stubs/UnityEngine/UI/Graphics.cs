@@ -106,11 +106,6 @@ namespace UnityEngine
             localPoint = rect.InverseTransformPoint(world);
             return true;
         }
-
-        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint) => RectangleContainsScreenPoint(rect, screenPoint, null);
-
-        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam) =>
-            ScreenPointToLocalPointInRectangle(rect, screenPoint, cam, out Vector2 local) && rect.rect.Contains(local);
     }
 }
 
@@ -144,13 +139,6 @@ namespace UnityEngine.UI
 
     public abstract class MaskableGraphic : Graphic
     {
-        [SerializeField] private bool m_Maskable = true;
-
-        public bool maskable
-        {
-            get => m_Maskable;
-            set => m_Maskable = value;
-        }
     }
 
     public class Image : MaskableGraphic
@@ -171,39 +159,14 @@ namespace UnityEngine.UI
         }
     }
 
-    public class RawImage : MaskableGraphic
-    {
-        [SerializeField] private Texture m_Texture;
-        [SerializeField] private Rect m_UVRect = new Rect(0f, 0f, 1f, 1f);
-
-        public Texture texture
-        {
-            get => m_Texture;
-            set => m_Texture = value;
-        }
-
-        public Rect uvRect
-        {
-            get => m_UVRect;
-            set => m_UVRect = value;
-        }
-    }
-
     public class Text : MaskableGraphic
     {
         [SerializeField] protected string m_Text = "";
-        [SerializeField] private int m_FontSize = 14;
 
         public virtual string text
         {
             get => m_Text;
             set => m_Text = value ?? "";
-        }
-
-        public int fontSize
-        {
-            get => m_FontSize;
-            set => m_FontSize = value;
         }
     }
 
@@ -229,36 +192,6 @@ namespace UnityEngine.UI
         [SerializeField] private Vector2 m_ReferenceResolution = new Vector2(800f, 600f);
         [SerializeField] private ScreenMatchMode m_ScreenMatchMode;
         [SerializeField] private float m_MatchWidthOrHeight;
-
-        public ScaleMode uiScaleMode
-        {
-            get => m_UiScaleMode;
-            set => m_UiScaleMode = value;
-        }
-
-        public float scaleFactor
-        {
-            get => m_ScaleFactor;
-            set => m_ScaleFactor = Mathf.Max(0.01f, value);
-        }
-
-        public Vector2 referenceResolution
-        {
-            get => m_ReferenceResolution;
-            set => m_ReferenceResolution = value;
-        }
-
-        public ScreenMatchMode screenMatchMode
-        {
-            get => m_ScreenMatchMode;
-            set => m_ScreenMatchMode = value;
-        }
-
-        public float matchWidthOrHeight
-        {
-            get => m_MatchWidthOrHeight;
-            set => m_MatchWidthOrHeight = value;
-        }
 
         float ComputeScale()
         {
@@ -292,12 +225,6 @@ namespace UnityEngine.UI
     public class GraphicRaycaster : BaseRaycaster
     {
         [SerializeField] private bool m_IgnoreReversedGraphics = true;
-
-        public bool ignoreReversedGraphics
-        {
-            get => m_IgnoreReversedGraphics;
-            set => m_IgnoreReversedGraphics = value;
-        }
 
         Canvas canvas => GetComponent<Canvas>();
 

@@ -21,18 +21,6 @@ namespace UnityEngine.UI
             set => m_Interactable = value;
         }
 
-        public Graphic targetGraphic
-        {
-            get => m_TargetGraphic;
-            set => m_TargetGraphic = value;
-        }
-
-        public Image image
-        {
-            get => m_TargetGraphic as Image;
-            set => m_TargetGraphic = value;
-        }
-
         protected override void Awake()
         {
             if (m_TargetGraphic == null)
@@ -47,16 +35,6 @@ namespace UnityEngine.UI
         }
 
         public virtual bool IsInteractable() => m_Interactable && CanvasGroup.Allows(gameObject, false);
-
-        protected bool IsPressed() => IsActive() && isPointerDown;
-
-        public virtual void Select()
-        {
-            EventSystem system = EventSystem.current;
-            if (system == null || system.alreadySelecting)
-                return;
-            system.SetSelectedGameObject(gameObject);
-        }
 
         public virtual void OnPointerDown(PointerEventData eventData)
         {
@@ -123,18 +101,6 @@ namespace UnityEngine.UI
         [SerializeField] protected float m_Value;
         [SerializeField] private SliderEvent m_OnValueChanged = new SliderEvent();
 
-        public float minValue
-        {
-            get => m_MinValue;
-            set
-            {
-                if (m_MinValue == value)
-                    return;
-                m_MinValue = value;
-                Set(m_Value);
-            }
-        }
-
         public float maxValue
         {
             get => m_MaxValue;
@@ -176,8 +142,6 @@ namespace UnityEngine.UI
             get => m_OnValueChanged;
             set => m_OnValueChanged = value;
         }
-
-        public virtual void SetValueWithoutNotify(float input) => Set(input, false);
 
         float ClampValue(float input)
         {

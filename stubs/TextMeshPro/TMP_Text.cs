@@ -1,4 +1,4 @@
-// Stand-in for TMPro (TextMesh Pro package, not available here): text components that keep their text, colour and size.
+// Stand-in for TMPro (TextMesh Pro package, not available here): text components that keep their text and colour.
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -5,34 +5,23 @@ namespace UnityEngine.Purchasing
 {
     public enum ProductType
     {
-        Consumable,
-        NonConsumable,
-        Subscription
+        NonConsumable
     }
 
     public enum PurchaseProcessingResult
     {
-        Complete,
-        Pending
+        Complete
     }
 
     public enum PurchaseFailureReason
     {
-        PurchasingUnavailable,
         ExistingPurchasePending,
-        ProductUnavailable,
-        SignatureInvalid,
-        UserCancelled,
-        PaymentDeclined,
-        DuplicateTransaction,
-        Unknown
+        PaymentDeclined
     }
 
     public enum InitializationFailureReason
     {
-        PurchasingUnavailable,
-        NoProductsAvailable,
-        AppNotKnown
+        NoProductsAvailable
     }
 
     public class ProductDefinition

@@ -40,28 +40,6 @@ namespace UnityEngine
         }
     }
 
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        double m_Until = -1;
-
-        public float waitTime { get; set; }
-
-        public override bool keepWaiting
-        {
-            get
-            {
-                if (m_Until < 0)
-                    m_Until = Time.s_Unscaled + waitTime;
-                if (Time.s_Unscaled + 1e-9 < m_Until)
-                    return true;
-                m_Until = -1;
-                return false;
-            }
-        }
-
-        public override void Reset() => m_Until = -1;
-    }
-
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour m_Owner;

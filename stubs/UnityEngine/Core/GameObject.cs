@@ -16,10 +16,6 @@ namespace UnityEngine
         internal int m_SceneHandle;
         string m_Tag = "Untagged";
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name) : this(name, false)
         {
             m_ActiveInHierarchy = true;

@@ -6,8 +6,7 @@ namespace UnityEngine
     public enum CursorLockMode
     {
         None = 0,
-        Locked = 1,
-        Confined = 2
+        Locked = 1
     }
 
     public static class Cursor
@@ -78,15 +77,7 @@ namespace UnityEngine
     [Flags]
     public enum HideFlags
     {
-        None = 0,
-        HideInHierarchy = 1,
-        HideInInspector = 2,
-        DontSaveInEditor = 4,
-        NotEditable = 8,
-        DontSaveInBuild = 16,
-        DontUnloadUnusedAsset = 32,
-        DontSave = 52,
-        HideAndDontSave = 61
+        HideInHierarchy = 1
     }
 
 }

@@ -15,8 +15,6 @@ namespace UnityEngine
         public static float Atan(float f) => (float)Math.Atan(f);
         public static float Sqrt(float f) => (float)Math.Sqrt(f);
         public static float Abs(float f) => Math.Abs(f);
-        public static float Pow(float f, float p) => (float)Math.Pow(f, p);
-        public static float Log(float f, float p) => (float)Math.Log(f, p);
         public static float Log10(float f) => (float)Math.Log10(f);
         public static float Floor(float f) => (float)Math.Floor(f);
         public static float Round(float f) => (float)Math.Round(f, MidpointRounding.ToEven);

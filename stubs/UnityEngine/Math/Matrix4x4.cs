@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Matrix4x4 (Unity engine, not available here): 4x4 matrix (mRowColumn fields, column vectors) with TRS, inverse, point/vector transforms and an OpenGL-style perspective projection.
+// Stand-in for UnityEngine.Matrix4x4 (Unity engine, not available here): 4x4 matrix (mRowColumn fields, column vectors) built by TRS.
 using System;
 
 namespace UnityEngine

@@ -20,10 +20,6 @@ namespace UnityEngine
             this.w = w;
         }
 
-        public Vector4(float x, float y, float z) : this(x, y, z, 0f)
-        {
-        }
-
         public float sqrMagnitude => Dot(this, this);
 
         public static float Dot(Vector4 a, Vector4 b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Animator, RuntimeAnimatorController and AnimationClip (Unity engine, not available here): keeps parameters by name or hash, plays no animation.
+// Stand-in for UnityEngine.Animator (Unity engine, not available here): keeps parameters by name or hash, plays no animation.
 using System;
 using System.Collections.Generic;
 

@@ -184,13 +184,4 @@ namespace UnityEngine.Audio
         {
         }
     }
-
-    public class AudioMixerGroup : Object
-    {
-        [SerializeField] private AudioMixer m_AudioMixer;
-
-        protected AudioMixerGroup()
-        {
-        }
-    }
 }

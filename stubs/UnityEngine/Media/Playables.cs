@@ -19,9 +19,7 @@ namespace UnityEngine.Playables
 
     public enum DirectorUpdateMode
     {
-        DSPClock = 0,
         GameTime = 1,
-        UnscaledGameTime = 2,
         Manual = 3
     }
 

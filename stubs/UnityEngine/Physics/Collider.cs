@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Collider, BoxCollider, SphereCollider, CapsuleCollider (Unity engine, not available here): world-space shapes from the transform.
+// Stand-in for UnityEngine.Collider, BoxCollider, SphereCollider (Unity engine, not available here): world-space shapes from the transform.
 using System;
 
 namespace UnityEngine

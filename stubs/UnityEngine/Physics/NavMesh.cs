@@ -4,8 +4,7 @@ namespace UnityEngine.AI
     public enum NavMeshPathStatus
     {
         PathComplete = 0,
-        PathPartial = 1,
-        PathInvalid = 2
+        PathPartial = 1
     }
 
     public struct NavMeshHit

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Light, LensFlare, Renderer, MeshRenderer, SkinnedMeshRenderer, SpriteRenderer, Material, Shader (Unity engine, not available here): they keep their settings; nothing is drawn.
+// Stand-in for UnityEngine.LensFlare, Renderer, SpriteRenderer (Unity engine, not available here): they keep their settings; nothing is drawn.
 using System.Collections.Generic;
 
 namespace UnityEngine

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI graphics, Canvas, CanvasScaler and GraphicRaycaster (Unity UI, not available here): state only, no drawing; real rect hit tests.
+// Stand-in for UnityEngine.UI graphics, Canvas and GraphicRaycaster (Unity UI, not available here): state only, no drawing; real rect hit tests.
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
 
@@ -35,16 +35,6 @@ namespace UnityEngine
         {
             get => m_SortingOrder;
             set => m_SortingOrder = value;
-        }
-
-        public float scaleFactor
-        {
-            get => m_ScaleFactor;
-            set
-            {
-                m_ScaleFactor = Mathf.Max(0.0001f, value);
-                Layout();
-            }
         }
 
         public bool isRootCanvas => transform.parent == null || transform.parent.GetComponentInParent<Canvas>() == null;
@@ -168,57 +158,6 @@ namespace UnityEngine.UI
             get => m_Text;
             set => m_Text = value ?? "";
         }
-    }
-
-    [RequireComponent(typeof(Canvas))]
-    public class CanvasScaler : UIBehaviour
-    {
-        public enum ScaleMode
-        {
-            ConstantPixelSize,
-            ScaleWithScreenSize,
-            ConstantPhysicalSize
-        }
-
-        public enum ScreenMatchMode
-        {
-            MatchWidthOrHeight = 0,
-            Expand = 1,
-            Shrink = 2
-        }
-
-        [SerializeField] private ScaleMode m_UiScaleMode;
-        [SerializeField] private float m_ScaleFactor = 1f;
-        [SerializeField] private Vector2 m_ReferenceResolution = new Vector2(800f, 600f);
-        [SerializeField] private ScreenMatchMode m_ScreenMatchMode;
-        [SerializeField] private float m_MatchWidthOrHeight;
-
-        float ComputeScale()
-        {
-            if (m_UiScaleMode != ScaleMode.ScaleWithScreenSize || m_ReferenceResolution.x <= 0f || m_ReferenceResolution.y <= 0f)
-                return m_ScaleFactor;
-            float w = Screen.width / m_ReferenceResolution.x, h = Screen.height / m_ReferenceResolution.y;
-            switch (m_ScreenMatchMode)
-            {
-                case ScreenMatchMode.Expand:
-                    return Mathf.Min(w, h);
-                case ScreenMatchMode.Shrink:
-                    return Mathf.Max(w, h);
-                default:
-                    return Mathf.Pow(2f, Mathf.Lerp(Mathf.Log(w, 2f), Mathf.Log(h, 2f), m_MatchWidthOrHeight));
-            }
-        }
-
-        protected virtual void Handle()
-        {
-            Canvas c = GetComponent<Canvas>();
-            if (c != null && c.isRootCanvas && c.renderMode != RenderMode.WorldSpace)
-                c.scaleFactor = ComputeScale();
-        }
-
-        protected override void OnEnable() => Handle();
-
-        protected virtual void Update() => Handle();
     }
 
     [RequireComponent(typeof(Canvas))]

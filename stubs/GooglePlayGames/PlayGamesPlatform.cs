@@ -30,14 +30,11 @@ namespace GooglePlayGames
 
         private PlayGamesPlatform(PlayGamesClientConfiguration configuration)
         {
-            Configuration = configuration;
         }
 
         public static bool DebugLogEnabled { get; set; }
 
         public static PlayGamesPlatform Instance => s_Instance ??= new PlayGamesPlatform(new PlayGamesClientConfiguration());
-
-        public PlayGamesClientConfiguration Configuration { get; }
 
         protected override string PlatformName => "PlayGames";
 

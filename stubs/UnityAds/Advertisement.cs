@@ -36,8 +36,6 @@ namespace UnityEngine.Advertisements
 
         public static bool isSupported => true;
         public static bool isInitialized { get; private set; }
-        public static bool testMode { get; private set; }
-        public static string gameId { get; private set; }
 
         public static void Initialize(string gameId)
         {
@@ -46,8 +44,6 @@ namespace UnityEngine.Advertisements
 
         public static void Initialize(string gameId, bool testMode)
         {
-            Advertisement.gameId = gameId;
-            Advertisement.testMode = testMode;
             isInitialized = true;
         }
 

@@ -41,13 +41,9 @@ namespace UnityEngine.Purchasing
         public ProductMetadata(string priceString, string currencyCode, decimal price)
         {
             localizedPriceString = priceString;
-            isoCurrencyCode = currencyCode;
-            localizedPrice = price;
         }
 
         public string localizedPriceString { get; }
-        public string isoCurrencyCode { get; }
-        public decimal localizedPrice { get; }
     }
 
     public class Product
@@ -72,14 +68,11 @@ namespace UnityEngine.Purchasing
 
         internal ProductCollection(Product[] products)
         {
-            all = products;
             foreach (Product product in products)
             {
                 m_ById[product.definition.id] = product;
             }
         }
-
-        public Product[] all { get; }
 
         public Product WithID(string id)
         {

@@ -34,10 +34,7 @@ namespace UnityEngine
     {
         public AddComponentMenu(string menuName, int order = 0)
         {
-            componentMenu = menuName;
         }
-
-        public string componentMenu { get; }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
@@ -79,12 +76,8 @@ namespace UnityEngine
 
     public sealed class RangeAttribute : PropertyAttribute
     {
-        public readonly float min, max;
-
         public RangeAttribute(float min, float max)
         {
-            this.min = min;
-            this.max = max;
         }
     }
 }

@@ -45,8 +45,6 @@ namespace UnityEngine
 
         public bool activeInHierarchy => m_ActiveInHierarchy;
 
-        public Scene scene => SceneManager.SceneOf(m_Transform.root.gameObject.m_SceneHandle);
-
         public void SetActive(bool value)
         {
             if (m_ActiveSelf == value || m_Destroyed)

@@ -28,15 +28,12 @@ namespace UnityEngine
 
         public static int height { get; private set; } = 1080;
 
-        public static bool fullScreen { get; set; } = true;
-
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
 
         public static void SetResolution(int width, int height, bool fullscreen)
         {
             Screen.width = width;
             Screen.height = height;
-            fullScreen = fullscreen;
         }
 
         internal static void ResetState()

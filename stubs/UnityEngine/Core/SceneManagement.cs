@@ -95,7 +95,6 @@ namespace UnityEngine.SceneManagement
                 EngineLoop.UnloadSceneObjects();
                 s_Names.Remove(old.handle);
                 s_Active = handle;
-                Time.MarkLevelLoad();
             }
             sceneLoaded?.Invoke(scene, mode);
         }
@@ -110,8 +109,6 @@ namespace UnityEngine.SceneManagement
                 s_BuildNames.Add(n);
             return s_BuildNames.IndexOf(n);
         }
-
-        internal static Scene SceneOf(int handle) => new Scene(handle);
 
         internal static void ResetState()
         {

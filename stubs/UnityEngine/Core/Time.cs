@@ -5,7 +5,7 @@ namespace UnityEngine
 {
     public static class Time
     {
-        internal static double s_Time, s_Unscaled, s_FixedTime, s_LevelLoad;
+        internal static double s_Time, s_Unscaled, s_FixedTime;
         static float s_DeltaTime, s_UnscaledDelta, s_Smooth, s_TimeScale = 1f;
         static bool s_InFixed;
 
@@ -50,11 +50,9 @@ namespace UnityEngine
 
         internal static void EndFixed() => s_InFixed = false;
 
-        internal static void MarkLevelLoad() => s_LevelLoad = s_Time;
-
         internal static void ResetState()
         {
-            s_Time = s_Unscaled = s_FixedTime = s_LevelLoad = 0;
+            s_Time = s_Unscaled = s_FixedTime = 0;
             s_DeltaTime = s_UnscaledDelta = s_Smooth = 0f;
             s_TimeScale = 1f;
             s_InFixed = false;

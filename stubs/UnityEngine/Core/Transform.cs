@@ -84,12 +84,6 @@ namespace UnityEngine
             set => rotation = Quaternion.FromToRotation(Vector3.right, value);
         }
 
-        public Vector3 up
-        {
-            get => rotation * Vector3.up;
-            set => rotation = Quaternion.FromToRotation(Vector3.up, value);
-        }
-
         public void SetPositionAndRotation(Vector3 position, Quaternion rotation)
         {
             this.position = position;

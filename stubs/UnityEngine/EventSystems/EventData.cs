@@ -59,9 +59,6 @@ namespace UnityEngine.EventSystems
 
     public abstract class AbstractEventData
     {
-        protected bool m_Used;
-
-        public virtual void Reset() => m_Used = false;
     }
 
     public class BaseEventData : AbstractEventData
@@ -89,7 +86,6 @@ namespace UnityEngine.EventSystems
 
         public GameObject pointerEnter { get; set; }
         public GameObject pointerPress { get; set; }
-        public GameObject rawPointerPress { get; set; }
         public GameObject pointerDrag { get; set; }
         public RaycastResult pointerCurrentRaycast { get; set; }
         public RaycastResult pointerPressRaycast { get; set; }
@@ -114,9 +110,6 @@ namespace UnityEngine.EventSystems
         public float index;
         public int depth;
         public int sortingOrder;
-        public Vector3 worldPosition;
-        public Vector3 worldNormal;
-        public Vector2 screenPosition;
     }
 
     public static class ExecuteEvents

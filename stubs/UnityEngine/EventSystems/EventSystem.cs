@@ -231,7 +231,6 @@ namespace UnityEngine.EventSystems
                 m_Mouse = new PointerEventData(system) { position = Input.mousePosition };
             PointerEventData data = m_Mouse;
             Vector2 pos = Input.mousePosition;
-            data.Reset();
             data.delta = pos - data.position;
             data.position = pos;
             data.button = PointerEventData.InputButton.Left;
@@ -264,7 +263,6 @@ namespace UnityEngine.EventSystems
             if (pressed == null)
                 pressed = ExecuteEvents.GetEventHandler<IPointerClickHandler>(over);
             data.pointerPress = pressed;
-            data.rawPointerPress = over;
             data.pointerDrag = ExecuteEvents.GetEventHandler<IDragHandler>(over);
         }
 
@@ -278,7 +276,6 @@ namespace UnityEngine.EventSystems
                 ExecuteEvents.Execute(data.pointerDrag, data, ExecuteEvents.endDragHandler);
             data.eligibleForClick = false;
             data.pointerPress = null;
-            data.rawPointerPress = null;
             data.dragging = false;
             data.pointerDrag = null;
         }
@@ -298,7 +295,6 @@ namespace UnityEngine.EventSystems
                 ExecuteEvents.Execute(data.pointerPress, data, ExecuteEvents.pointerUpHandler);
                 data.eligibleForClick = false;
                 data.pointerPress = null;
-                data.rawPointerPress = null;
             }
             ExecuteEvents.Execute(data.pointerDrag, data, ExecuteEvents.dragHandler);
         }

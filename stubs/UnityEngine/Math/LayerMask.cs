@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.LayerMask (Unity engine, not available here): 32-bit layer mask with a fixed table of layer names.
+// Stand-in for UnityEngine.LayerMask (Unity engine, not available here): 32-bit layer mask.
 using System;
 
 namespace UnityEngine
@@ -6,14 +6,7 @@ namespace UnityEngine
     [Serializable]
     public struct LayerMask
     {
-
         [SerializeField] private int m_Mask;
-
-        public int value
-        {
-            get => m_Mask;
-            set => m_Mask = value;
-        }
 
         public static implicit operator int(LayerMask mask) => mask.m_Mask;
 

@@ -9,7 +9,6 @@ namespace UnityEngine
     {
         [SerializeField] private int m_Samples = 44100;
         [SerializeField] private int m_Frequency = 44100;
-        [SerializeField] private int m_Channels = 1;
 
         AudioClip()
         {
@@ -18,21 +17,15 @@ namespace UnityEngine
         public float length => m_Frequency > 0 ? (float)m_Samples / m_Frequency : 0f;
 
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) =>
-            new AudioClip { name = name, m_Samples = lengthSamples, m_Channels = channels, m_Frequency = frequency };
+            new AudioClip { name = name, m_Samples = lengthSamples, m_Frequency = frequency };
     }
 
     public sealed class AudioListener : Behaviour
     {
         static AudioListener()
         {
-            EngineLoop.OnReset += () =>
-            {
-                volume = 1f;
-                pause = false;
-            };
+            EngineLoop.OnReset += () => pause = false;
         }
-
-        public static float volume { get; set; } = 1f;
 
         public static bool pause { get; set; }
     }

@@ -29,10 +29,6 @@ namespace UnityEngine
 
         public bool isGrounded { get; private set; }
 
-        public Vector3 velocity { get; private set; }
-
-        public CollisionFlags collisionFlags { get; private set; }
-
         // The capsule stays upright whatever the rotation; the offset from the transform follows it.
         internal override PhysicsShape GetShape() => ShapeAt(transform.position, transform.TransformPoint(center) - transform.position);
 
@@ -93,9 +89,7 @@ namespace UnityEngine
                 }
             }
             transform.position = pos;
-            collisionFlags = flags;
             isGrounded = (flags & CollisionFlags.Below) != 0;
-            velocity = Time.deltaTime > 0f ? (pos - start) / Time.deltaTime : Vector3.zero;
             return flags;
         }
 

@@ -12,12 +12,6 @@ namespace UnityEngine.AI
         public Vector3 position { get; set; }
 
         public Vector3 normal { get; set; }
-
-        public float distance { get; set; }
-
-        public int mask { get; set; }
-
-        public bool hit { get; set; }
     }
 
     // There is no baked mesh here: every point counts as on the NavMesh.
@@ -27,7 +21,7 @@ namespace UnityEngine.AI
 
         public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
         {
-            hit = new NavMeshHit { position = sourcePosition, normal = Vector3.up, distance = 0f, mask = areaMask == AllAreas ? 1 : areaMask & -areaMask, hit = true };
+            hit = new NavMeshHit { position = sourcePosition, normal = Vector3.up };
             return true;
         }
     }
@@ -46,8 +40,6 @@ namespace UnityEngine.AI
         public bool updateRotation = true;
 
         public bool isStopped { get; set; }
-
-        public Vector3 velocity { get; set; }
 
         public bool hasPath { get; private set; }
 
@@ -76,7 +68,6 @@ namespace UnityEngine.AI
         {
             m_HasDestination = false;
             hasPath = false;
-            velocity = Vector3.zero;
         }
 
         public bool Warp(Vector3 newPosition)
@@ -88,7 +79,6 @@ namespace UnityEngine.AI
 
         private void Update()
         {
-            velocity = Vector3.zero;
             if (!m_HasDestination)
                 return;
             Vector3 to = m_Destination - transform.position;
@@ -101,7 +91,6 @@ namespace UnityEngine.AI
             Vector3 next = step >= dist - stoppingDistance
                 ? (stoppingDistance <= 0f ? m_Destination : m_Destination - dir * (stoppingDistance * 0.999f))
                 : transform.position + dir * step;
-            velocity = (next - transform.position) / Time.deltaTime;
             transform.position = next;
             Vector3 flat = new Vector3(dir.x, 0f, dir.z);
             if (updateRotation && flat.sqrMagnitude > 1e-8f)

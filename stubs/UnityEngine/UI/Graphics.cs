@@ -217,10 +217,7 @@ namespace UnityEngine.UI
                     distance = cam != null ? Vector3.Distance(cam.transform.position, world) : 0f,
                     index = resultAppendList.Count - start,
                     depth = i,
-                    sortingOrder = c.sortingOrder,
-                    worldPosition = world,
-                    worldNormal = -rt.forward,
-                    screenPosition = pos
+                    sortingOrder = c.sortingOrder
                 });
             }
         }

@@ -133,7 +133,6 @@ namespace UnityEngine.UI
 
         public float normalizedValue
         {
-            get => Mathf.Approximately(m_MinValue, m_MaxValue) ? 0f : Mathf.InverseLerp(m_MinValue, m_MaxValue, value);
             set => this.value = Mathf.Lerp(m_MinValue, m_MaxValue, value);
         }
 

@@ -65,7 +65,6 @@ namespace UnityEngine.SocialPlatforms
 {
     public interface IUserProfile
     {
-        string id { get; }
     }
 
     public interface ILocalUser : IUserProfile
@@ -147,7 +146,6 @@ namespace UnityEngine.SocialPlatforms.Impl
     public class LocalUser : ILocalUser
     {
         public string userName { get; private set; } = "Player";
-        public string id { get; private set; } = "local-player";
         public bool authenticated { get; private set; }
 
         public void Authenticate(Action<bool, string> callback)

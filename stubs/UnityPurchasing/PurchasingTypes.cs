@@ -29,11 +29,9 @@ namespace UnityEngine.Purchasing
         public ProductDefinition(string id, ProductType type)
         {
             this.id = id;
-            this.type = type;
         }
 
         public string id { get; }
-        public ProductType type { get; }
     }
 
     public class ProductMetadata

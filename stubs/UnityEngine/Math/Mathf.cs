@@ -31,11 +31,6 @@ namespace UnityEngine
 
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 
-        public static float InverseLerp(float a, float b, float value)
-        {
-            return a != b ? Clamp01((value - a) / (b - a)) : 0f;
-        }
-
         public static float Repeat(float t, float length)
         {
             return Clamp(t - Floor(t / length) * length, 0f, length);
@@ -59,11 +54,6 @@ namespace UnityEngine
             t = Clamp01(t);
             t = t * t * (3f - 2f * t);
             return from + (to - from) * t;
-        }
-
-        public static bool Approximately(float a, float b)
-        {
-            return Math.Abs(b - a) < Max(1e-6f * Max(Math.Abs(a), Math.Abs(b)), float.Epsilon * 8f);
         }
 
         public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime)

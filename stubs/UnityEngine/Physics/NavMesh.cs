@@ -17,7 +17,6 @@ namespace UnityEngine.AI
     // There is no baked mesh here: every point counts as on the NavMesh.
     public static class NavMesh
     {
-        public const int AllAreas = -1;
 
         public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
         {

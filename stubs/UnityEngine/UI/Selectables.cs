@@ -11,10 +11,6 @@ namespace UnityEngine.UI
         [SerializeField] private bool m_Interactable = true;
         [SerializeField] private Graphic m_TargetGraphic;
 
-        protected bool isPointerInside { get; set; }
-        protected bool isPointerDown { get; set; }
-        protected bool hasSelection { get; set; }
-
         public bool interactable
         {
             get => m_Interactable;
@@ -27,13 +23,6 @@ namespace UnityEngine.UI
                 m_TargetGraphic = GetComponent<Graphic>();
         }
 
-        protected override void OnDisable()
-        {
-            isPointerInside = false;
-            isPointerDown = false;
-            hasSelection = false;
-        }
-
         public virtual bool IsInteractable() => m_Interactable && CanvasGroup.Allows(gameObject, false);
 
         public virtual void OnPointerDown(PointerEventData eventData)
@@ -42,22 +31,27 @@ namespace UnityEngine.UI
                 return;
             if (IsInteractable() && EventSystem.current != null)
                 EventSystem.current.SetSelectedGameObject(gameObject, eventData);
-            isPointerDown = true;
         }
 
         public virtual void OnPointerUp(PointerEventData eventData)
         {
-            if (eventData.button == PointerEventData.InputButton.Left)
-                isPointerDown = false;
         }
 
-        public virtual void OnPointerEnter(PointerEventData eventData) => isPointerInside = true;
+        public virtual void OnPointerEnter(PointerEventData eventData)
+        {
+        }
 
-        public virtual void OnPointerExit(PointerEventData eventData) => isPointerInside = false;
+        public virtual void OnPointerExit(PointerEventData eventData)
+        {
+        }
 
-        public virtual void OnSelect(BaseEventData eventData) => hasSelection = true;
+        public virtual void OnSelect(BaseEventData eventData)
+        {
+        }
 
-        public virtual void OnDeselect(BaseEventData eventData) => hasSelection = false;
+        public virtual void OnDeselect(BaseEventData eventData)
+        {
+        }
     }
 
     public class Button : Selectable, IPointerClickHandler

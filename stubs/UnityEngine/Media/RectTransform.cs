@@ -114,12 +114,6 @@ namespace UnityEngine
             set => m_Alpha = Mathf.Clamp01(value);
         }
 
-        public bool interactable
-        {
-            get => m_Interactable;
-            set => m_Interactable = value;
-        }
-
         // Walks the groups from the object up (stopping after one that ignores its parents), as Unity's UI does.
         internal static bool Allows(GameObject go, bool forRaycast)
         {

@@ -10,8 +10,6 @@ namespace UnityEngine.AI
     public struct NavMeshHit
     {
         public Vector3 position { get; set; }
-
-        public Vector3 normal { get; set; }
     }
 
     // There is no baked mesh here: every point counts as on the NavMesh.
@@ -20,7 +18,7 @@ namespace UnityEngine.AI
 
         public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
         {
-            hit = new NavMeshHit { position = sourcePosition, normal = Vector3.up };
+            hit = new NavMeshHit { position = sourcePosition };
             return true;
         }
     }

@@ -63,7 +63,7 @@ namespace UnityEngine
 
         public float progress { get; internal set; }
 
-        public bool allowSceneActivation { get; set; } = true;
+        public bool allowSceneActivation { get; } = true;
 
         public event Action<AsyncOperation> completed
         {

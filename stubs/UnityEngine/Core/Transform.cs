@@ -46,11 +46,7 @@ namespace UnityEngine
             }
         }
 
-        public Vector3 localEulerAngles
-        {
-            get => m_LocalRotation.eulerAngles;
-            set => localRotation = Quaternion.Euler(value);
-        }
+        public Vector3 localEulerAngles => m_LocalRotation.eulerAngles;
 
         public Vector3 position
         {
@@ -64,25 +60,13 @@ namespace UnityEngine
             set => localRotation = m_Parent is null ? value : Quaternion.Inverse(m_Parent.rotation) * value;
         }
 
-        public Vector3 eulerAngles
-        {
-            get => rotation.eulerAngles;
-            set => rotation = Quaternion.Euler(value);
-        }
+        public Vector3 eulerAngles => rotation.eulerAngles;
 
         public Vector3 lossyScale => m_Parent is null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale);
 
-        public Vector3 forward
-        {
-            get => rotation * Vector3.forward;
-            set => rotation = Quaternion.LookRotation(value);
-        }
+        public Vector3 forward => rotation * Vector3.forward;
 
-        public Vector3 right
-        {
-            get => rotation * Vector3.right;
-            set => rotation = Quaternion.FromToRotation(Vector3.right, value);
-        }
+        public Vector3 right => rotation * Vector3.right;
 
         public void SetPositionAndRotation(Vector3 position, Quaternion rotation)
         {
@@ -116,11 +100,7 @@ namespace UnityEngine
 
         #region Hierarchy
 
-        public Transform parent
-        {
-            get => m_Parent;
-            set => SetParent(value, true);
-        }
+        public Transform parent => m_Parent;
 
         public Transform root => m_Parent is null ? this : m_Parent.root;
 

@@ -90,7 +90,7 @@ namespace UnityEngine.EventSystems
         public RaycastResult pointerCurrentRaycast { get; set; }
         public RaycastResult pointerPressRaycast { get; set; }
         public bool eligibleForClick { get; set; }
-        public int pointerId { get; set; } = -1;
+        public int pointerId { get; } = -1;
         public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
         public Vector2 pressPosition { get; set; }

@@ -50,21 +50,11 @@ namespace UnityEngine.EventSystems
                 s_Systems.RemoveAll(s => s == null);
                 return s_Systems.Count > 0 ? s_Systems[0] : null;
             }
-            set
-            {
-                s_Systems.Remove(value);
-                if (value != null)
-                    s_Systems.Insert(0, value);
-            }
         }
 
         public GameObject currentSelectedGameObject => m_CurrentSelected;
 
-        public int pixelDragThreshold
-        {
-            get => m_DragThreshold;
-            set => m_DragThreshold = value;
-        }
+        public int pixelDragThreshold => m_DragThreshold;
 
         public BaseInputModule currentInputModule
         {

@@ -19,11 +19,7 @@ namespace UnityEngine
             m03 = column3.x; m13 = column3.y; m23 = column3.z; m33 = column3.w;
         }
 
-        public float this[int row, int column]
-        {
-            get => this[row + column * 4];
-            set => this[row + column * 4] = value;
-        }
+        public float this[int row, int column] => this[row + column * 4];
 
         public float this[int index]
         {

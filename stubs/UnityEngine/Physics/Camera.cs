@@ -18,11 +18,7 @@ namespace UnityEngine
         public int pixelHeight => Screen.height;
 
         // From the screen size unless set.
-        public float aspect
-        {
-            get => m_Aspect > 0f ? m_Aspect : (Screen.height > 0 ? (float)Screen.width / Screen.height : 1f);
-            set => m_Aspect = value;
-        }
+        public float aspect => m_Aspect > 0f ? m_Aspect : (Screen.height > 0 ? (float)Screen.width / Screen.height : 1f);
 
         // The first enabled camera tagged "MainCamera", else the first enabled camera.
         public static Camera main

@@ -19,23 +19,11 @@ namespace UnityEngine
         [SerializeField] private int m_SortingOrder;
         [SerializeField] private float m_ScaleFactor = 1f;
 
-        public RenderMode renderMode
-        {
-            get => m_RenderMode;
-            set => m_RenderMode = value;
-        }
+        public RenderMode renderMode => m_RenderMode;
 
-        public Camera worldCamera
-        {
-            get => m_Camera;
-            set => m_Camera = value;
-        }
+        public Camera worldCamera => m_Camera;
 
-        public int sortingOrder
-        {
-            get => m_SortingOrder;
-            set => m_SortingOrder = value;
-        }
+        public int sortingOrder => m_SortingOrder;
 
         public bool isRootCanvas => transform.parent == null || transform.parent.GetComponentInParent<Canvas>() == null;
 
@@ -113,11 +101,7 @@ namespace UnityEngine.UI
             set => m_Color = value;
         }
 
-        public virtual bool raycastTarget
-        {
-            get => m_RaycastTarget;
-            set => m_RaycastTarget = value;
-        }
+        public virtual bool raycastTarget => m_RaycastTarget;
 
         public RectTransform rectTransform => transform as RectTransform;
 

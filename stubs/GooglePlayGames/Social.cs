@@ -145,7 +145,7 @@ namespace UnityEngine.SocialPlatforms.Impl
 {
     public class LocalUser : ILocalUser
     {
-        public string userName { get; private set; } = "Player";
+        public string userName { get; } = "Player";
         public bool authenticated { get; private set; }
 
         public void Authenticate(Action<bool, string> callback)

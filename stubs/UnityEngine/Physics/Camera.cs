@@ -5,8 +5,6 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        private float m_Aspect = -1f;
-
         public float fieldOfView = 60f;
 
         public float nearClipPlane = 0.3f;
@@ -17,8 +15,8 @@ namespace UnityEngine
 
         public int pixelHeight => Screen.height;
 
-        // From the screen size unless set.
-        public float aspect => m_Aspect > 0f ? m_Aspect : (Screen.height > 0 ? (float)Screen.width / Screen.height : 1f);
+        // From the screen size.
+        public float aspect => Screen.height > 0 ? (float)Screen.width / Screen.height : 1f;
 
         // The first enabled camera tagged "MainCamera", else the first enabled camera.
         public static Camera main

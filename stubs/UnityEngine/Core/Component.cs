@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine.Component, Behaviour and MonoBehaviour (Unity engine, not available here): forwarding to the GameObject, enabled, coroutines.
 using System;
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {

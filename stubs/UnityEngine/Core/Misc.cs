@@ -76,5 +76,4 @@ namespace UnityEngine
     {
         HideInHierarchy = 1
     }
-
 }

@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine.Animator (Unity engine, not available here): keeps parameters by name or hash, plays no animation.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine

@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine AudioSource, AudioClip, AudioListener and UnityEngine.Audio mixers (Unity engine, not available here): silent playback that lasts the clip's length; mixers keep parameters and snapshot weights.
 using System;
 using System.Collections.Generic;
-using UnityEngine.Audio;
 
 namespace UnityEngine
 {

@@ -245,12 +245,12 @@ public class MenuTests : EngineTest, IDisposable
         Assert.Empty(errors);
     }
 
-    [Fact]
-    public void PauseMenuPausesShowsSettingsAndBackSavesAndHideResumesAndExitLoadsMenu()
+    // The pause menu as the house scene holds it; closing it asks the player whether it is frozen.
+    static InGameMenuManager PauseMenu(out ScreenActivity main, out ScreenActivity settings)
     {
         Add<ActorMotor>("player").enabled = false;
-        var main = Add<ScreenActivity>("pause main");
-        var settings = Add<ScreenActivity>("pause settings");
+        main = Add<ScreenActivity>("pause main");
+        settings = Add<ScreenActivity>("pause settings");
         var go = new GameObject("pause menu");
         go.SetActive(false);
         var menu = go.AddComponent<InGameMenuManager>();
@@ -260,6 +260,13 @@ public class MenuTests : EngineTest, IDisposable
             new InGameMenuManager.ScreenData { screenId = InGameMenuScreenId.Settings, activity = settings },
         });
         go.SetActive(true);
+        return menu;
+    }
+
+    [Fact]
+    public void PauseMenuPausesShowsSettingsAndBackSavesAndHideResumesAndExitLoadsMenu()
+    {
+        var menu = PauseMenu(out var main, out var settings);
         Cursor.visible = false;
 
         menu.Show();
@@ -319,18 +326,7 @@ public class MenuTests : EngineTest, IDisposable
     [Fact]
     public void PauseMenuBackSavesOnlyFromSettingsAndDoesNothingWithoutHistory()
     {
-        Add<ActorMotor>("player").enabled = false;
-        var main = Add<ScreenActivity>("pause main");
-        var settings = Add<ScreenActivity>("pause settings");
-        var go = new GameObject("pause menu");
-        go.SetActive(false);
-        var menu = go.AddComponent<InGameMenuManager>();
-        Set(menu, "m_Screens", new[]
-        {
-            new InGameMenuManager.ScreenData { screenId = InGameMenuScreenId.Main, activity = main },
-            new InGameMenuManager.ScreenData { screenId = InGameMenuScreenId.Settings, activity = settings },
-        });
-        go.SetActive(true);
+        var menu = PauseMenu(out var main, out var settings);
         var save = Path.Combine(Application.persistentDataPath, "account.save");
 
         menu.Show();

@@ -14,8 +14,9 @@ public class HelperTests : EngineTest
     public class Carrier : UBehaviour
     {
         [Require] public BoxCollider Box { get; private set; }
+        [Require] BoxCollider PrivateBox { get; set; }
         public BoxCollider SeenInConfigure;
-        protected override void Configure() => SeenInConfigure = Box;
+        protected override void Configure() => SeenInConfigure = PrivateBox;
     }
 
     [Fact]
@@ -51,6 +52,11 @@ public class HelperTests : EngineTest
         repeating.StopTimer();
         EngineLoop.Run(0.5f);
         Assert.Equal(3, repeats);
+        Assert.False(once.IsRunning); // a finished one-shot does not start again on enable
+        go.SetActive(false);
+        go.SetActive(true);
+        EngineLoop.Run(0.6f);
+        Assert.Equal(1, onceRuns);
     }
 
     [Fact]

@@ -87,6 +87,14 @@ public class HudTests : EngineTest
         EngineLoop.Run(0.2f);
         Assert.Equal(1, played);
         Assert.False(activityPlayer.IsPlaying);
+
+        activityPlayer.Play(); // skipped past its last clip: played once, then stopped
+        activityPlayer.NextClip();
+        Assert.True(Visible(clips[1]));
+        activityPlayer.NextClip();
+        activityPlayer.NextClip();
+        Assert.Equal(2, played);
+        Assert.False(activityPlayer.IsPlaying || Visible(clips[1]));
     }
 
     [Fact]

@@ -128,6 +128,12 @@ public class MonsterTests : HouseTest
         Assert.False(ai.Motor.Agent.isStopped);
         Assert.True(music.volume > 0f);
 
+        ai.Sleep(2.5f); // a sleeping monster does not look for the player in view
+        EngineLoop.Run(2.4f);
+        Assert.Equal(MonsterAIState.Sleep, ai.State);
+        EngineLoop.Run(0.4f);
+        Assert.Equal(MonsterAIState.Chase, ai.State);
+
         player.Freeze();
         EngineLoop.Run(3f);
         Assert.Equal(MonsterAIState.WaitForPlayer, ai.State);

@@ -315,7 +315,7 @@ public class PlayerTests : EngineTest
         var ladder = go.AddComponent<Ladder>();
         (ladder.startPoint, ladder.endPoint) = (new GameObject("start").transform, new GameObject("end").transform);
         ladder.startPoint.position = new Vector3(0, 0, 1.5f);
-        ladder.endPoint.position = new Vector3(0, 3, 1.6f);
+        ladder.endPoint.position = new Vector3(0, 3.3f, 1.6f);
         go.AddComponent<InteractionDetector>().interactable = go.AddComponent<InteractableClimb>();
         go.SetActive(true);
         var climb = motor.ActorComponents.ClimbController;
@@ -337,6 +337,11 @@ public class PlayerTests : EngineTest
         Assert.False(motor.ActorComponents.Movement.IsKinematic);
         Assert.Equal(3f, motor.transform.position.y, 1);
         Assert.True(motor.transform.position.z > 2f);
+
+        Hold(KeyCode.D, 1.5f); // off the landing's side: a fall of 3 m takes under 0.8 s
+        EngineLoop.Run(0.5f);
+        Assert.True(motor.transform.position.x > 2.3f);
+        Assert.Equal(0f, motor.transform.position.y, 1);
         Assert.Empty(Faults);
     }
 
@@ -378,7 +383,7 @@ public class PlayerTests : EngineTest
         Away(check);
 
         var collector = Ahead<InteractableCollector>();
-        Set(collector, "m_Collectables", new[] { new InteractableCollector.CollectableInfo { item = Item("item-key") }, new InteractableCollector.CollectableInfo { item = Item("item-battery") } });
+        Set(collector, "m_Collectables", new[] { new InteractableCollector.CollectableInfo { item = Item("item-key") }, new InteractableCollector.CollectableInfo { item = Item("item-battery") }, new InteractableCollector.CollectableInfo { item = Item("item-battery") } });
         var counter = new GameObject("counter");
         counter.SetActive(false);
         var drawer = counter.AddComponent<InteractionCollectorDrawer>();
@@ -389,7 +394,7 @@ public class PlayerTests : EngineTest
         int all = 0;
         collector.OnAllCollectedEvent.AddListener(() => all++);
         Click();
-        Assert.Equal("1/2", text.text);
+        Assert.Equal("1/3", text.text);
         Assert.Null(bag.ActiveItem);
         Away(collector);
 
@@ -400,6 +405,11 @@ public class PlayerTests : EngineTest
         Click();
         Assert.Equal("item-key", bag.ActiveItem.GameItem.Guid);
         Away(exchanger);
+        collector.transform.position = new Vector3(0, 1.6f, 1.5f);
+        Click(); // its key slot is filled: the key stays in hand
+        Assert.Equal("1/3", text.text);
+        Assert.Equal("item-key", bag.ActiveItem.GameItem.Guid);
+        Away(collector);
 
         var activator = Ahead<InteractableItemActivator>();
         activator.inItem = Item("item-key");
@@ -417,12 +427,16 @@ public class PlayerTests : EngineTest
         Assert.Equal(1, checks);
         Away(check);
 
-        Spawn("item-battery");
-        Click();
-        Assert.Equal(0, all);
-        collector.transform.position = new Vector3(0, 1.6f, 1.5f);
-        Click();
-        Assert.Equal("2/2", text.text);
+        for (int i = 2; i <= 3; i++)
+        {
+            Spawn("item-battery");
+            Click();
+            Assert.Equal(0, all);
+            collector.transform.position = new Vector3(0, 1.6f, 1.5f);
+            Click();
+            Assert.Equal($"{i}/3", text.text);
+            Away(collector);
+        }
         Assert.Equal(1, all);
         Assert.True(collector.IsAllCollected);
         Assert.Empty(Faults);
@@ -531,12 +545,24 @@ public class PlayerTests : EngineTest
         Assert.Equal(1, unlocked);
         Assert.Equal(1, played);
 
+        int exits = 0;
+        game.OnExitEvent.AddListener(() => exits++);
         game.CallInteractionExit();
         Assert.False(motor.IsFreezed);
         Assert.False(view.enabled);
         Assert.True(hud.gameObject.activeSelf);
         Assert.True(motor.ActorComponents.InteractionDisplayTracker.enabled);
         Assert.Equal("item-battery", bag.ActiveItem.GameItem.Guid);
+        Assert.Equal(1, exits);
+
+        // An exit started from the handler runs the game's exit reactions and events once.
+        bag.Add(GameItemResourcePackage.Package.GetElementByGuid("item-key"));
+        Click();
+        Assert.True(motor.IsFreezed);
+        motor.ActorComponents.InteractionBrain.GetComponent<InteractionGameHandler>().ExitFromInteraction();
+        Assert.False(motor.IsFreezed);
+        Assert.Equal("item-battery", bag.ActiveItem.GameItem.Guid);
+        Assert.Equal(2, exits);
         Hold(KeyCode.W, 0.5f);
         Assert.True(motor.transform.position.z > 0.3f);
         Assert.Empty(Faults);

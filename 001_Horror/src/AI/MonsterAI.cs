@@ -518,6 +518,7 @@ namespace Horror.AI
         private void MotionSleep_Enter()
         {
             IsWorldReactionEnabled = false;
+            SetEnemyFinderStatus(false);
             m_SleepCounter.Target = TargetSleepTime;
             m_SleepCounter.Reset();
         }

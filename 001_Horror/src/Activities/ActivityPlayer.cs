@@ -110,7 +110,9 @@ namespace Horror.Activities
             // stopping if needed
             Stop();
 
-            m_Coroutine = StartCoroutine(Routine(index));
+            var coroutine = StartCoroutine(Routine(index));
+            // A play past the last clip has already ended inside StartCoroutine.
+            m_Coroutine = m_CurrentClipIndex < m_Clips.Length ? coroutine : null;
         }
 
         IEnumerator Routine(int startAt = 0)

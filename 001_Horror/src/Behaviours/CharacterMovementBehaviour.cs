@@ -4,8 +4,8 @@ using UnityEngine;
 namespace Horror.Behaviours
 {
     /// <summary>
-    /// Builds a fresh velocity each frame from smoothed input, gravity and added forces, then hands
-    /// it to the CharacterController.
+    /// Builds a velocity each frame from smoothed input, gravity and added forces, then hands it to
+    /// the CharacterController; only the fall speed carries over while airborne.
     /// </summary>
     [RequireComponent(typeof(CharacterController))]
     [Serializable]
@@ -83,8 +83,7 @@ namespace Horror.Behaviours
             }
             else
             {
-                // The accumulator is cleared every frame, so the fall speed does not build up
-                // across frames; each frame gets only one tick of gravity.
+                // The fall speed kept from the last frame builds up by one tick of gravity.
                 m_Velocity += Physics.gravity * gravityMultiplier * Time.smoothDeltaTime;
             }
         }
@@ -92,9 +91,13 @@ namespace Horror.Behaviours
         private void ApplyVelocity()
         {
             // Velocity carries this frame's total; the accumulator is then reset so forces apply
-            // for a single frame only.
+            // for a single frame only, but for the fall speed while airborne.
             Velocity = m_Velocity;
-            m_Velocity.x = m_Velocity.y = m_Velocity.z = 0.0f;
+            m_Velocity.x = m_Velocity.z = 0.0f;
+            if (IsKinematic || CharacterController.isGrounded)
+            {
+                m_Velocity.y = 0.0f;
+            }
         }
 
         /// <summary>

@@ -22,15 +22,15 @@ namespace Horror.Interactions {
 		public bool IsAllCollected { get; private set; }
 
 		/// <summary>
-		/// Refuses once everything is collected, or when no slot matches the item.
+		/// Refuses once everything is collected, or when no slot left uncollected matches the item.
 		/// </summary>
 		public bool Collect(GameItem item) {
 			if (IsAllCollected) {
 				return false;
 			}
 
-			// Takes the first slot with this item, whether or not it is already collected.
-			var pointer = Collectables.FirstOrDefault(c => c.item.Element == item);
+			// Takes the first slot with this item that is not collected yet.
+			var pointer = Collectables.FirstOrDefault(c => !c.IsCollected && c.item.Element == item);
 
 			if (pointer == null) {
 				return false;

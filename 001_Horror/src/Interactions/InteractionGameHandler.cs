@@ -54,8 +54,7 @@ namespace Horror.Interactions
 		}
 
 		protected void EnterToInteraction(InteractableGame game) {
-			// A Unity object converts to bool, so this is true for any live game.
-			m_ExitCalledFromInteractable = game;
+			m_ExitCalledFromInteractable = false;
 			ActiveInteraction = game;
 			RegisterInteractionEvents(ActiveInteraction);
 			OnEnter(ActiveInteraction);
@@ -78,8 +77,8 @@ namespace Horror.Interactions
 			Actor.ActorComponents.InteractionDisplayTracker.EnableDetecting();
 			game.DisableCameraOverriding();
 			
-			// The flag is cleared on every exit. While it is set, the interactable's exit
-			// callbacks are not raised from here.
+			// The flag is set only when the exit started from the interactable, whose exit
+			// callbacks have then already run.
 			if (m_ExitCalledFromInteractable) {
 				m_ExitCalledFromInteractable = false;
 			}
@@ -96,14 +95,19 @@ namespace Horror.Interactions
 			}
 			// CallInteractionExit raises OnExitEvent, so an exit started from the interactable
 			// side runs ExitFromInteraction here.
-			target.OnExitEvent.AddListener(ExitFromInteraction);
+			target.OnExitEvent.AddListener(ExitCalledFromInteractable);
+		}
+
+		private void ExitCalledFromInteractable() {
+			m_ExitCalledFromInteractable = true;
+			ExitFromInteraction();
 		}
 		
 		private void UnregisterInteractionEvents(InteractableGame target) {
 			if (target == null) {
 				return;
 			}
-			target.OnExitEvent.RemoveListener(ExitFromInteraction);
+			target.OnExitEvent.RemoveListener(ExitCalledFromInteractable);
 		}
 	}
 }

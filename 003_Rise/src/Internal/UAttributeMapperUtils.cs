@@ -9,7 +9,7 @@ namespace Rise.Internal
         public static UAttributeRoute BuildRoute(System.Type classType)
         {
             List<UMemberInfo> members = new List<UMemberInfo>();
-            // Public members are included even though the setters bind NonPublic as well.
+            // Public and non-public members, as the setters bind both.
             const BindingFlags rootFlags = (
                 BindingFlags.Instance |
                 BindingFlags.Public |
@@ -26,12 +26,12 @@ namespace Rise.Internal
                 // Skips members that carry no attribute derived from UAttribute.
                 if (!System.Attribute.IsDefined(member, baseAttributeType))
                     continue;
-                // Looks the member up again by name on the declaring type; overloads give the
-                // first match.
-                first = member.DeclaringType.GetMember(member.Name).FirstOrDefault();
+                // Looks the member up again by name on the declaring type, with the same flags;
+                // overloads give the first match.
+                first = member.DeclaringType.GetMember(member.Name, rootFlags).FirstOrDefault();
                 if (first == null)
                     continue;
-                memberInfo = new UMemberInfo(member.DeclaringType.GetMember(member.Name).FirstOrDefault());
+                memberInfo = new UMemberInfo(member.DeclaringType.GetMember(member.Name, rootFlags).FirstOrDefault());
                 // Members left with no attributes after the lookup are dropped.
                 if (memberInfo.Attributes.Length == 0)
                     continue;

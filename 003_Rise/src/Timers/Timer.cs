@@ -22,7 +22,7 @@ namespace Rise.Timers
         private Coroutine m_TimerCoroutine;
 
         /// <summary>
-        /// Running means a coroutine handle is held; StopTimer clears it.
+        /// Running means a coroutine handle is held; StopTimer and a one-shot's finish clear it.
         /// </summary>
         public bool IsRunning => m_TimerCoroutine != null;
         public float Interval { get => m_Interval; set => m_Interval = value; }
@@ -83,6 +83,7 @@ namespace Rise.Timers
             {
                 // Example: Interval 1500 waits 1.5 seconds of scaled time.
                 yield return new WaitForSeconds(Interval / 1000.0f);
+                if (!repeat) m_TimerCoroutine = null;
                 Finished();
             } while (repeat);
         }

@@ -156,12 +156,13 @@ public class MonsterTests : HouseTest
         var ai = MakeMonster(Vector3.zero);
         var player = MakePlayer(new Vector3(0, 0, 8));
         Add<BoxCollider>("wall", new Vector3(0, 2, 4)).size = new Vector3(20, 4, 0.2f);
-
+        ai.patrolFindWaypointRadius = 6f;
         EngineLoop.Run(2.1f);
         Assert.Equal(MonsterAIState.Patrol, ai.State);
         Assert.Equal(settings.patrolSpeed, ai.Motor.Agent.speed);
         EngineLoop.Run(0.2f);
         Assert.NotEqual(Vector3.zero, ai.transform.position);
+        Assert.Equal((0f, 0f), (ai.Motor.Agent.destination.y, ai.transform.position.y)); // on the floor
 
         player.SendMessage("PlayFootstepAudioWithPoseSettings");
         Assert.Equal(MonsterAIState.Patrol, ai.State);

@@ -253,6 +253,31 @@ public class PlayerTests : EngineTest
     }
 
     [Fact]
+    public void KeyboardKeysInteractDropTheHeldItemAndPause()
+    {
+        BuildPlayer(Vector3.zero);
+        var pause = Add<ScreenActivity>("pause menu");
+        var go = new GameObject("keys");
+        go.SetActive(false);
+        var keys = go.AddComponent<StandaloneInputsHandler>();
+        (keys.interactKey, keys.dropActiveItemKey, keys.pauseMenuKey) = (KeyCode.E, KeyCode.G, KeyCode.Escape);
+        Set(keys, "_inGameMenuActivity", pause);
+        go.SetActive(true);
+        EngineLoop.Tick();
+
+        Spawn("item-key");
+        Hold(KeyCode.E, 0.02f);
+        Assert.Equal("item-key", motor.ActorComponents.Bag.ActiveItem.GameItem.Guid);
+        Hold(KeyCode.G, 0.02f);
+        Assert.Null(motor.ActorComponents.Bag.ActiveItem);
+        Assert.Equal(new Vector3(0, 1.6f, 2), Object.FindObjectOfType<GameItemObject>().transform.position);
+        Assert.False(pause.GetComponent<Animator>().GetBool("visible"));
+        Hold(KeyCode.Escape, 0.02f);
+        Assert.True(pause.GetComponent<Animator>().GetBool("visible"));
+        Assert.Empty(Faults);
+    }
+
+    [Fact]
     public void ClickingADoorOpensAndClosesItLockedStaysShutAndItsPromptFollowsTheDistance()
     {
         BuildPlayer(new Vector3(0, 0, -3));

@@ -56,15 +56,15 @@ public class DoorInteractionTests : EngineTest
     InteractionBrain brain;
     Camera eye;
 
-    Door MakeDoor(string name, Vector3 position)
+    Door MakeDoor(string name, Vector3 position, bool interactableDoor = false)
     {
         var go = new GameObject(name);
         go.transform.position = position;
         go.AddComponent<BoxCollider>().size = new Vector3(0.1f, 2f, 1f);
-        var interactable = go.AddComponent<Interactable>();
-        go.AddComponent<InteractionDetector>().interactable = interactable;
         var door = go.AddComponent<Door>();
-        go.AddComponent<InteractionDoorReaction>();
+        InteractableBehaviour interactable = interactableDoor ? go.AddComponent<InteractableDoor>() : go.AddComponent<Interactable>();
+        go.AddComponent<InteractionDetector>().interactable = interactable;
+        if (!interactableDoor) go.AddComponent<InteractionDoorReaction>();
         door.ForwardAngle = 90;
         door.BackwardAngle = 90;
         door.acceleration = 0.05f;
@@ -92,6 +92,7 @@ public class DoorInteractionTests : EngineTest
         raycaster.Distance = 10;
         raycaster.Layer = -1;
         eye.gameObject.AddComponent<InteractionHandler>();
+        eye.gameObject.AddComponent<InteractionDoorHandler>();
         var provider = eye.gameObject.AddComponent<InteractionHandlerProvider>();
         brain = eye.gameObject.AddComponent<InteractionBrain>();
         brain.handlersProvider = provider;
@@ -120,6 +121,15 @@ public class DoorInteractionTests : EngineTest
         EngineLoop.Run(1f);
         Assert.False(locked.Opened);
         Assert.Equal(0f, Angle(locked), 1);
+
+        var own = MakeDoor("interactable door", new Vector3(0, 1, 20), interactableDoor: true);
+        EngineLoop.Tick();
+        Assert.True(ClickFrom(new Vector3(-3, 1, 20), 90));
+        EngineLoop.Run(2f);
+        Assert.Equal(-90f, Angle(own), 1);
+        Assert.True(ClickFrom(new Vector3(-3, 1, 20), 90));
+        EngineLoop.Run(2f);
+        Assert.False(own.Opened);
     }
 
     [Fact]

@@ -86,6 +86,8 @@ namespace UnityEngine
         Escape = 27,
         A = 97,
         D = 100,
+        E = 101,
+        G = 103,
         S = 115,
         W = 119,
         UpArrow = 273,

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.AI (NavMeshAgent, NavMesh, NavMeshHit, NavMeshObstacle, NavMeshPathStatus) (Unity engine, not available here): agents walk straight to their destination.
+// Stand-in for UnityEngine.AI (NavMeshAgent, NavMesh, NavMeshHit, NavMeshObstacle, NavMeshPathStatus) (Unity engine, not available here): agents walk straight to their destination; samples land on collider tops.
 namespace UnityEngine.AI
 {
     public enum NavMeshPathStatus
@@ -12,14 +12,25 @@ namespace UnityEngine.AI
         public Vector3 position { get; set; }
     }
 
-    // There is no baked mesh here: every point counts as on the NavMesh.
+    // There is no baked mesh here: the walkable surface is the top of a static solid collider,
+    // looked for straight under and over the point; the area mask is not modelled.
     public static class NavMesh
     {
-
         public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
         {
-            hit = new NavMeshHit { position = sourcePosition };
-            return true;
+            hit = default;
+            bool found = false;
+            Vector3 above = sourcePosition + Vector3.up * maxDistance;
+            foreach (RaycastHit h in Physics.RaycastAll(above, Vector3.up * -1f, 2f * maxDistance, Physics.AllLayers, QueryTriggerInteraction.Ignore))
+            {
+                if (h.normal.y <= 0.5f || Physics.IsDynamic(h.collider))
+                    continue;
+                // The surface nearest the point wins.
+                if (!found || Mathf.Abs(h.point.y - sourcePosition.y) < Mathf.Abs(hit.position.y - sourcePosition.y))
+                    hit = new NavMeshHit { position = h.point };
+                found = true;
+            }
+            return found;
         }
     }
 

@@ -165,7 +165,7 @@ namespace UnityEngine
             return result.ToArray();
         }
 
-        private static bool IsDynamic(Collider c)
+        internal static bool IsDynamic(Collider c)
         {
             return c is CharacterController || c.GetComponentInParent<Rigidbody>() != null
                 || c.GetComponentInParent<CharacterController>() != null || c.GetComponentInParent<AI.NavMeshAgent>() != null;

@@ -26,5 +26,17 @@ namespace Horror.InputManagement.Controls
             _actor.MouseLook.smooth = smoothMouse;
             _actor.MouseLook.smoothTime = smoothMouseTime;
         }
+
+        private void Update()
+        {
+            if (Input.GetKeyDown(pauseMenuKey))
+                _inGameMenuActivity.Show();
+
+            if (Input.GetKeyDown(dropActiveItemKey))
+                _actor.DropActiveItemFromBag();
+
+            if (Input.GetKeyDown(interactKey))
+                _actor.InteractFromCenter();
+        }
     }
 }

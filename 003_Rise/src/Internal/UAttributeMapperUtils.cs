@@ -31,7 +31,7 @@ namespace Rise.Internal
                 first = member.DeclaringType.GetMember(member.Name, rootFlags).FirstOrDefault();
                 if (first == null)
                     continue;
-                memberInfo = new UMemberInfo(member.DeclaringType.GetMember(member.Name, rootFlags).FirstOrDefault());
+                memberInfo = new UMemberInfo(first);
                 // Members left with no attributes after the lookup are dropped.
                 if (memberInfo.Attributes.Length == 0)
                     continue;

@@ -94,6 +94,8 @@ public class HelperTests : EngineTest
         Assert.Equal(new Vector3(4, 0, 0), RMath.GetClosestPointBetween(new Vector3(6, 3, 0), new Rise.Line3D(Vector3.zero, new Vector3(4, 0, 0))));
         Assert.Equal(new Vector3(2, 0, 0), Horror.EMath.ClampPointBetween(new Vector3(3, -1, 5), Vector3.zero, new Vector3(2, 1, 0)));
         Assert.Equal(new Vector3(4, 0, 0), Horror.EMath.GetClosestPointBetween(new Vector3(6, 3, 0), Vector3.zero, new Vector3(4, 0, 0)));
+        Assert.Equal(new Vector3(0, 0, 2), RMath.GetClosestPointBetweenUnclamped(new Vector3(1, 3, 2), Vector3.zero, new Vector3(0, 0, 4)));
+        Assert.Equal(new Vector3(0, 0, 2), Horror.EMath.GetClosestPointBetweenUnclamped(new Vector3(1, 3, 2), Vector3.zero, new Vector3(0, 0, 4)));
         Assert.Equal(350f, RMath.ClampAngle(-10, -30, 30));
         Assert.Equal(330f, Horror.EMath.ClampAngle(200, -30, 30));
         Assert.Equal(30f, RMath.ClampAngle(50, -30, 30));
@@ -112,6 +114,8 @@ public class HelperTests : EngineTest
         var machine = new StateMachineBuilder<Door>()
             .AddState(Door.Closed, () => log.Add("enter closed"), () => log.Add("exit closed"), () => log.Add("update closed"))
             .AddState(Door.Open, () => log.Add("enter open"), () => log.Add("exit open"), null)
+            .AddState(Door.Locked, () => log.Add("enter locked"), null, null)
+            .AddState(Door.Locked, () => log.Add("enter locked too"), null, null)
             .AddTransition(Door.Closed, Door.Open, () => log.Add("closed->open"))
             .AddTransition(Door.Open, Door.Locked, () => log.Add("open->locked"))
             .Build();
@@ -126,6 +130,8 @@ public class HelperTests : EngineTest
         Assert.Equal(new[] { "enter closed", "update closed", "exit closed", "closed->open", "enter open", "exit open", "enter closed" }, log);
         Assert.Equal(2, changes);
         Assert.Equal(Door.Open, machine.PreviousState);
+        machine.SetState(Door.Locked);
+        Assert.Equal(new[] { "exit closed", "enter locked", "enter locked too" }, log.GetRange(7, 3));
         Assert.Equal(Door.Locked, new StateMachineBuilder<Door>().Build(Door.Locked).State);
     }
 

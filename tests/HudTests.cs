@@ -172,6 +172,8 @@ public class HudTests : EngineTest
         Assert.Equal("crouching", pose.icon.sprite.name);
         Input.SetKey(KeyCode.LeftControl, false);
         EngineLoop.Tick();
+        pose.SetTarget(null);
+        Assert.Null(pose.icon.sprite);
 
         motor.ActorComponents.Bag.Add(GameItemResourcePackage.Package.GetElementByGuid("item-key"));
         Assert.Equal("key", item.currentItemIcon.sprite.name);
@@ -211,6 +213,12 @@ public class HudTests : EngineTest
         EngineLoop.Run(0.6f);
         Assert.InRange(image.fillAmount, -0.01f, 0f);
         Assert.Equal(1, stops);
+        Assert.False(timer.IsRunning);
+
+        timer.interval = 0;
+        timer.StartTimer();
+        EngineLoop.Tick();
+        Assert.Equal(2, stops);
         Assert.False(timer.IsRunning);
     }
 
@@ -277,6 +285,15 @@ public class HudTests : EngineTest
         Assert.True(!top.target.activeSelf && middle.target.activeSelf);
         quality.Value = 0;
         Assert.True(!top.target.activeSelf && !middle.target.activeSelf);
+
+        Object.Destroy(top.gameObject);
+        Object.Destroy(controller.gameObject);
+        EngineLoop.Tick();
+        quality.Value = QualitySettings.names.Length - 1;
+        tips.Value = false;
+        Assert.True(!top.target.activeSelf && middle.target.activeSelf);
+        Assert.Equal("On", status.Text.text);
+        tips.Value = true;
         quality.Value = level;
     }
 
@@ -316,6 +333,12 @@ public class HudTests : EngineTest
         EngineLoop.Run(0.5f);
         Assert.Equal(0f, flicker.Intensity);
         Assert.Equal(1f, flare.brightness, 2);
+
+        player.transform.position = new Vector3(0, 0, 1);
+        EngineLoop.Run(0.1f);
+        Object.Destroy(player.gameObject);
+        EngineLoop.Run(0.1f);
+        Assert.Equal(0f, flicker.Intensity);
     }
 
     [Fact]
@@ -353,6 +376,10 @@ public class HudTests : EngineTest
         Assert.Equal(0.5f, camera.transform.localPosition.y, 3);
         EngineLoop.Run(0.5f);
         Assert.Equal(0.5f, camera.transform.localPosition.y, 3);
+        var pitched = Add<CameraPitcher>("pitched", Vector3.up);
+        pitched.settings = new PitchSettings { acceleration = 1, pitch = AnimationCurve.Linear(0, 0, 100, 100) };
+        EngineLoop.Tick(0.1f);
+        Assert.Equal(Time.time, pitched.transform.localPosition.y, 3);
 
         var gif = Add<GIFAnimator>("gif");
         var texture = new Texture2D(1, 1);

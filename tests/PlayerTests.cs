@@ -73,7 +73,7 @@ public class PlayerTests : EngineTest
 
         var pivot = new GameObject("camera");
         pivot.transform.SetParent(go.transform, false);
-        pivot.transform.localPosition = new Vector3(0, 1.6f, 0);
+        pivot.transform.localPosition = new Vector3(0, 1.5f, 0); // the pose, not the scene, sets the camera height
         pivot.tag = "MainCamera";
         pivot.AddComponent<Camera>();
         parts.CameraPivot = pivot.transform;
@@ -178,6 +178,15 @@ public class PlayerTests : EngineTest
         BuildPlayer(Vector3.zero);
         Add<BoxCollider>("wall", new Vector3(0, 1, 4)).size = new Vector3(10, 3, 0.2f);
         var pivot = motor.ActorComponents.CameraPivot;
+        Assert.Equal(1.6f, pivot.localPosition.y, 3);
+
+        // Escape let go in a frame without a physics step still frees the cursor.
+        Assert.Equal(CursorLockMode.Locked, Cursor.lockState);
+        Input.SetKey(KeyCode.Escape, true);
+        EngineLoop.Tick(1f / 600);
+        Input.SetKey(KeyCode.Escape, false);
+        EngineLoop.Tick(1f / 600);
+        Assert.Equal(CursorLockMode.None, Cursor.lockState);
 
         Hold(KeyCode.W, 1f);
         float z = motor.transform.position.z;
@@ -228,6 +237,11 @@ public class PlayerTests : EngineTest
         var crouch = new GameObject("crouch").AddComponent<MobileTouchButton>();
         crouch.buttonName = "Crouch";
         crouch.useSwitcher = true;
+        var hidden = new GameObject("hidden controls"); // switched off before its first frame
+        hidden.AddComponent<MobileTouchButton>().buttonName = "Crouch";
+        hidden.AddComponent<MobileTouchPad>();
+        hidden.SetActive(false);
+        Object.Destroy(hidden);
         EngineLoop.Tick();
         Assert.True(motor.IsCrouching);
         var data = new PointerEventData(EventSystem.current) { position = new Vector2(100, 100) };
@@ -249,6 +263,14 @@ public class PlayerTests : EngineTest
         EngineLoop.Run(0.2f);
         ExecuteEvents.Execute(pad.gameObject, data, ExecuteEvents.endDragHandler);
         Assert.Equal(yaw + 8 * 0.5f, Yaw(motor.transform), 1);
+
+        ExecuteEvents.Execute(joystick.gameObject, data, ExecuteEvents.pointerDownHandler);
+        data.position += new Vector2(0, 200);
+        ExecuteEvents.Execute(joystick.gameObject, data, ExecuteEvents.dragHandler);
+        ui.SetActive(false); // the controls switched off mid-drag
+        z = motor.transform.position.z;
+        EngineLoop.Run(0.5f);
+        Assert.InRange(motor.transform.position.z, z, z + 0.05f);
         Assert.Empty(Faults);
     }
 
@@ -306,6 +328,10 @@ public class PlayerTests : EngineTest
 
         Hold(KeyCode.W, 1.5f);
         Assert.True(prompt.IsShown && glint.IsShown);
+        var tracker = motor.ActorComponents.InteractionDisplayTracker;
+        tracker.enabled = false;
+        tracker.enabled = true;
+        Assert.Equal(2, System.Linq.Enumerable.Count(tracker.DetectedDisplays));
         Click();
         EngineLoop.Run(1f);
         Assert.True(door.Opened);

@@ -148,9 +148,14 @@ public class DoorInteractionTests : EngineTest
         audio.playlist.openAudioClips = new List<AudioClip> { AudioClip.Create("open", 44100, 1, 44100, false) };
         audio.playlist.closeAudioClips = new List<AudioClip> { AudioClip.Create("close", 44100, 1, 44100, false) };
         audio.playlist.lockedAudioClips = new List<AudioClip> { AudioClip.Create("locked", 44100, 1, 44100, false) };
+        var leftAudio = left.gameObject.AddComponent<DoorAudio>();
+        leftAudio.audioSource = left.gameObject.AddComponent<AudioSource>();
+        leftAudio.playlist = audio.playlist;
         go.SetActive(true);
         EngineLoop.Tick();
         Assert.False(obstacle.NavMeshObstacle.enabled);
+        group.Direction = DoorRotationDirection.Inward;
+        Assert.False(leftAudio.audioSource.isPlaying); // a target already in the group's state stays silent
 
         group.Turn(DoorRotationDirection.Outward);
         Assert.True(left.Opened && right.Opened);

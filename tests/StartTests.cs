@@ -135,6 +135,9 @@ public class StartTests : EngineTest, IDisposable
         Assert.Equal((90, 90, 0.75f), (GameVars.UserAccount.GameSettings.Framerate.Value, Application.targetFrameRate, GameVars.UserAccount.GameSettings.LookSensitivity.Value));
         Assert.Equal(("90 FPS", "0.75"), (framerateText.text, lookText.text));
         var settings = GameVars.UserAccount.GameSettings;
+        var other = new ResponsiveValue<float>(0.25f);
+        look.ResponsiveValue = other;
+        Assert.Equal((0.75f, 0.25f, 0.25f), (settings.LookSensitivity.Value, other.Value, look.Slider.value));
         Assert.Equal((0.5f, 1, 0), (settings.AudioVolume.Value, settings.GraphicsQuality.Value, settings.VSync.Value));
         AudioManager.Instance.AudioMixer.GetFloat("MasterVolume", out float db);
         Assert.Equal(-6.0206f, db, 3);

@@ -17,9 +17,10 @@ namespace Horror
         public bool IsEnded => Value >= Target;
 
         /// <summary>
-        /// Value 3 with Target 4 gives 0.75; overshooting clamps to 1.
+        /// Value 3 with Target 4 gives 0.75; overshooting clamps to 1. Target 0 gives 1, as the
+        /// counter is already ended.
         /// </summary>
-        public float Progress => Mathf.Clamp01(Value / Target);
+        public float Progress => Target == 0 ? 1f : Mathf.Clamp01(Value / Target);
 
         public Counter() : this(0) { }
 

@@ -38,11 +38,11 @@ namespace Horror
 			// calculate the direction between our two world positions
 			Vector3 dirN = (end - start);
 
-			// calculate the squared length of the line in the XY plane
-			float magnitude = dirN.x * dirN.x + dirN.y * dirN.y;
+			// calculate the squared length of the line
+			float magnitude = dirN.x * dirN.x + dirN.y * dirN.y + dirN.z * dirN.z;
 
 			// calculate the dot product, this will be the length along our "infinite line" that we need to travel
-			float dotP = v.x * dirN.x + v.y * dirN.y;
+			float dotP = v.x * dirN.x + v.y * dirN.y + v.z * dirN.z;
 
 			// the percentage along the line
 			float step = dotP / magnitude;

@@ -22,6 +22,11 @@ namespace Horror
             OnGraphicsQualityChanged(responsiveGraphicsQuality.Value);
         }
 
+        void OnDestroy()
+        {
+            GameVars.UserAccount.GameSettings.GraphicsQuality.OnValueChange.RemoveListener(OnGraphicsQualityChanged);
+        }
+
         private void OnGraphicsQualityChanged(int level)
         {
             float qValue = (float)level / (QualitySettings.names.Length - 1);

@@ -25,6 +25,11 @@ namespace Horror
             OnTipsEnableChanged(Value.Value);
         }
 
+        private void OnDestroy()
+        {
+            Value.OnValueChange.RemoveListener(OnTipsEnableChanged);
+        }
+
         private void OnTipsEnableChanged(bool value) 
         {
             gameObject.SetActive(value);

@@ -22,6 +22,11 @@ namespace Rise.Entities.Interactions.Displays
             door.OnLockChanged.AddListener(OnDoorLockChanged);
         }
 
+        private void OnDestroy()
+        {
+            door.OnLockChanged.RemoveListener(OnDoorLockChanged);
+        }
+
         private void UpdateUI(bool state)
         {
             Animator.SetBool(DoorLockStateAnimatorParameterKey, state);

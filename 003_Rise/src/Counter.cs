@@ -31,9 +31,10 @@ namespace Rise
         public bool IsEnded => Value >= Time;
 
         /// <summary>
-        /// Example: Value 3, Time 4 gives 0.75; Value 6 is clamped to 1.
+        /// Example: Value 3, Time 4 gives 0.75; Value 6 is clamped to 1. Time 0 gives 1, as the
+        /// counter is already ended.
         /// </summary>
-        public float Progress => Mathf.Clamp01(Value / Time);
+        public float Progress => Time == 0 ? 1f : Mathf.Clamp01(Value / Time);
 
         public Counter() : this(0.0f) { }
         public Counter(float time)

@@ -55,9 +55,9 @@ namespace Rise
         {
             var pa = point - start;
             var ba = end - start;
-            // Zero when start and end share x and y, which makes pos infinite or NaN.
-            var d = (ba.x * ba.x + ba.y * ba.y);
-            var t = pa.x * ba.x + pa.y * ba.y;
+            // Zero only when start and end are the same point, which makes pos infinite or NaN.
+            var d = (ba.x * ba.x + ba.y * ba.y + ba.z * ba.z);
+            var t = pa.x * ba.x + pa.y * ba.y + pa.z * ba.z;
             // Example: start (0,0), end (4,0), point (1,3) gives pos 0.25, result (1,0).
             var pos = t / d;
             return start + ba * pos;

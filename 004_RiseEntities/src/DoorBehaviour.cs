@@ -462,7 +462,8 @@ namespace Rise.Entities
             foreach (var component in targets)
             {
                 component.Locked = Locked;
-                component.Opened = Opened;
+                // Only a target in another state is set, as a no-op assignment raises its touch.
+                if (component.Opened != Opened) component.Opened = Opened;
                 if (syncDirection)
                 {
                     // LockDirection is copied before Direction, so a target whose direction was

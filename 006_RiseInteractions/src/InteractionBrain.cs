@@ -43,8 +43,7 @@ namespace Rise.Interactions {
                 return false;
             }
 
-            handler.Interact(interactable);
-            return true;
+            return handler.Interact(interactable);
         }
 
 

@@ -39,9 +39,9 @@ namespace Rise.Interactions.Displaying
 
         protected virtual void OnDisable()
         {
-            // Hides every tracked display but keeps the list, so a later enable can add the same
-            // display a second time.
+            // Hides every tracked display and forgets them; a later enable finds those inside again.
             DisableAllDisplays();
+            m_Displays.Clear();
         }
 
         #endregion

@@ -95,6 +95,7 @@ namespace Horror.Actors
 		protected override void OnDestroy()
 		{
 			base.OnDestroy();
+			GameVars.UserAccount.GameSettings.LookSensitivity.OnValueChange.RemoveListener(OnLookSensetivityChanged);
 		}
 
 		protected override void Awake()
@@ -121,13 +122,17 @@ namespace Horror.Actors
 			// starts at 1, so UpdateCharacterHeight does nothing until the pose changes.
 			m_PreviousPoseHeight = CharacterController.height = m_CurrentPoseSettings.actorHeight;
 			SetAutoCharacterControllerCenterY();
-			m_PreviousCameraYPosition = m_CameraYPosition = ActorComponents.CameraPivot.localPosition.y;
+			m_PreviousCameraYPosition = m_CameraYPosition = m_CurrentPoseSettings.cameraYPosition;
 			SetCameraYPosition(m_CurrentPoseSettings.cameraYPosition);
 			m_MouseLook.Setup(transform, ActorComponents.CameraPivot);
 		}
 
 		private void Update()
 		{
+			// Read every frame, as key releases last one frame; a paused game (time scale 0) leaves
+			// the cursor to its menus.
+			if (Time.timeScale > 0f)
+				m_MouseLook.UpdateCursorLock();
 			// Input comes first so the direction exists before the state decides whether to move
 			// or climb.
 			HandleInput();
@@ -174,9 +179,9 @@ namespace Horror.Actors
 			var raycastHits = FilterNonTriggerableRaycasts(
 				Physics.RaycastAll(ray, dropDistance));
 
-			// Takes the last non-trigger hit that is not the actor's own object. If there is none,
-			// the default hit has a null collider, and isHit catches that.
-			var nearestHit = raycastHits.LastOrDefault(h => h.collider.gameObject != gameObject);
+			// Takes the nearest non-trigger hit that is not the actor's own object (RaycastAll gives
+			// no order). If there is none, the default hit has a null collider, and isHit catches that.
+			var nearestHit = raycastHits.Where(h => h.collider.gameObject != gameObject).OrderBy(h => h.distance).FirstOrDefault();
 			bool isHit = nearestHit.collider != null;
 
 			Vector3 endPoint = ray.origin + ray.direction * dropDistance;

@@ -48,7 +48,7 @@ namespace Horror.Behaviours
 
 			m_ModifiedPosition = m_PreviousPosition;
 			// Only the local height is scaled by the curve value; x and z keep the base position.
-			m_ModifiedPosition.y *= settings.Evaluate(Time.frameCount * Time.deltaTime);
+			m_ModifiedPosition.y *= settings.Evaluate(Time.time);
 
 			CachedTransform.localPosition = m_ModifiedPosition;
 		}

@@ -92,7 +92,7 @@ namespace Horror.Behaviours
             {
                 SnapToPath();
 
-                // Snaps exactly once within snapThreshold; Slerp alone would only get closer and
+                // Snaps exactly once within snapThreshold; Lerp alone would only get closer and
                 // closer.
                 if (GetDestinationStatus(Movement.transform.position, snapThreshold))
                 {
@@ -107,7 +107,7 @@ namespace Horror.Behaviours
             UpdateClosestPoint();
             // With snapSpeed 10 at 60 fps, the factor is about 0.17 of the remaining gap each
             // frame.
-            Movement.transform.position = Vector3.Slerp(
+            Movement.transform.position = Vector3.Lerp(
                 Movement.transform.position, 
                 m_ClosestPoint, 
                 snapSpeed * Time.smoothDeltaTime);

@@ -107,15 +107,17 @@ namespace Horror.Behaviours
 		{
 			m_TempTimerInterval = interval;
 
-			while (m_TempTimerInterval > 0)
+			// At least one tick and one yield, so an interval of zero or less also ends after the
+			// handle is stored. The tick fires after the decrement, so the last tick can report a
+			// negative remaining time.
+			do
 			{
-				// The tick fires after the decrement, so the last tick can report a negative
-				// remaining time.
 				m_TempTimerInterval -= Time.deltaTime;
 
 				OnTimerTick();
 				yield return true;
 			}
+			while (m_TempTimerInterval > 0);
 
 			// Raises the stop event and clears the handle when the countdown ends.
 			StopTimer();

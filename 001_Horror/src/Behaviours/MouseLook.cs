@@ -97,7 +97,6 @@ namespace Horror.Behaviours
         /// </summary>
         public void FixedUpdateView()
         {
-            UpdateCursorLock();
             if (CanUpdateRotation) UpdateRotation();
         }
 
@@ -157,9 +156,9 @@ namespace Horror.Behaviours
         }
         /// <summary>
         /// Escape releases the cursor and a left click locks it again. Nothing happens at all when
-        /// lockCursor is false.
+        /// lockCursor is false. Called every frame, as the key and button releases last one frame.
         /// </summary>
-        private void UpdateCursorLock()
+        public void UpdateCursorLock()
         {
             if (!lockCursor) return;
 

@@ -19,7 +19,7 @@ namespace Horror.Data
 
             if (resource == null)
             {
-                Debug.LogWarning(string.Format("Resource '{0}' was not loaded. Resource path: {1}", nameof(TResource), resourcePath));
+                Debug.LogWarning(string.Format("Resource '{0}' was not loaded. Resource path: {1}", typeof(TResource).Name, resourcePath));
             }
 
             return resource;

@@ -81,6 +81,7 @@ namespace Horror.Effects
 
         protected void UpdateFlicker()
         {
+            RestoreMementosIfNeeded();
             RecalculateFlicker();
 
             

@@ -17,7 +17,7 @@ namespace Horror.Interactions {
 		/// </summary>
 		public override void ExitReaction() {
 			var go = OutItemPointer.Package.InstantiateGameItem(OutItemPointer.Element);
-			var driven = drivenTransform ?? transform;
+			var driven = drivenTransform != null ? drivenTransform : transform;
 			go.transform.SetPositionAndRotation(driven.position, driven.rotation);
 		}
 	}

@@ -40,6 +40,13 @@ namespace Horror.Reactions
 
 		protected virtual void Update()
 		{
+			// A tracked collider destroyed inside the trigger sends no exit, so the next live entry
+			// takes over, or the reaction finishes.
+			if (m_ReactionCaller is object && m_ReactionCaller == null)
+			{
+				UpdateEntry();
+			}
+
 			if(m_ReactionCaller == null)
 			{
 				return;
@@ -72,8 +79,8 @@ namespace Horror.Reactions
 			Collider oldCaller = m_ReactionCaller;
 			// Destroyed colliders compare equal to null in Unity and are skipped.
 			m_ReactionCaller = m_Entries.FirstOrDefault((Collider e) => e != null);
-			// OnFinish runs only on the change from some caller to none.
-			if (m_ReactionCaller == null && oldCaller != null)
+			// OnFinish runs only on the change from some caller, destroyed or not, to none.
+			if (m_ReactionCaller == null && oldCaller is object)
 			{
 				OnFinish();
 			}

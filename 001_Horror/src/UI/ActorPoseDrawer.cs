@@ -21,10 +21,9 @@ namespace Horror.UI
 
 		protected override void RedrawCore()
 		{
-			// Assumes a target is set; no null check before reading Pose. An unknown pose clears
-			// the icon.
-			ActorPoseResource activePoseResource = ActorPoseResourcePackage.Package.Find(Target.Pose);
-			icon.sprite = activePoseResource == null ? null : activePoseResource.icon;
+			// No target or an unknown pose clears the icon.
+			ActorPoseResource activePoseResource = Target == null ? null : ActorPoseResourcePackage.Package.Find(Target.Pose);
+			SetImageSprite(icon, activePoseResource == null ? null : activePoseResource.icon);
 		}
 		protected override void OnRegisterTarget(ActorMotor target)
 		{

@@ -16,6 +16,11 @@ namespace Horror.UI
 			OnAdsStateChanged(GameVars.UserAccount.AdsDisabled.Value);
 		}
 
+		protected virtual void OnDestroy()
+		{
+			GameVars.UserAccount.AdsDisabled.OnValueChange.RemoveListener(OnAdsStateChanged);
+		}
+
 		private void OnAdsStateChanged(bool disabled)
 		{
 			gameObject.SetActive(!disabled);

@@ -24,6 +24,11 @@ namespace Horror.UI
 			OnTipsEnabledStatusChanged(_tipsEnabledStatus.Value);
 		}
 
+		private void OnDestroy()
+		{
+			GameVars.UserAccount.TipsEnabled.OnValueChange.RemoveListener(OnTipsEnabledStatusChanged);
+		}
+
 		public void SwitchStatus()
 		{
 			_tipsEnabledStatus.Value = !_tipsEnabledStatus.Value;

@@ -31,7 +31,7 @@ namespace Horror.UI
 		{
 			ApplyTargetForAll(target);
 
-			base.OnRegisterTarget(target);
+			base.OnUnregisterTarget(target);
 		}
 		protected void ApplyTargetForAll(ActorMotor target)
 		{

@@ -36,11 +36,13 @@ namespace Horror.UI
 		public ResponsiveValue<T> ResponsiveValue
 		{
 			get => m_Value;
-			// Old listeners are removed before the new value is attached, so a replaced value no
-			// longer drives this slider; assigning the same value twice never stacks listeners.
+			// Old listeners are removed and the new value stored before it is pushed, so a replaced
+			// value no longer drives this slider nor takes its number; assigning the same value twice
+			// never stacks listeners.
 			set
 			{
 				RemoveValueEventListeners(m_Value);
+				m_Value = value;
 				if (value != null)
 				{
 					AddValueEventListeners(value);
@@ -48,7 +50,6 @@ namespace Horror.UI
 					// first change event.
 					OnValueChanged(value.Value);
 				}
-				m_Value = value;
 			}
 		}
 

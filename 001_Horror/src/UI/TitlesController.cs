@@ -88,7 +88,8 @@ namespace Horror.UI
                 m_Parent.rect.height +
                 m_RectTransform.rect.height;
 
-            m_Animate = true;
+            // Scrolling ended stays ended, so the end event is not raised again.
+            m_Animate = !IsEnded;
         }
 
         private void SetYPosition(float pos)

@@ -15,6 +15,8 @@ namespace UnityEngine
 
         public static float smoothDeltaTime => s_Smooth;
 
+        public static float time => (float)timeAsDouble;
+
         public static double timeAsDouble => s_InFixed ? s_FixedTime : s_Time;
 
         public static float fixedDeltaTime { get; set; } = 1f / 60f;

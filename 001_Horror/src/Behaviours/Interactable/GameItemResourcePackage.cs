@@ -27,6 +27,13 @@ namespace Horror.Behaviours.Interactable
 #endif
         }
 
+        protected virtual void OnDisable()
+        {
+#if UNITY_EDITOR
+            EditorApplication.update -= UpdateConnections;
+#endif
+        }
+
         private void UpdateConnections()
         {
             foreach (GameItem element in Elements)

@@ -4,7 +4,8 @@ namespace Horror.Behaviours.StateMachines
 {
     /// <summary>
     /// Missing callbacks are replaced with no-ops, so the On methods can be called without null
-    /// checks. Two states are equal when they share an Activator, regardless of their callbacks.
+    /// checks. Two states are equal when they share an Activator and the same callbacks, so states
+    /// that only share a key are all kept.
     /// </summary>
     public struct State<T> : IState<T>
         where T : struct
@@ -43,9 +44,12 @@ namespace Horror.Behaviours.StateMachines
 
         public bool Equals(IState<T> other)
         {
-            if (other is null) return false;
+            if (!(other is State<T> state)) return false;
 
-            return Activator.Equals(other.Activator);
+            return Activator.Equals(state.Activator) && m_OnEnterAction == state.m_OnEnterAction
+                && m_OnExitAction == state.m_OnExitAction && m_OnUpdateAction == state.m_OnUpdateAction;
         }
+
+        public override int GetHashCode() => Activator.GetHashCode();
     }
 }

@@ -34,12 +34,13 @@ namespace Horror.InputManagement.Controls
         }
 
         /// <summary>
-        /// Sets both axes to zero so a released control leaves no drift behind.
+        /// Sets both axes to zero so a released control leaves no drift behind; before Start there
+        /// is nothing to reset.
         /// </summary>
         protected void ResetAxis()
         {
-            HorizontalParameter.Reset();
-            VerticalParameter.Reset();
+            HorizontalParameter?.Reset();
+            VerticalParameter?.Reset();
         }
     }
 }

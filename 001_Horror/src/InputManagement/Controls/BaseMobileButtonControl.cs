@@ -43,7 +43,8 @@ namespace Horror.InputManagement.Controls
 
         protected void ReleaseButton()
         {
-            VirtualButton.Release();
+            // Not resolved yet when the control goes away before its Start.
+            VirtualButton?.Release();
         }
 
         public virtual void OnPointerUp(PointerEventData eventData)

@@ -45,6 +45,15 @@ namespace Horror.InputManagement.Controls
             OnTouchStart.Invoke(m_StartPosition);
         }
 
+        /// <summary>
+        /// A control switched off mid-drag gets no pointer up, so the drag ends here.
+        /// </summary>
+        private void OnDisable()
+        {
+            if (m_IsDragging)
+                OnPointerUp(null);
+        }
+
         public void OnPointerUp(PointerEventData eventData)
         {
             m_IsDragging = false;

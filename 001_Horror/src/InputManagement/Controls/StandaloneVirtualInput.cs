@@ -72,11 +72,10 @@ namespace Horror.InputManagement.Controls
         }
 
         /// <summary>
-        /// The lists are static, so each instance's Awake adds another set of bindings that never
-        /// gets removed.
+        /// Each instance keeps the bindings its own Awake adds.
         /// </summary>
-        private static List<AxisAssociationOptions> m_AxisAssociations = new List<AxisAssociationOptions>();
-        private static List<ButtonAssociationOptions> m_ButtonAssociations = new List<ButtonAssociationOptions>();
+        private List<AxisAssociationOptions> m_AxisAssociations = new List<AxisAssociationOptions>();
+        private List<ButtonAssociationOptions> m_ButtonAssociations = new List<ButtonAssociationOptions>();
 
         protected virtual void Awake()
         {

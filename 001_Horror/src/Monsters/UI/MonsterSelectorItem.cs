@@ -33,6 +33,11 @@ namespace Horror.Monsters.UI
 			unlockButton.onClick.AddListener(RequestUnlockCharacter);
 		}
 
+		void OnDestroy()
+		{
+			GameVars.UserAccount.CharacterUnlockedEvent.RemoveListener(OnUnlock);
+		}
+
 		public void StartAction()
 		{
 			GameVars.SelectedMonster = _data;

@@ -21,13 +21,17 @@ namespace Horror.Social.UI
 
         void Start()
         {
-            // The listeners are never removed, so the shared event keeps references to this
-            // component after it is destroyed.
+            // The shared event's listener is removed on destroy; the button's goes with the button.
             button.onClick.AddListener(GameVars.SocialManager.Authenticate);
             GameVars.SocialManager.OnAuthenticationStatusChanged.AddListener(this.UpdateTheme);
 
             // Applies the theme at once because no event arrives until the next sign-in attempt.
             this.UpdateTheme();
+        }
+
+        void OnDestroy()
+        {
+            GameVars.SocialManager.OnAuthenticationStatusChanged.RemoveListener(this.UpdateTheme);
         }
 
         public void UpdateTheme()

@@ -341,6 +341,22 @@ public class PlayerTests : EngineTest
         Assert.False(door.Opened);
         Assert.Equal(0f, Mathf.DeltaAngle(0, door.RotatableTransform.localEulerAngles.y), 1);
 
+        // A dragged click opens nothing, nor does a quick click back at its start while a layer-2
+        // object is selected.
+        Input.SetMouseButton(0, true);
+        EngineLoop.Tick();
+        Input.SetMousePosition(Vector3.zero);
+        Input.SetMouseButton(0, false);
+        EngineLoop.Run(0.05f);
+        var module = EventSystem.current.GetComponent<StandaloneInputModule>();
+        module.enabled = false;
+        EventSystem.current.SetSelectedGameObject(new GameObject("blocked") { layer = 2 });
+        Click();
+        EngineLoop.Run(1f);
+        Assert.False(door.Opened);
+        EventSystem.current.SetSelectedGameObject(null);
+        module.enabled = true;
+
         door.Locked = true;
         Assert.True(prompt.Animator.GetBool(DoorInteractionDisplay.DoorLockStateAnimatorParameterKey));
         Click();

@@ -37,8 +37,9 @@ namespace Horror.Actors
 
         void PlayFootstepAudioWithPoseSettings()
         {
-            footstepAudioSource.volume = m_TargetAudioVolume;
             PlayFootstepAudio();
+            // Set after PlayFootstepAudio, which sets the volume from the velocity.
+            footstepAudioSource.volume = m_TargetAudioVolume;
             // Noise strength is the pose's weight times GetDeltaVelocity2D, e.g. weight 0.5 with
             // 0.8 emits 0.4.
             noiseSource.Emit(m_TargetFootstepNoiseWeight * Actor.ActorComponents.Movement.GetDeltaVelocity2D());

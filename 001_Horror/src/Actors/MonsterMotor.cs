@@ -90,8 +90,9 @@ namespace Horror.Actors
 		{
 			base.Awake();
 
-			// The agent stays stopped until the first MoveTo.
-			Agent.isStopped = true;
+			// The agent stays stopped until the first MoveTo; as in Stop, only on the NavMesh.
+			if (Agent.enabled && Agent.isOnNavMesh)
+				Agent.isStopped = true;
 
 			// When the enter timeline ends, the monster is moved and the exit timeline is played.
 			teleportEnterDirector.stopped += OnTeleportEnterPlayed;

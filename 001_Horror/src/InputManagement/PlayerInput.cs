@@ -61,6 +61,11 @@ namespace Horror.InputManagement
                     m_PreviousMousePosition = UnityEngine.Input.mousePosition;
                     m_InteractButton.Press();
                 }
+                else
+                {
+                    // A blocked press must not be released with the previous press's start and time.
+                    m_InteractionHoldTime = float.PositiveInfinity;
+                }
             }
             else if (UnityEngine.Input.GetKey(KeyCode.Mouse0))
             {

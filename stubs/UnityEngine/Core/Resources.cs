@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Resources (Unity engine, not available here): loads plain JSON assets from <app>/Resources, once, cached.
 //
-// File: <AppContext.BaseDirectory>/Resources/<path>.json (the build copies 001_Horror/Resources/** there).
+// File: <AppContext.BaseDirectory>/Resources/<path>.json (the build copies Horror/Resources/** there).
 // Either an asset (ScriptableObject, or any other Object type such as art):
 //   { "type": "Full.Type.Name", "name": "optional", "fields": { "m_Field": value, ... } }
 // or a prefab (its objects are inactive templates outside any scene; Instantiate makes the live copy):

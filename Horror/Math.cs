@@ -39,13 +39,13 @@ namespace Horror
 			Vector3 dirN = (end - start);
 
 			// calculate the squared length of the line
-			float magnitude = dirN.x * dirN.x + dirN.y * dirN.y + dirN.z * dirN.z;
+			float sqrMagnitude = dirN.x * dirN.x + dirN.y * dirN.y + dirN.z * dirN.z;
 
 			// calculate the dot product, this will be the length along our "infinite line" that we need to travel
 			float dotP = v.x * dirN.x + v.y * dirN.y + v.z * dirN.z;
 
 			// the percentage along the line
-			float step = dotP / magnitude;
+			float step = dotP / sqrMagnitude;
 
 			// return the closest point
 			return start + dirN * step;
@@ -92,12 +92,12 @@ namespace Horror
 		/// </summary>
 		public static float AngleInPlane(Transform from, Vector3 to, Vector3 planeNormal)
 		{
-			Vector3 v1 = to - from.position;
-			Vector3 v = Project(v1, planeNormal);
-			Vector3 rhs = Project(from.forward, planeNormal);
+			Vector3 direction = to - from.position;
+			Vector3 directionInPlane = Project(direction, planeNormal);
+			Vector3 forwardInPlane = Project(from.forward, planeNormal);
 
 			// Unsigned result in 0..180 degrees, so it does not tell left from right.
-			return Vector3.Angle(v, rhs);
+			return Vector3.Angle(directionInPlane, forwardInPlane);
 		}
 
 		/// <summary>

@@ -50,20 +50,20 @@ namespace Horror.AI
                 return;
             }
 
-            if (!TryGetDoor(collider, out var doorSearchWork))
+            if (!TryGetDoor(collider, out var area))
             {
                 return;
             }
 
-            action(doorSearchWork.target);
+            action(area.target);
         }
 
-        private bool TryGetDoor(Collider collder, out DorrTriggerableArea door)
+        private bool TryGetDoor(Collider collder, out DorrTriggerableArea area)
         {
             // The area component must sit on the same object as the entering collider; a parent or
             // child is not searched.
-            door = collder.GetComponent<DorrTriggerableArea>();
-            return door != null;
+            area = collder.GetComponent<DorrTriggerableArea>();
+            return area != null;
         }
 
         private bool IsValidLayer(int layer)

@@ -653,8 +653,8 @@ namespace Horror.AI
 
             foreach (var enemy in allEnemies)
             {
-                var soloEnemy = enemy as ActorMotor;
-                if (soloEnemy == null || soloEnemy.IsFreezed)
+                var enemyMotor = enemy as ActorMotor;
+                if (enemyMotor == null || enemyMotor.IsFreezed)
                 {
                     continue;
                 }
@@ -663,7 +663,7 @@ namespace Horror.AI
                 {
                     continue;
                 }
-                target = soloEnemy;
+                target = enemyMotor;
             }
 
             if (target == null)

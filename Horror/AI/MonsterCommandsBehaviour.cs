@@ -16,8 +16,8 @@ namespace Horror.AI
         {
             // Takes the first actor that has a MonsterAI; if none exists, the second GetComponent
             // call throws.
-            var loadingMonster = Actor.AllActors.FirstOrDefault(a => a.GetComponent<MonsterAI>() != null).GetComponent<MonsterAI>();
-            loadingMonster.TeleportImmediate(m_GameplayWalkerTeleportPosition.position);
+            var monster = Actor.AllActors.FirstOrDefault(a => a.GetComponent<MonsterAI>() != null).GetComponent<MonsterAI>();
+            monster.TeleportImmediate(m_GameplayWalkerTeleportPosition.position);
         }
     }
 }

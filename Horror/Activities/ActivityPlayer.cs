@@ -149,20 +149,20 @@ namespace Horror.Activities
 
         void ShowClip(ClipInfo clip)
         {
-            foreach (var m_Clip in m_Clips)
+            foreach (var entry in m_Clips)
             {
                 // Clips compare by activity alone, so entries sharing an activity are shown
                 // together.
-                var isSelected = m_Clip.Equals(clip);
-                m_Clip.activity.SetVisibility(isSelected);
+                var isSelected = entry.Equals(clip);
+                entry.activity.SetVisibility(isSelected);
             }
         }
 
         void HideAllClips()
         {
-            foreach (var m_Clip in m_Clips)
+            foreach (var entry in m_Clips)
             {
-                m_Clip.activity.SetVisibility(false);
+                entry.activity.SetVisibility(false);
             }
         }
 

@@ -380,11 +380,11 @@ namespace Horror.Actors
 			// Turns input into world space on the actor's axes. The clamp stops diagonal input
 			// (length about 1.41) from moving faster than straight input.
 			Vector3 vector = transform.forward * direction.y + transform.right * direction.x;
-			var _direction = new Vector2(vector.x, vector.z);
+			var planarDirection = new Vector2(vector.x, vector.z);
 
 			// Any wall in the move direction cancels the whole move; the actor does not slide
 			// along it.
-			if (DetectWall(_direction) == null)
+			if (DetectWall(planarDirection) == null)
 				m_MovementDirection = Vector3.ClampMagnitude(vector, 1);
 			else
 			{

@@ -51,8 +51,8 @@ namespace Horror.Audio
         /// </summary>
         public void SelectMode(AudioMode mode)
         {
-            var targetSnapshot = SnapshotBinds.FirstOrDefault(b => b.Mode == mode);
-            if (targetSnapshot == null)
+            var targetBind = SnapshotBinds.FirstOrDefault(b => b.Mode == mode);
+            if (targetBind == null)
             {
                 throw new System.NullReferenceException($"Snapshot {mode} not found");
             }
@@ -61,7 +61,7 @@ namespace Horror.Audio
             {
                 var snapshot = m_Snapshots[i];
                 // Exactly one snapshot gets weight 1; the 0 second transition switches instantly.
-                m_Weights[i] = snapshot == targetSnapshot.Snapshot ? 1f : 0f;
+                m_Weights[i] = snapshot == targetBind.Snapshot ? 1f : 0f;
             }
 
             m_AudioMixer.TransitionToSnapshots(m_Snapshots, m_Weights, 0f);

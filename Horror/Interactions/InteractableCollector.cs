@@ -30,16 +30,16 @@ namespace Horror.Interactions {
 			}
 
 			// Takes the first slot with this item that is not collected yet.
-			var pointer = Collectables.FirstOrDefault(c => !c.IsCollected && c.item.Element == item);
+			var slot = Collectables.FirstOrDefault(c => !c.IsCollected && c.item.Element == item);
 
-			if (pointer == null) {
+			if (slot == null) {
 				return false;
 			}
 
 			// Order: the slot's own event fires, then the collector-wide event, then the
 			// all-collected check.
-			pointer.Collect();
-			OnCollectedEvent.Invoke(pointer);
+			slot.Collect();
+			OnCollectedEvent.Invoke(slot);
 			CheckAllCollected();
 			
 			return true;

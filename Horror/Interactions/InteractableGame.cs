@@ -31,9 +31,9 @@ namespace Horror.Interactions {
 				return true;
 			}
 
-			var game = actor?.ActorComponents.Bag?.ActiveItem?.GameItem;
+			var activeItem = actor?.ActorComponents.Bag?.ActiveItem?.GameItem;
 
-			return game != null && game == m_Requirements.GameItem;
+			return activeItem != null && activeItem == m_Requirements.GameItem;
 		}
 
 		/// <summary>

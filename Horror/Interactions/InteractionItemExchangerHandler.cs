@@ -13,10 +13,10 @@ namespace Horror.Interactions {
 				return false;
 			}
 
-			var game = backpack?.ActiveItem?.GameItem;
+			var activeItem = backpack?.ActiveItem?.GameItem;
 
 			// Only inItem held as the active item qualifies; an empty hand fails.
-			if (game == null || game != interactable.inItem.Element) {
+			if (activeItem == null || activeItem != interactable.inItem.Element) {
 				return false;
 			}
 

@@ -42,9 +42,9 @@ namespace Horror.Utility
             List<TItem> result = data.ToList();
             
             IEnumerable<TEnum> enumValues = Enum.GetValues(typeof(TEnum)).Cast<TEnum>();
-            IEnumerable<TEnum> definedValues = enumValues.Except(result.Select(item => enumSelector(item)));
+            IEnumerable<TEnum> missingValues = enumValues.Except(result.Select(item => enumSelector(item)));
 
-            foreach (TEnum item in definedValues)
+            foreach (TEnum item in missingValues)
             {
                 result.Add(builderFunction(item));
             }

@@ -153,12 +153,9 @@ namespace Horror.InputManagement.Controls
             m_AxisAssociations.Add(new AxisAssociationOptions(code, axisName, value));
         }
 
-        /// <summary>
-        /// The name given is a button name, whatever the parameter is called.
-        /// </summary>
-        private void AssociateButton(KeyCode code, string axisName)
+        private void AssociateButton(KeyCode code, string buttonName)
         {
-            m_ButtonAssociations.Add(new ButtonAssociationOptions(code, axisName));
+            m_ButtonAssociations.Add(new ButtonAssociationOptions(code, buttonName));
         }
     }
 }

@@ -60,13 +60,13 @@ namespace Horror
                 SpecialOfferPurchased.Value = (bool)(bool)container["special_offer_state"];
 
             if (container.KeyValueIs<bool>("tips_enabled"))
-                TipsEnabled.Value = (bool)(bool)container["tips_enabled"];
+                TipsEnabled.Value = (bool)container["tips_enabled"];
 
             if (container.KeyValueIs<bool>("ads_disabled"))
                 AdsDisabled.Value = (bool)(bool)container["ads_disabled"];
 
             if (container.KeyValueIs<bool>("tutorial_viewed"))
-                TutorialViewed.Value = (bool)(bool)container["tutorial_viewed"];
+                TutorialViewed.Value = (bool)container["tutorial_viewed"];
 
             if (container.KeyValueIs<SerializationContainer>("game_settings"))
                 GameSettings.Deserialize((SerializationContainer)container["game_settings"]);

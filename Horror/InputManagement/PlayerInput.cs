@@ -29,7 +29,7 @@ namespace Horror.InputManagement
         /// Blocks interaction while the selected UI object is on layer 2.
         /// </summary>
         private bool CanInteract => EventSystem.current.currentSelectedGameObject != null ?
-            ((1 << EventSystem.current.currentSelectedGameObject.layer) != 1 << 2) : true;
+            ((1 << EventSystem.current.currentSelectedGameObject.layer) != Physics.IgnoreRaycastLayer) : true;
 
         public void SetCrouch(bool state) => Input.SetButton("Crouch", state);
 
@@ -37,8 +37,8 @@ namespace Horror.InputManagement
         {
             // The drag limit is 1% of the screen diagonal or mouseDragThreshold, whichever is
             // larger. On a 1920x1080 screen that is about 22 pixels.
-            m_MaxDragThreshold = Mathf.Max(Mathf.Sqrt((float)(Screen.width * Screen.width +
-                    Screen.height * Screen.height)) * 0.01f, mouseDragThreshold);
+            m_MaxDragThreshold = Mathf.Max(Mathf.Sqrt(Screen.width * Screen.width +
+                    Screen.height * Screen.height) * 0.01f, mouseDragThreshold);
 
             GameVars.PlayerInputActive.OnValueChange.AddListener(OnGlobalPlayerInputActiveChanged);
         }

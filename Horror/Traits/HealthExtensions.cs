@@ -9,7 +9,7 @@ namespace Horror.Traits
         public static float GetHealthProgress01(this IHealth health)
         {
             // For example, HP 30 of MaxHP 120 gives 0.25.
-            return (float)health.HP / (float)health.MaxHP;
+            return (float)health.HP / health.MaxHP;
         }
 
         public static int GetHealthProgressPercentages(this IHealth health)

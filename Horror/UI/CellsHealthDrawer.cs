@@ -22,7 +22,7 @@ namespace Horror.UI
 				return;
 			}
 
-			var progress = (float) Target.HP / (float) Target.MaxHP;
+			var progress = (float) Target.HP / Target.MaxHP;
 			// Rounds up so any remaining HP shows at least one cell; e.g. HP 1 of 10 with 5 cells
 			// gives ceil(0.5) = 1.
 			var targetCellFill = Mathf.CeilToInt(progress * cells.Length);

@@ -8,7 +8,7 @@ using UnityEngine.Playables;
 using UnityEngine.Timeline;
 using Xunit;
 
-// The Rise and Horror helpers offered to callers (job 25).
+// The Rise and Horror helpers offered to callers.
 public class HelperTests : EngineTest
 {
     public class Carrier : UBehaviour

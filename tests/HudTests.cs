@@ -15,7 +15,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Activities and HUD drawers (job 19), effects and audio (job 20), built as the scenes hold them.
+// Activities and HUD drawers, effects and audio, built as the scenes hold them.
 public class HudTests : EngineTest
 {
     static AnimatableActivity Activity(string name, List<string> log = null)

@@ -23,7 +23,7 @@ using UnityEngine.UI;
 using UnityExtensions.Serialization;
 using Xunit;
 
-// Purchases, ads and social (jobs 21-23). The account is static in the game: each test starts and leaves it at defaults.
+// Purchases, ads and social. The account is static in the game: each test starts and leaves it at defaults.
 public abstract class ServicesTest : EngineTest, System.IDisposable
 {
     protected ServicesTest() => Dispose();

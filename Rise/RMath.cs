@@ -120,8 +120,7 @@ namespace Rise
             var directionPro = Project(direction, planeNormal);
             var forwardPro = Project(from.forward, planeNormal);
             // Vector3.Angle is unsigned, so the result is always 0..180 degrees.
-            var angle = Vector3.Angle(directionPro, forwardPro);
-            return angle;
+            return Vector3.Angle(directionPro, forwardPro);
         }
 
         /// <summary>

@@ -191,7 +191,7 @@ namespace Rise.Entities
         }
 
         protected virtual void OnOpenStateChanged(bool opened) { }
-        protected virtual void OnLockStateChanged(bool opened) { }
+        protected virtual void OnLockStateChanged(bool locked) { }
         protected virtual void OnTouchCalled(DoorTouchEventData eventData) { }
         protected virtual void OnLockDirectionChanged() { }
         protected virtual void OnDirectionChanged() { }

@@ -7,7 +7,7 @@ namespace Rise.Interactions {
         /// single-argument Raycast overload.
         /// </summary>
         public static IInteractable Raycast(this IInteractionRaycaster raycaster, Camera camera, Vector2 pointerPosition) {
-            return raycaster.Raycast(camera.ScreenPointToRay((Vector3)pointerPosition));
+            return raycaster.Raycast(camera.ScreenPointToRay(pointerPosition));
         }
     }
 }
